@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty placeholder component with no behaviour.
+/// </summary>
+public class Creator : MonoBehaviour 
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// The bool result reports whether the key was handled.
+/// </summary>
+public delegate bool KeyPressedListenerCallback(MyKey key);

@@ -1,0 +1,4 @@
+/// <summary>
+/// The flag passes the new slided state.
+/// </summary>
+public delegate void KeyboardSlidedCallback(bool slided);

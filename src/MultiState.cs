@@ -1,0 +1,8 @@
+/// <summary>
+/// LAN is first and so is the default value.
+/// </summary>
+public enum MultiState {
+	
+	LAN,
+    WAN
+}

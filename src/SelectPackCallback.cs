@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives the selected index as an int.
+/// </summary>
+public delegate void SelectPackCallback(int index);
