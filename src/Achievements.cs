@@ -17,8 +17,8 @@ public class Achievements
         // Percentage of all stars in the pack, at 3 per job. Example: jobs 0 to 9 with 15 stars
         // gives 15*100/30 = 50. Integer division rounds down.
         int percents = GameManager.Data.GetJobsPackStarsCount(jobsPackIndex) * 100 / ((pack.last - pack.first + 1) * 3);
-        // Achievement IDs follow the pack order, starting at SantasTroubles.
-        GameCenterUtils.PostAchievement((AchievementType)(AchievementType.SantasTroubles + jobsPackIndex), percents);
+        // Achievement IDs follow the pack order, starting at LevelPack1.
+        GameCenterUtils.PostAchievement((AchievementType)(AchievementType.LevelPack1 + jobsPackIndex), percents);
     }
 
     /// <summary>
@@ -70,7 +70,7 @@ public class Achievements
         items += carSetup[CarProgress.Handling];
         // Integer percent, rounded down, e.g. 24 of 30 gives 80.
         int percents = items * 100 / maxItems;
-        GameCenterUtils.PostAchievement((AchievementType)(AchievementType.Everest + carNumber), percents);
+        GameCenterUtils.PostAchievement((AchievementType)(AchievementType.LevelPack4 + carNumber), percents);
     }
     
     public static void LevelUp()

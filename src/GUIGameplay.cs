@@ -360,21 +360,21 @@ public class GUIGameplay : GUIPresetManager, IKeyListener {
 			{
 				if (actionParam == "back")
 				{
-					car.Drive(touch.IsOn ? DriveMode.BACK : DriveMode.RELEASE);
+					car.Drive(touch.IsOn ? DriveMode.BACK : DriveMode.STOP);
 				}
 				else if (actionParam == "forward")
 				{
 					// Nitro is triggered while forward is held and on the turbo button alike.
 					if (touch.IsOn)
 						GameManager.Gameplay.UseNitro();
-					car.Drive(touch.IsOn ? DriveMode.FORWARD : DriveMode.RELEASE);
+					car.Drive(touch.IsOn ? DriveMode.FORWARD : DriveMode.STOP);
 				}				
 			}
 			else if (actionType == "action" && actionParam == "turbo")
 			{
 				if (touch.IsOn)
 					GameManager.Gameplay.UseNitro();
-				car.Turbo(touch.IsOn ? DriveMode.TURBO : DriveMode.RELEASE);
+				car.Turbo(touch.IsOn ? DriveMode.FAST : DriveMode.STOP);
 			}
 		}
 	}

@@ -32,7 +32,7 @@ public class GUIIAPRestore
     /// <param name="res">Confirmation result</param>
     private static void ConfirmRestoreInAppStoreCallback(GUIDialogBoxResult res)
     {
-        if (res == GUIDialogBoxResult.PositiveButtonPressed) // Open store
+        if (res == GUIDialogBoxResult.Yes) // Open store
         {
             GUIDialogBox.ShowInfoDialog(GUIDialogBoxType.ConnectingToAppStore);
             InAppPurchase.RestorePurchases(InAppRestoreCompleted);

@@ -223,7 +223,7 @@ public class GUIIAPShop : GUIPresetManager, IKeyListener, ITranslateFormatter
     /// <param name="res">Confirmation result</param>
     private void InitPricesDialogCallback(GUIDialogBoxResult res)
     {
-        if (res == GUIDialogBoxResult.PositiveButtonPressed) // Yes
+        if (res == GUIDialogBoxResult.Yes) // Yes
         {
             GUIDialogBox.ShowInfoDialog(GUIDialogBoxType.ConnectingToAppStore);
             InAppPurchase.InitPrices(IAPInitPricesFinished);

@@ -15,7 +15,7 @@ public class GUIIAPSingle
         GUIIAPSingle.exitCallback = exitCallback;
         
         // Blank means no confirmation dialog; the store purchase starts at once.
-        if (dialogBoxType != GUIDialogBoxType.Blank)
+        if (dialogBoxType != GUIDialogBoxType.None)
         {
             GUIDialogBox.ShowDecisionDialog(dialogBoxType, ConfirmBuyInAppStoreCallback);
         }

@@ -847,7 +847,7 @@ public class GUIPreset {
 public class GUIItemSetup {
 	public string source = string.Empty;
 	public GUIPositionType positionType = GUIPositionType.CenterScale;
-	public GUIMovingItem.InitialPosition initialPosition = GUIMovingItem.InitialPosition.None;
+	public GUIMovingItem.InitialPosition initialPosition = GUIMovingItem.InitialPosition.Current;
 	public string transformAttachment = string.Empty;
 	/// <summary>
 	/// int.MaxValue means no layer was given, so InitItem leaves the item's draw layer unchanged.
@@ -884,7 +884,7 @@ public class GUIItemSetup {
 	}
 
 	public void InitItem(GUIPreset preset, IGUIItem item) {
-		if (initialPosition != GUIMovingItem.InitialPosition.None) {
+		if (initialPosition != GUIMovingItem.InitialPosition.Current) {
 			// Items loaded from setup slide in after 0.8 and out after 0.2, and their initial rect
 			// is set.
 			preset.AddMovingItem(item, initialPosition, 0.8f, 0.2f, true);

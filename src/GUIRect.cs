@@ -47,8 +47,8 @@ public class GUIRect : GUIItem
             return;
         }
         profileInitialized = true;
-        // FIXED rects keep their authored values regardless of profile.
-        if(positionType != GUIPositionType.FIXED && preset.InitProfile)
+        // Fixed rects keep their authored values regardless of profile.
+        if(positionType != GUIPositionType.Fixed && preset.InitProfile)
         {
             profileManager.UpdateWithProfile(this, guiProfiles);
         }

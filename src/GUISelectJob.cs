@@ -217,7 +217,7 @@ public class GUISelectJob : GUIPresetManager, IKeyListener
     }
     private void OutOfNitroDialogCallback(GUIDialogBoxResult res)
     {
-        if (res == GUIDialogBoxResult.PositiveButtonPressed) // Shop
+        if (res == GUIDialogBoxResult.Yes) // Shop
 		{
 			// Pack and job are saved so the menu reopens on the same job after the garage.
 			selectedJobsPackIndex = selectJob.SelectedPackIndex;
@@ -368,7 +368,7 @@ public class GUISelectJob : GUIPresetManager, IKeyListener
     /// </summary>
     private void RateGameDialogCallback(GUIDialogBoxResult res)
     {
-        if (res == GUIDialogBoxResult.PositiveButtonPressed) // Rate now
+        if (res == GUIDialogBoxResult.Yes) // Rate now
         {
             RateGame.RateNow(true);
         }

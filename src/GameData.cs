@@ -325,10 +325,10 @@ public class GameData : MonoBehaviour
 	
 	public void RestorePurchase (IAPID id)
 	{	
-		if (id >= IAPID.Car1 && id <= IAPID.Car12)
+		if (id >= IAPID.FullUpgrade1 && id <= IAPID.FullUpgrade12)
 		{	
-			// Relies on Car1..Car12 being consecutive enum values: Car1 maps to car 1.
-			int carNumber = id - IAPID.Car1 + 1;
+			// Relies on FullUpgrade1..FullUpgrade12 being consecutive enum values: FullUpgrade1 maps to car 1.
+			int carNumber = id - IAPID.FullUpgrade1 + 1;
 
 			// Uses the live setup for the current car so the upgrade is not overwritten by a stale
 			// copy.

@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Database;
 
 /// <summary>
 /// Freezes a rigidbody by making it kinematic, and keeps its velocities so motion can continue

@@ -118,7 +118,7 @@ public class GameplayManager : MonoBehaviour
 	private void Start()
 	{
 		// A non-Normal debug job type overrides the profile job with fixed test targets.
-		if (debugJobType != JobType.Normal)
+		if (debugJobType != JobType.None)
 		{
 			currentJob.levelName     = Application.loadedLevelName;
 			currentJob.type          = debugJobType;
@@ -187,7 +187,7 @@ public class GameplayManager : MonoBehaviour
 			if (!PlayerProfile.Current.CarSetup.OutOfNitro)
 			{
 				GameManager.Car.Nitro(1.5f,1.5f,1.0f, 2);
-				PlayerProfile.Current.CarSetup[CarProgress.NITRO]--;
+				PlayerProfile.Current.CarSetup[CarProgress.Nitro]--;
 			}
 
 			PlayerProfile.Current.CarSetup.Save();
@@ -579,7 +579,7 @@ public class GameplayManager : MonoBehaviour
 		{
 			List<PowerUp> possiblePowerUps = new List<PowerUp>();
 			// Index 0 is skipped so NONE is never shown; Total is the exclusive end.
-			for(int i=1; i < (int)PowerUp.Total; i++)
+			for(int i=1; i < (int)PowerUp.TOTAL; i++)
 			{
 				PowerUp pu = (PowerUp)i;
 				// In the final random step the target is left out, so the reveal always changes

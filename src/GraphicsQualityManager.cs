@@ -7,7 +7,7 @@ public class GraphicsQualityManager
     /// </summary>
     public const string FORCE_QUALITY_KEY = "FORCE_QUALITY";
 
-    private static GraphicsQualityDeviceGeneration deviceGeneration = GraphicsQualityDeviceGeneration.None;
+    private static GraphicsQualityDeviceGeneration deviceGeneration = GraphicsQualityDeviceGeneration.Unknown;
 
     public static GraphicsQualityDeviceGeneration DeviceGeneration
     {
@@ -15,7 +15,7 @@ public class GraphicsQualityManager
         {
             // Cached after the first read, so a later change to the preference takes effect only
             // on restart.
-            if (deviceGeneration != GraphicsQualityDeviceGeneration.None)
+            if (deviceGeneration != GraphicsQualityDeviceGeneration.Unknown)
                 return deviceGeneration;
 
             // GetInt returns 0 when the key is missing, which means no override.

@@ -41,14 +41,14 @@ public class IAPData
 
 	public void UpdateProfile()
 	{
-		// Relies on the IAPID order: screw products lie between SCREWS_PACK and SCREWS_CHEST, cash
-		// products between CASH_PACK and CASH_CHEST.
-		if (id >= IAPID.SCREWS_PACK && id <= IAPID.SCREWS_CHEST)
+		// Relies on the IAPID order: screw products lie between Screws1 and Screws4, cash
+		// products between Coins1 and Coins4.
+		if (id >= IAPID.Screws1 && id <= IAPID.Screws4)
 		{
 			PlayerProfile.Current.Screws += count;
 			PlayerProfile.Current.SaveScrews();
 		}
-		else if (id >= IAPID.CASH_PACK && id <= IAPID.CASH_CHEST)
+		else if (id >= IAPID.Coins1 && id <= IAPID.Coins4)
 		{
 			PlayerProfile.Current.Cash += count;
 			PlayerProfile.Current.SaveCash();

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Called when the autopilot offer is declined or fails.
+/// </summary>
+public delegate void AutopilotCallback();

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// The buttons of the world screen.
+/// </summary>
+public enum ButtonIndex {
+
+	INFO, JOB, GARAGE, RACE, NEWS, OPTIONS
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Called when the car carousel stops.
+/// </summary>
+public delegate void CarsScrollCallback();

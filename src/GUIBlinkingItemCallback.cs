@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Called when the blinking delay is over.
+/// </summary>
+public delegate void GUIBlinkingItemCallback();

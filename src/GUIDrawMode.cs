@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// SpriteManager draws through sprite meshes, UGUI through OnGUI.
+/// </summary>
+public enum GUIDrawMode {
+
+	SpriteManager, UGUI
+
+}

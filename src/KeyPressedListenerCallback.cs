@@ -1,4 +1,0 @@
-/// <summary>
-/// The bool result reports whether the key was handled.
-/// </summary>
-public delegate bool KeyPressedListenerCallback(MyKey key);
