@@ -32,6 +32,7 @@ public struct Vector3 {
     public float x, y, z;
     public Vector3(float x, float y, float z) { }
     public static Vector3 zero => default;
+    public static Vector3 one => default;
     public static Vector3 up => default;
     public static Vector3 right => default;
     public static Vector3 forward => default;
@@ -64,7 +65,11 @@ public struct Vector4 {
 }
 
 public struct Quaternion {
+    public float x, y, z, w;
     public Quaternion(float x, float y, float z, float w) { }
+    public static Quaternion operator *(Quaternion lhs, Quaternion rhs) => default;
+    public static Vector3 operator *(Quaternion rotation, Vector3 point) => default;
+    public static Quaternion Inverse(Quaternion rotation) => default;
     public static Quaternion identity => default;
     public Vector3 eulerAngles { get => default; set { } }
     public static Quaternion Euler(float x, float y, float z) => default;
