@@ -1,4 +1,4 @@
-// Stand-in for Unity's legacy networking, never connected.
+// Stand-in for Unity's legacy networking, never connected: every call does nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,13 +9,13 @@ public struct NetworkPlayer {
 public struct NetworkMessageInfo {
 }
 public sealed class BitStream {
-    public bool isReading => default;
-    public bool isWriting => default;
+    public bool isReading => false;
+    public bool isWriting => false;
     public void Serialize(ref Quaternion value) { }
     public void Serialize(ref Vector3 value) { }
 }
 public sealed class Network {
-    public static Object Instantiate(Object prefab, Vector3 position, Quaternion rotation, int group) => default;
+    public static Object Instantiate(Object prefab, Vector3 position, Quaternion rotation, int group) => null;
     public static void RemoveRPCs(NetworkPlayer playerToRemove, int group) { }
     public static void DestroyPlayerObjects(NetworkPlayer playerID) { }
 }

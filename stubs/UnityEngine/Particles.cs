@@ -1,4 +1,4 @@
-// Stand-in for Unity's particle systems.
+// Stand-in for Unity's particle systems: settings and play state only, no particles.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,11 +7,12 @@ namespace UnityEngine {
 
 // ======================= particles =======================
 public sealed class ParticleSystem : Component {
-    public float playbackSpeed { get; set; }
-    public float emissionRate { get; set; }
-    public bool enableEmission { get; set; }
-    public void Play() { }
-    public void Stop() { }
+    public float playbackSpeed { get; set; } = 1f;
+    public float emissionRate { get; set; } = 10f;
+    public bool enableEmission { get; set; } = true;
+    public bool isPlaying { get; private set; }
+    public void Play() { isPlaying = true; }
+    public void Stop() { isPlaying = false; }
     public void Emit(int count) { }
 }
 

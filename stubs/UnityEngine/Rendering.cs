@@ -5,46 +5,105 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 
+// A perspective camera with Unity's default field of view and clip planes over the whole screen.
 public sealed class Camera : Behaviour {
-    public static Camera main => default;
-    public static Camera current => default;
-    public static Camera mainCamera => default;
+    const float FieldOfView = 60f, Near = 0.3f, Far = 1000f;
+
+    // The first enabled camera tagged "MainCamera", else the first camera.
+    public static Camera main {
+        get {
+            Object[] cameras = FindObjectsOfType(typeof(Camera));
+            if (cameras == null || cameras.Length == 0)
+                return null;
+            foreach (Camera c in cameras)
+                if (c.enabled && c.CompareTag("MainCamera"))
+                    return c;
+            return (Camera)cameras[0];
+        }
+    }
+    public static Camera current => main;
+    public static Camera mainCamera => main;
     public Color backgroundColor { get; set; }
-    public Matrix4x4 projectionMatrix => default;
-    public Matrix4x4 worldToCameraMatrix => default;
-    public Vector3 velocity => default;
-    public Vector3 WorldToScreenPoint(Vector3 position) => default;
-    public Vector3 ScreenToWorldPoint(Vector3 position) => default;
-    public Ray ScreenPointToRay(Vector3 position) => default;
+
+    static float Aspect => (float)Screen.width / Screen.height;
+    static float TanHalfFov => (float)Math.Tan(FieldOfView * 0.5f * Mathf.PI / 180f);
+
+    public Matrix4x4 projectionMatrix {
+        get {
+            float cot = 1f / TanHalfFov;
+            return new Matrix4x4 {
+                m00 = cot / Aspect,
+                m11 = cot,
+                m22 = -(Far + Near) / (Far - Near),
+                m23 = -2f * Far * Near / (Far - Near),
+                m32 = -1f,
+            };
+        }
+    }
+    // Camera space looks down -z, as in Unity.
+    public Matrix4x4 worldToCameraMatrix {
+        get {
+            Quaternion q = transform.rotation;
+            Vector3 p = transform.position;
+            Vector3 r = q * Vector3.right, u = q * Vector3.up, f = q * Vector3.forward;
+            return new Matrix4x4 {
+                m00 = r.x, m01 = r.y, m02 = r.z, m03 = -Vector3.Dot(r, p),
+                m10 = u.x, m11 = u.y, m12 = u.z, m13 = -Vector3.Dot(u, p),
+                m20 = -f.x, m21 = -f.y, m22 = -f.z, m23 = Vector3.Dot(f, p),
+                m33 = 1f,
+            };
+        }
+    }
+    public Vector3 velocity => Vector3.zero;
+
+    // Screen pixels from the bottom left; z is the distance in front of the camera.
+    public Vector3 WorldToScreenPoint(Vector3 position) {
+        Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+        float h = v.z * TanHalfFov;
+        return new Vector3((v.x / (h * Aspect) + 1f) * 0.5f * Screen.width, (v.y / h + 1f) * 0.5f * Screen.height, v.z);
+    }
+    public Vector3 ScreenToWorldPoint(Vector3 position) {
+        float h = position.z * TanHalfFov;
+        Vector3 v = new Vector3((position.x * 2f / Screen.width - 1f) * h * Aspect, (position.y * 2f / Screen.height - 1f) * h, position.z);
+        return transform.position + transform.rotation * v;
+    }
+    // From the near plane, away from the camera.
+    public Ray ScreenPointToRay(Vector3 position) {
+        Vector3 origin = ScreenToWorldPoint(new Vector3(position.x, position.y, Near));
+        return new Ray(origin, origin - transform.position);
+    }
 }
 
 public class Renderer : Component {
-    public bool enabled { get; set; }
-    public Material material { get; set; }
+    public bool enabled { get; set; } = true;
+    // One material per renderer: material and sharedMaterial are the same here.
+    public Material material { get => sharedMaterial; set => sharedMaterial = value; }
     public Material sharedMaterial { get; set; }
-    public bool castShadows { get; set; }
-    public bool receiveShadows { get; set; }
-    public Bounds bounds => default;
+    public bool castShadows { get; set; } = true;
+    public bool receiveShadows { get; set; } = true;
+    // A unit box around the object (there is no geometry).
+    public Bounds bounds => new Bounds(transform.position, Vector3.one);
 }
 public class MeshRenderer : Renderer { }
 public sealed class TrailRenderer : Renderer {
     public float time { get; set; }
 }
 public sealed class MeshFilter : Component {
-    public Mesh mesh => default;
+    Mesh shared;
+    public Mesh mesh => shared ??= new Mesh();
 }
 
 public class Material : Object {
-    public Material(Shader shader) { }
-    public Shader shader => default;
-    public Color color { get; set; }
+    public Material(Shader shader) { this.shader = shader; }
+    public Shader shader { get; }
+    public Color color { get; set; } = Color.white;
     public Texture mainTexture { get; set; }
     public int renderQueue { get; set; }
 }
 
 public sealed class Shader : Object {
-    public static Shader Find(string name) => default;
-    public bool isSupported => default;
+    public static Shader Find(string name) => new Shader { name = name };
+    public bool isSupported => true;
 }
 
 public sealed class Mesh : Object {
@@ -57,17 +116,28 @@ public sealed class Mesh : Object {
 }
 
 public class Texture : Object {
-    public int width => default;
-    public int height => default;
+    public int width { get; internal set; }
+    public int height { get; internal set; }
     public FilterMode filterMode { get; set; }
 }
 public sealed class Texture2D : Texture {
-    public Texture2D(int width, int height) { }
-    public void SetPixel(int x, int y, Color color) { }
+    readonly Color[] pixels;
+    public Texture2D(int width, int height) {
+        this.width = width;
+        this.height = height;
+        pixels = new Color[width * height];
+    }
+    // Coordinates outside the texture repeat, as with Unity's default wrap mode.
+    public void SetPixel(int x, int y, Color color) {
+        x = (x % width + width) % width;
+        y = (y % height + height) % height;
+        pixels[y * width + x] = color;
+    }
     public void Apply() { }
 }
 public sealed class RenderTexture : Texture {
-    public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => default;
+    public static RenderTexture GetTemporary(int width, int height, int depthBuffer) =>
+        new RenderTexture { width = width, height = height };
     public static void ReleaseTemporary(RenderTexture temp) { }
 }
 
@@ -77,11 +147,12 @@ public sealed class Graphics {
     public static void DrawTexture(Rect screenRect, Texture texture, Rect sourceRect, int leftBorder, int rightBorder, int topBorder, int bottomBorder, Color color) { }
 }
 
+// Unity's default scene settings.
 public sealed class RenderSettings : Object {
     public static bool fog { get; set; }
-    public static Color fogColor { get; set; }
-    public static float fogDensity { get; set; }
-    public static Color ambientLight { get; set; }
+    public static Color fogColor { get; set; } = new Color(0.5f, 0.5f, 0.5f, 1f);
+    public static float fogDensity { get; set; } = 0.01f;
+    public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
 }
 
 public sealed class Projector : Behaviour {
@@ -94,15 +165,16 @@ public sealed class GUIText : GUIElement {
 public sealed class Font : Object {
 }
 public sealed class GUIStyle {
-    public string name => default;
+    public string name { get; set; }
     public Font font { get; set; }
 }
 
+// Nothing is drawn: a button is never pressed, toggles and sliders keep their value.
 public class GUI {
     public static void Label(Rect position, string text) { }
-    public static bool Button(Rect position, string text) => default;
-    public static bool Toggle(Rect position, bool value, string text) => default;
-    public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue) => default;
+    public static bool Button(Rect position, string text) => false;
+    public static bool Toggle(Rect position, bool value, string text) => value;
+    public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue) => value;
 }
 
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's rigidbodies, forces, physic materials and joints.
+// Stand-in for Unity's rigidbodies and forces.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,18 +9,20 @@ namespace UnityEngine {
 public enum ForceMode { Acceleration = 5 }
 [Flags] public enum RigidbodyConstraints { FreezePositionX = 2, FreezeRotationY = 32, FreezeRotationZ = 64 }
 
+// No simulation: a body keeps the velocities and settings it is given; forces change nothing.
 public sealed class Rigidbody : Component {
     public Vector3 velocity { get; set; }
     public Vector3 angularVelocity { get; set; }
     public float drag { get; set; }
-    public float mass { get; set; }
-    public bool useGravity { get; set; }
+    public float mass { get; set; } = 1f;
+    public bool useGravity { get; set; } = true;
     public bool isKinematic { get; set; }
     public RigidbodyConstraints constraints { get; set; }
     public Vector3 centerOfMass { get; set; }
-    public Vector3 position { get; set; }
-    public float maxAngularVelocity { get; set; }
-    public void SetMaxAngularVelocity(float a) { }
+    // The body's world position is its transform's.
+    public Vector3 position { get => transform.position; set => transform.position = value; }
+    public float maxAngularVelocity { get; set; } = 7f;
+    public void SetMaxAngularVelocity(float a) { maxAngularVelocity = a; }
     public void AddForce(Vector3 force) { }
     public void AddRelativeForce(Vector3 force) { }
     public void AddTorque(Vector3 torque) { }
