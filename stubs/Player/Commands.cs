@@ -1,0 +1,202 @@
+// Stand-in for the device around the Unity player: the typed commands (touches, keys, tilt, time) that drive a run.
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+namespace PlayerHost
+{
+	/// <summary>
+	/// Reads one command per line (see the README). The game runs only during wait, so the same
+	/// commands always give the same output. Each command is echoed as "> command".
+	/// </summary>
+	public sealed partial class Commands
+	{
+		readonly TextWriter output;
+		bool quit;
+
+		public Commands(TextWriter output)
+		{
+			this.output = output;
+		}
+
+		/// <summary>
+		/// True once quit was typed or the game called Application.Quit.
+		/// </summary>
+		public bool Done
+		{
+			get { return quit || Engine.QuitRequested; }
+		}
+
+		/// <summary>
+		/// Resets the engine into dataPath, hands it the level setups and loads the first level.
+		/// </summary>
+		public void Start(string level, string dataPath)
+		{
+			Engine.Reset(dataPath);
+			Engine.Output = output;
+			Levels.Register();
+			Engine.LoadLevel(level);
+		}
+
+		/// <summary>
+		/// Runs the commands until quit or the end of input, then quits as the player does.
+		/// </summary>
+		public void Run(TextReader input)
+		{
+			string line;
+			while (!Done && (line = input.ReadLine()) != null)
+			{
+				Execute(line);
+			}
+			Engine.Shutdown();
+		}
+
+		public void Execute(string line)
+		{
+			string[] args = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (args.Length == 0 || args[0].StartsWith("#"))
+			{
+				return;
+			}
+			output.WriteLine("> " + string.Join(" ", args));
+			try
+			{
+				Run(args);
+			}
+			catch (FormatException)
+			{
+				Usage(args[0]);
+			}
+			catch (IndexOutOfRangeException)
+			{
+				Usage(args[0]);
+			}
+		}
+
+		void Run(string[] args)
+		{
+			switch (args[0])
+			{
+			case "wait":
+				Engine.RunSeconds(Number(args[1]));
+				break;
+			case "tap":
+				Touch(Number(args[1]), Number(args[2]), 0f);
+				break;
+			case "hold":
+				if (args.Length == 3)
+				{
+					Press(args[1], Number(args[2]));
+				}
+				else
+				{
+					Touch(Number(args[1]), Number(args[2]), Number(args[3]));
+				}
+				break;
+			case "press":
+				Press(args[1], 0f);
+				break;
+			case "key":
+				Key(args[1]);
+				break;
+			case "tilt":
+				Engine.Acceleration = new Vector3(Number(args[1]), Number(args[2]), Number(args[3]));
+				break;
+			case "show":
+				string error = NoScreen;
+				Show(ref error);
+				if (error != null)
+				{
+					output.WriteLine(error);
+				}
+				break;
+			case "move":
+				Move(args[1], args[2]);
+				break;
+			case "prefs":
+				foreach (string pref in Engine.Prefs)
+				{
+					output.WriteLine(pref);
+				}
+				break;
+			case "quit":
+				quit = true;
+				break;
+			default:
+				output.WriteLine("Unknown command: " + args[0]);
+				break;
+			}
+		}
+
+		void Usage(string command)
+		{
+			output.WriteLine("Usage: wait <seconds> | tap <x> <y> | hold <x> <y> <seconds> | press <item id> | hold <item id> <seconds> | key escape|q|d | tilt <x> <y> <z> | show | move <object> <target object> | prefs | quit (" + command + ")");
+		}
+
+		static float Number(string text)
+		{
+			return float.Parse(text, CultureInfo.InvariantCulture);
+		}
+
+		// GUI coordinates (origin top-left) become Unity screen coordinates (origin bottom-left).
+		void Touch(float x, float y, float seconds)
+		{
+			Engine.QueueTouch(new Vector2(x, UnityEngine.Screen.height - y), seconds);
+		}
+
+		void Press(string itemId, float seconds)
+		{
+			string error = NoScreen;
+			Rect rect = new Rect();
+			FindItem(itemId, ref rect, ref error);
+			if (error == null)
+			{
+				Touch(rect.x + rect.width / 2f, rect.y + rect.height / 2f, seconds);
+			}
+			else
+			{
+				output.WriteLine(error);
+			}
+		}
+
+		void Key(string name)
+		{
+			switch (name)
+			{
+			case "escape":
+				Engine.QueueKey(KeyCode.Escape);
+				break;
+			case "q":
+				Engine.QueueKey(KeyCode.Q);
+				break;
+			case "d":
+				Engine.QueueKey(KeyCode.D);
+				break;
+			default:
+				output.WriteLine("Unknown key: " + name);
+				break;
+			}
+		}
+
+		// Stands in for driving: nothing is simulated, so the object is put where the target is.
+		void Move(string objectName, string targetName)
+		{
+			GameObject moved = GameObject.Find(objectName);
+			GameObject target = GameObject.Find(targetName);
+			if (moved == null || target == null)
+			{
+				output.WriteLine("No object '" + (moved == null ? objectName : targetName) + "'");
+				return;
+			}
+			moved.transform.position = target.transform.position;
+		}
+
+		// In Screen.cs, which waits for the GUI classes of src; each clears error when it succeeds.
+		const string NoScreen = "The player was built without the GUI classes of src (Screen.cs)";
+
+		partial void Show(ref string error);
+
+		partial void FindItem(string itemId, ref Rect rect, ref string error);
+	}
+}

@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using PlayerHost;
+using Xunit;
+
+// The engine is static, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the player at a level in a fresh temporary data folder and drives it with the player's
+/// typed commands; Run returns what those commands printed (the command echoes included).
+/// </summary>
+public sealed class Session : IDisposable
+{
+	public readonly StringWriter Output = new StringWriter();
+	public readonly Commands Commands;
+	public readonly string DataPath = Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));
+
+	public Session(string level)
+	{
+		Commands = new Commands(Output);
+		Commands.Start(level, DataPath);
+	}
+
+	public string Run(params string[] lines)
+	{
+		int start = Output.GetStringBuilder().Length;
+		foreach (string line in lines)
+		{
+			Commands.Execute(line);
+		}
+		return Output.ToString().Substring(start);
+	}
+
+	public void Dispose()
+	{
+		if (Directory.Exists(DataPath))
+		{
+			Directory.Delete(DataPath, true);
+		}
+	}
+
+	/// <summary>
+	/// The whole output of a run from the level's start through the commands.
+	/// </summary>
+	public static string Play(string level, params string[] lines)
+	{
+		using (Session session = new Session(level))
+		{
+			session.Run(lines);
+			return session.Output.ToString();
+		}
+	}
+}
