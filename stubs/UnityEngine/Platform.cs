@@ -238,7 +238,7 @@ public static class Debug {
 // Never reaches the network: logs the request and finishes with an error at once.
 public sealed class WWW : IDisposable {
     public WWW(string url, WWWForm form) {
-        Engine.Log("WWW: " + url + " " + string.Join("&", form.fields.Select(f => f.Key + "=" + f.Value)) + " (error: no network)");
+        Engine.Log("WWW: " + url + (form.fields.Count > 0 ? " " : "") + string.Join("&", form.fields.Select(f => f.Key + "=" + f.Value)) + " (error: no network)");
     }
     public void Dispose() { }
 }
