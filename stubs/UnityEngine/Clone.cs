@@ -132,7 +132,8 @@ internal sealed class Cloner {
             foreach (DictionaryEntry e in dict) to.Add(CopyAny(e.Key), CopyAny(e.Value));
             return to;
         }
-        if (t.Assembly != engine) return value;
+        // Other collections are copied field by field; other outside objects are shared.
+        if (t.Assembly != engine && t.Namespace != "System.Collections.Generic") return value;
         object copy = ShallowClone(value);
         copies[value] = copy;
         for (Type bt = t; bt != typeof(object); bt = bt.BaseType)
