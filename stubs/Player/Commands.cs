@@ -1,7 +1,10 @@
 // Stand-in for the device around the Unity player: the typed commands (touches, keys, tilt, time) that drive a run.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 namespace PlayerHost
@@ -34,9 +37,55 @@ namespace PlayerHost
 		public void Start(string level, string dataPath)
 		{
 			Engine.Reset(dataPath);
+			ResetGameStatics();
 			Engine.Output = output;
 			Levels.Register();
 			Engine.LoadLevel(level);
+		}
+
+		/// <summary>
+		/// A start is a new process for the game: its static fields go back to their first values.
+		/// </summary>
+		static void ResetGameStatics()
+		{
+			List<ConstructorInfo> initializers = new List<ConstructorInfo>();
+			Type[] types = Array.FindAll(typeof(GameManager).Assembly.GetTypes(), type => !type.IsGenericTypeDefinition);
+			// The runtime's own first run of each initializer comes before any field is cleared.
+			foreach (Type type in types)
+			{
+				RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+			}
+			foreach (Type type in types)
+			{
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					if (!field.IsLiteral && !field.IsInitOnly)
+					{
+						field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+					}
+				}
+				if (type.TypeInitializer != null)
+				{
+					initializers.Add(type.TypeInitializer);
+				}
+			}
+			// An initializer that reads another type's static fails until that one has run again.
+			while (initializers.RemoveAll(Initialized) > 0)
+			{
+			}
+		}
+
+		static bool Initialized(ConstructorInfo initializer)
+		{
+			try
+			{
+				initializer.Invoke(null, null);
+				return true;
+			}
+			catch (TargetInvocationException)
+			{
+				return false;
+			}
 		}
 
 		/// <summary>
