@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -79,7 +80,12 @@ namespace PlayerHost
 		{
 			try
 			{
-				initializer.Invoke(null, null);
+				// Invoke on a type initializer does nothing once the runtime has run it; a call does.
+				DynamicMethod call = new DynamicMethod("Rerun", null, null, initializer.Module, true);
+				ILGenerator il = call.GetILGenerator();
+				il.Emit(OpCodes.Call, initializer);
+				il.Emit(OpCodes.Ret);
+				call.Invoke(null, null);
 				return true;
 			}
 			catch (TargetInvocationException)
