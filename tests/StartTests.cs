@@ -7,6 +7,6 @@ public class StartTests
 	{
 		string output = Session.Play("intro", "wait 1");
 
-		Assert.Contains("Level 'main_menu' (-1) couldn't be loaded", output);
+		Assert.Contains("Application.LoadLevel: main_menu (2)", output);
 	}
 }
