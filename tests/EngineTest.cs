@@ -3,7 +3,8 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Each test starts on a reset engine in its own temporary data folder, with the log captured.
+/// Each test starts as a new process of the game on a reset engine in its own temporary data
+/// folder, with the log captured.
 /// </summary>
 public abstract class EngineTest : IDisposable
 {
@@ -13,6 +14,7 @@ public abstract class EngineTest : IDisposable
 	protected EngineTest()
 	{
 		Engine.Reset(dataPath);
+		PlayerHost.Commands.ResetGameStatics();
 		Engine.Output = Log;
 	}
 

@@ -44,31 +44,22 @@ public class ServicesTests : EngineTest
 	[Fact]
 	public void RateGameAsksFromLevelThreeLaterTwoLevelsOnAndNeverAfterRating()
 	{
-		// The profile is static and outlives Engine.Reset, so what the test changes is put back.
 		PlayerProfile profile = PlayerProfile.Current;
-		int level = profile.Level;
-		try
-		{
-			profile.Level = 2;
-			Assert.False(RateGame.ShowRateGame);
-			profile.Level = 3;
-			Assert.True(RateGame.ShowRateGame);
+		profile.Level = 2;
+		Assert.False(RateGame.ShowRateGame);
+		profile.Level = 3;
+		Assert.True(RateGame.ShowRateGame);
 
-			RateGame.RateLater();
-			profile.Level = 4;
-			Assert.False(RateGame.ShowRateGame);
-			profile.Level = 5;
-			Assert.True(RateGame.ShowRateGame);
+		RateGame.RateLater();
+		profile.Level = 4;
+		Assert.False(RateGame.ShowRateGame);
+		profile.Level = 5;
+		Assert.True(RateGame.ShowRateGame);
 
-			RateGame.RateNow(true);
-			profile.Level = 50;
-			Assert.False(RateGame.ShowRateGame);
-			Assert.Contains("Application.OpenURL: ", Log.ToString());
-		}
-		finally
-		{
-			profile.Level = level;
-		}
+		RateGame.RateNow(true);
+		profile.Level = 50;
+		Assert.False(RateGame.ShowRateGame);
+		Assert.Contains("Application.OpenURL: ", Log.ToString());
 	}
 
 	[Fact]
@@ -98,33 +89,25 @@ public class ServicesTests : EngineTest
 		Object.Destroy(gone.gameObject);
 		Engine.RunFrames(1);
 
-		bool useSound = PlayerProfile.Current.UseSound;
-		try
-		{
-			PlayerProfile.Current.UseSound = false;
-			engine.Play(true);
-			manager.PlayGUISound("click");
-			Assert.False(engine.IsPlaying);
-			Assert.DoesNotContain("[audio]", Log.ToString());
+		PlayerProfile.Current.UseSound = false;
+		engine.Play(true);
+		manager.PlayGUISound("click");
+		Assert.False(engine.IsPlaying);
+		Assert.DoesNotContain("[audio]", Log.ToString());
 
-			PlayerProfile.Current.UseSound = true;
-			manager.PlayGUISound("");
-			engine.Play(true);
-			manager.PlayGUISound("click");
-			engine.Pitch = 2f;
-			Assert.Equal(new[] { "[audio] play engine loop", "[audio] play click" }, Log.ToString().Split(System.Environment.NewLine).Where(l => l.StartsWith("[audio]")));
-			Assert.Equal(2f, manager.GetVoice(engine).pitch);
+		PlayerProfile.Current.UseSound = true;
+		manager.PlayGUISound("");
+		engine.Play(true);
+		manager.PlayGUISound("click");
+		engine.Pitch = 2f;
+		Assert.Equal(new[] { "[audio] play engine loop", "[audio] play click" }, Log.ToString().Split(System.Environment.NewLine).Where(l => l.StartsWith("[audio]")));
+		Assert.Equal(2f, manager.GetVoice(engine).pitch);
 
-			PlayerProfile.Current.UseSound = false;
-			manager.UpdateUseSound();
-			Assert.False(engine.IsPlaying);
-			Assert.Equal(new[] { false }, alive.told);
-			Assert.Empty(gone.told);
-		}
-		finally
-		{
-			PlayerProfile.Current.UseSound = useSound;
-		}
+		PlayerProfile.Current.UseSound = false;
+		manager.UpdateUseSound();
+		Assert.False(engine.IsPlaying);
+		Assert.Equal(new[] { false }, alive.told);
+		Assert.Empty(gone.told);
 	}
 
 	[Fact]

@@ -47,7 +47,7 @@ namespace PlayerHost
 		/// <summary>
 		/// A start is a new process for the game: its static fields go back to their first values.
 		/// </summary>
-		static void ResetGameStatics()
+		public static void ResetGameStatics()
 		{
 			List<ConstructorInfo> initializers = new List<ConstructorInfo>();
 			Type[] types = Array.FindAll(typeof(GameManager).Assembly.GetTypes(), type => !type.IsGenericTypeDefinition);
