@@ -345,9 +345,10 @@ public class GUIIAPShop : GUIPresetManager, IKeyListener, ITranslateFormatter
                 exitCallback(false);
             }
             GameManager.AudioManager.PlayGUISound("gui_default_back");
+            // Consumed, so the menu beneath (which ignores keys only while the store is open) does
+            // not also go back.
+            return true;
         }
-        // Always returns false, even after handling Escape, so lower listeners also receive the
-        // key.
         return false;
     }
 

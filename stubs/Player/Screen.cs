@@ -9,7 +9,8 @@ namespace PlayerHost
 	public sealed partial class Commands
 	{
 		// Prints "level <name>", then for each shown preset "preset <id>" and one line per visible
-		// item: "  <id> (x, y, width, height)", " button" if it can be pressed, and its text in quotes.
+		// item: "  <id> (x, y, width, height)", " button" if it can be pressed, " sprite <name>" if an
+		// image shows another sprite, and its text in quotes; the rows of a group follow it, indented.
 		partial void Show(ref string error)
 		{
 			error = null;
@@ -17,12 +18,18 @@ namespace PlayerHost
 			foreach (GUIPreset preset in ShownPresets())
 			{
 				output.WriteLine("preset " + preset.ID);
+				List<IGUIItem> presetItems = (List<IGUIItem>)Field(preset, "items");
 				foreach (IGUIItem item in VisibleItems(preset))
 				{
-					string line = "  " + item.ID + " " + Format(item.ScreenRect);
-					if (preset.GetButton(item.ID) != null)
+					string line = (presetItems.Contains(item) ? "  " : "    ") + item.ID + " " + Format(item.ScreenRect);
+					if (preset.GetButton(item.ID) != null || presetItems.Exists(group => Rows(group).Exists(row => row.Item == item && row.IsButton)))
 					{
 						line += " button";
+					}
+					IGUIImage image = item as IGUIImage;
+					if (image != null && image.Sprite.ID != item.ID)
+					{
+						line += " sprite " + SpriteName(image.Sprite);
 					}
 					IGUITextField text = item as IGUITextField;
 					if (text != null)
@@ -72,9 +79,50 @@ namespace PlayerHost
 			return shown;
 		}
 
+		// A group's or scroll box's visible rows (made at run time, so not in the preset) come after it.
 		static List<IGUIItem> VisibleItems(GUIPreset preset)
 		{
-			return ((List<IGUIItem>)Field(preset, "items")).FindAll(item => item.FullyEnabled);
+			List<IGUIItem> visible = new List<IGUIItem>();
+			foreach (IGUIItem item in ((List<IGUIItem>)Field(preset, "items")).FindAll(item => item.FullyEnabled))
+			{
+				visible.Add(item);
+				foreach (GUIGroupItem row in Rows(item))
+				{
+					if (row.Item.FullyEnabled)
+					{
+						visible.Add(row.Item);
+					}
+				}
+			}
+			return visible;
+		}
+
+		static List<GUIGroupItem> Rows(IGUIItem item)
+		{
+			return item is GUIGroup ? (List<GUIGroupItem>)Field(item, "items") : new List<GUIGroupItem>();
+		}
+
+		// An image shows another sprite: the preset sprite of that name, else (a copy under a new
+		// name) the preset sprite with the same texture coordinates.
+		static string SpriteName(IGUISprite sprite)
+		{
+			GUIManager manager = (GUIManager)UnityEngine.Object.FindObjectOfType(typeof(GUIManager));
+			string name = sprite.ID;
+			foreach (GUIPreset preset in (List<GUIPreset>)Field(manager, "guiPresets"))
+			{
+				foreach (IGUISprite named in (List<IGUISprite>)Field(preset, "sprites"))
+				{
+					if (named.ID == sprite.ID)
+					{
+						return named.ID;
+					}
+					if (named.UVRect == sprite.UVRect)
+					{
+						name = named.ID;
+					}
+				}
+			}
+			return name;
 		}
 
 		static object Field(object owner, string name)
