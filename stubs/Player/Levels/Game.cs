@@ -46,8 +46,8 @@
 //     translate: text_go
 //     }
 //
-// Left for the gameplay levels: GameData.carComponents, bombPrefab and blobShadowPrefab (prefabs), the car
-// prefabs under Resources/Cars, and a CameraIntro path "intro" in level_farm (its job's cameraPathID).
+// The car prefabs under Resources/Cars and GameData.carComponents are in Cars.cs. Left for the gameplay levels:
+// GameData.bombPrefab and blobShadowPrefab (prefabs), and a CameraIntro path "intro" in level_farm (its job's cameraPathID).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -211,6 +211,7 @@ namespace PlayerHost
 				Car(2, LockID.Car2, 3, 3, 2, 1000, 400, 2),
 				Car(9, LockID.Car9, 5, 4, 4, 3000, 1200, 4)
 			};
+			data.carComponents = Cars.Components();
 
 			List<IAPData> purchases = new List<IAPData>();
 			int[] screws = { 100, 250, 600, 1500 };
