@@ -223,10 +223,10 @@ public class GarageTests
 	[Fact]
 	public void TheMenuTrucksAreBuiltFromTheCarPrefabsAndSetGoingOneAfterAnother()
 	{
-		using (Session s = new Session("menu_garaz"))
+		using (Session s = new Session("main_menu"))
 		{
-			MenuTrucks trucks = Cars.AddMenuTrucks();
 			s.Run("wait 4");
+			MenuTrucks trucks = (MenuTrucks)Object.FindObjectOfType(typeof(MenuTrucks));
 			List<ZombieOne> parked = new List<ZombieOne>();
 			ZombieOne going = null;
 			foreach (ZombieOne truck in Object.FindObjectsOfType(typeof(ZombieOne)))

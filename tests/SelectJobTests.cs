@@ -125,10 +125,10 @@ public class SelectJobTests
 
 			// Back in the menu: Yes goes to the garage's upgrades.
 			Application.LoadLevel(Level);
-			string yes = s.Run("wait 2", "press m_pack_icon_010", "wait 1", "press mm_stage_play", "wait 1", "show", "press dialog_yes", "wait 2");
+			string yes = s.Run("wait 2", "press m_pack_icon_010", "wait 1", "press mm_stage_play", "wait 1", "show", "press dialog_yes", "wait 3", "show");
 			Assert.EndsWith("\"Out of nitro\"", Item(yes, "info_title1"));
-			Assert.Equal("repair_refill", typeof(GUIShop).GetField("initPreset", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
-			AssertRequested(yes, "menu_garaz");
+			Assert.Contains("LoadLevel: menu_garaz", yes);
+			Assert.Contains("preset repair_refill", yes);
 
 			// No starts the job; the menu reopens on the remembered job.
 			Application.LoadLevel(Level);

@@ -1,4 +1,4 @@
-// Stand-in for the scene file of the level main_menu: the GameManager, the GUI with GUIMainMenu and its three screens, and the menu camera rig that the fades go through.
+// Stand-in for the scene file of the level main_menu: the GameManager, the GUI with GUIMainMenu and its three screens, the menu camera rig that the fades go through, and the trucks.
 using UnityEngine;
 
 namespace PlayerHost
@@ -32,6 +32,8 @@ namespace PlayerHost
 			CameraMovement movement = rig.AddComponent<CameraMovement>();
 			movement.cam = camera.transform;
 			movement.cameraEffectsShader = Shader.Find("CameraEffects");
+
+			Cars.AddMenuTrucks();
 		}
 	}
 }
