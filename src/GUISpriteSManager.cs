@@ -18,6 +18,7 @@ public class GUISpriteSManager : MonoBehaviour
 	private Camera guiCamera;
 	private Material material;
 	private Transform myTransform;
+	private Renderer myRenderer;
 
 	private List<GUISpriteSMesh> usedMeshes = new List<GUISpriteSMesh>();
 	private List<GUISpriteSMesh> freeMeshes = new List<GUISpriteSMesh>();
@@ -34,6 +35,8 @@ public class GUISpriteSManager : MonoBehaviour
 		myTransform.parent = guiCamera.transform;
 		myTransform.localPosition = Vector3.zero;
 		myTransform.localRotation = Quaternion.identity;
+		// HideGui switches this renderer off to hide every sprite of the atlas (see LateUpdate).
+		myRenderer = gameObject.AddComponent<MeshRenderer>();
 
 		material = new Material(manager.guiShader);
 		material.mainTexture = texture;
@@ -93,6 +96,19 @@ public class GUISpriteSManager : MonoBehaviour
 		foreach (GUISpriteSMesh mesh in usedMeshes)
 		{
 			mesh.Update();
+		}
+	}
+
+	// The quads have renderers of their own, which mesh.Update turns back on each frame, so a
+	// switched-off manager renderer hides them after the updates.
+	private void LateUpdate()
+	{
+		if (!myRenderer.enabled)
+		{
+			foreach (MeshRenderer quad in GetComponentsInChildren<MeshRenderer>())
+			{
+				quad.enabled = false;
+			}
 		}
 	}
 

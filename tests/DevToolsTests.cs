@@ -1,0 +1,161 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The developer and background tools (issue 10): in the main menu where it holds them, else on
+/// just the objects a tool needs.
+/// </summary>
+public class DevToolsTests
+{
+	static readonly string[] HudManagers =
+	{
+		"sm_autopilot", "sm_autopilot_jumpin", "sm_buttons_cash", "sm_counting", "sm_font16", "sm_font22", "sm_font40", "sm_gui", "sm_pause"
+	};
+
+	[Fact]
+	public void TheFourCornersInTurnOnTheInfoScreenTurnOnTheDevButtonWhoseLevelIsUnknown()
+	{
+		using (Session s = new Session("main_menu"))
+		{
+			GUIMainMenu menu = (GUIMainMenu)Object.FindObjectOfType(typeof(GUIMainMenu));
+			s.Run("wait 1", "press mm_info", "wait 1", "tap 10 10", "tap 470 10", "tap 240 160", "tap 470 310", "tap 10 310", "wait 0.2");
+			Assert.False(menu.devMode);
+			s.Run("tap 10 10", "tap 470 10", "tap 470 310", "tap 10 310", "wait 0.2");
+			Assert.True(menu.devMode);
+
+			// The stand-in's GUI.Button is never pressed, so the DevScreen button's call is made here.
+			GameManager.LoadLevel("dev");
+			string load = s.Run("wait 1.5", "show");
+			Assert.Contains("Error: Level 'dev' (-1) couldn't be loaded", load);
+			Assert.Contains("level main_menu", load);
+		}
+	}
+
+	[Fact]
+	public void FpsToolsWriteTheRateAndNoWindowIsSlowAtTheFixedFiftyFrames()
+	{
+		using (Session s = new Session("main_menu"))
+		{
+			GUIText counter = new GameObject("fps").AddComponent<GUIText>();
+			counter.gameObject.AddComponent<FPSCounter>();
+			GUIText diagnostics = new GameObject("diagnostics").AddComponent<GUIText>();
+			diagnostics.gameObject.AddComponent<GameDiagnostics>().systemInfo = true;
+			FPSCounter bare = new GameObject("bare").AddComponent<FPSCounter>();
+			new GameObject("licz").AddComponent<LiczFps>();
+
+			Assert.Contains("FramesPerSecond needs a GUIText component!", s.Run("wait 3.1"));
+			Assert.False(bare.enabled);
+			Assert.Equal("50.00", counter.text);
+			Assert.StartsWith("FPC: 50.00 +LevelPos: 0.", diagnostics.text);
+			Assert.Contains("\nGraphics Memory Size: 256", diagnostics.text);
+			// Every frame takes 0.02 s of game time here: two windows of 50 frames a second, no line.
+			Assert.Equal("start\n", File.ReadAllText(Path.Combine(s.DataPath, "FPS", "main_menu.txt")));
+		}
+	}
+
+	[Fact]
+	public void HideGuiHidesEveryHudSpriteManagerAfterTwoSeconds()
+	{
+		using (Session s = new Session("main_menu"))
+		{
+			s.Run("wait 1");
+			// The HUD presets of a gameplay level ask the GUIManager for these atlases.
+			foreach (string name in HudManagers)
+			{
+				GameManager.GUIManager.GetSpriteManager(name.Substring(3), 3000);
+			}
+			new GameObject("HideGui").AddComponent<HideGui>();
+			Transform gui = GameObject.Find("sm_gui").transform;
+
+			s.Run("wait 1.9");
+			Assert.Contains(gui.GetComponentsInChildren<MeshRenderer>(), quad => quad.enabled);
+			Assert.DoesNotContain("Error", s.Run("wait 0.2"));
+			Assert.All(HudManagers, name => Assert.False(GameObject.Find(name).GetComponent<MeshRenderer>().enabled));
+			Assert.DoesNotContain(gui.GetComponentsInChildren<MeshRenderer>(), quad => quad.enabled);
+		}
+	}
+
+	[Fact]
+	public void SettingsAppliesTheFogAndItsPanelFollowsTheFogColour()
+	{
+		using (Session s = new Session("main_menu"))
+		{
+			GameObject level = Object.Instantiate(Engine.Prefab("Settings", go =>
+			{
+				go.AddComponent<SettingsGUI>();
+				Settings settings = go.AddComponent<Settings>();
+				settings.useFog = true;
+				settings.fogColor = Color.red;
+				settings.fogDensity = 0.05f;
+				settings.destroy = true;
+			})) as GameObject;
+			SettingsGUI panel = level.GetComponent<SettingsGUI>();
+			s.Run("wait 0.1");
+
+			Assert.True(RenderSettings.fog);
+			Assert.Equal(0.05f, RenderSettings.fogDensity);
+			Assert.Null(level.GetComponent<Settings>());
+			Assert.Equal(Color.red, panel.fogColor);
+
+			panel.fogColor = Color.black;
+			s.Run("wait 0.1");
+			Assert.Equal(Color.black, RenderSettings.fogColor);
+		}
+	}
+
+	[Theory]
+	[InlineData(1, 0)]
+	[InlineData(2, 4)]
+	[InlineData(0, 5)]
+	public void ForcedQualityPicksTheGenerationItsQualityLevelObjectsValuesAndAtlases(int forced, int quality)
+	{
+		using (Session s = new Session("intro"))
+		{
+			PlayerPrefs.SetInt(GraphicsQualityManager.FORCE_QUALITY_KEY, forced);
+			Engine.RegisterResource("gui/textures/gift", new Texture2D(1, 1) { name = "gift" });
+			Engine.RegisterResource("gui/textures/gift_c", new Texture2D(1, 1) { name = "gift_c" });
+			GameObject oldOnly = Engine.Prefab("old only", go =>
+			{
+				GraphicsQualitySetup setup = go.AddComponent<GraphicsQualitySetup>();
+				setup.current = setup.next = false;
+			});
+			s.Run("wait 0.1");
+			GameObject kept = Object.Instantiate(oldOnly) as GameObject;
+			s.Run("wait 0.1");
+
+			bool old = forced == 1;
+			Assert.Equal(quality, typeof(QualitySettings).GetField("level", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
+			Assert.Equal(old, kept != null);
+			Assert.Equal(old ? "gift_c" : "gift", GameManager.GUIManager.Atlas.Get("hint").name);
+			GQInt count = new GQInt(0) { old = 1, current = 2, next = 3 };
+			Assert.Equal(forced == 0 ? 3 : forced, count.Value);
+			Assert.Equal(old, new GQGameObject { old = oldOnly }.Value == oldOnly);
+		}
+	}
+
+	[Fact]
+	public void SwitchingProfileSavesTheCurrentOneAndLoadsTheOther()
+	{
+		using (Session s = new Session("main_menu"))
+		{
+			s.Run("wait 1", "press mm_options", "wait 1", "press options_sound_on", "wait 0.1");
+			PlayerProfile.Current.Cash = 300;
+
+			GameManager.SwitchToProfile(2);
+			Assert.Equal(2, PlayerProfile.Current.Index);
+			Assert.Equal(0, PlayerProfile.Current.Cash);
+			Assert.True(PlayerProfile.Current.UseSound);
+			PlayerProfile.Current.Cash = 7;
+
+			GameManager.SwitchToProfile(1);
+			Assert.Equal(300, PlayerProfile.Current.Cash);
+			Assert.False(PlayerProfile.Current.UseSound);
+			string prefs = s.Run("prefs");
+			Assert.Contains("ActiveProfile = 1", prefs);
+			Assert.Contains("DP_2_Cash = 7", prefs);
+		}
+	}
+}
