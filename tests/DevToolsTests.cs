@@ -16,26 +16,23 @@ public class DevToolsTests
 	};
 
 	[Fact]
-	public void TheFourCornersInTurnOnTheInfoScreenTurnOnTheDevButtonWhoseLevelIsUnknown()
+	public void TheFourCornersInTurnOnTheInfoScreenShowTheDevButtonWhoseLevelIsUnknown()
 	{
 		using (Session s = new Session("main_menu"))
 		{
-			GUIMainMenu menu = (GUIMainMenu)Object.FindObjectOfType(typeof(GUIMainMenu));
 			s.Run("wait 1", "press mm_info", "wait 1", "tap 10 10", "tap 470 10", "tap 240 160", "tap 470 310", "tap 10 310", "wait 0.2");
-			Assert.False(menu.devMode);
+			Assert.Contains("No visible item 'DevScreen'", s.Run("press DevScreen"));
 			s.Run("tap 10 10", "tap 470 10", "tap 470 310", "tap 10 310", "wait 0.2");
-			Assert.True(menu.devMode);
 
-			// The stand-in's GUI.Button is never pressed, so the DevScreen button's call is made here.
-			GameManager.LoadLevel("dev");
-			string load = s.Run("wait 1.5", "show");
+			string load = s.Run("show", "press DevScreen", "wait 1.5", "show");
+			Assert.Contains("onGUI\n  Button (20, 160, 80, 40) \"DevScreen\"", load);
 			Assert.Contains("Error: Level 'dev' (-1) couldn't be loaded", load);
 			Assert.Contains("level main_menu", load);
 		}
 	}
 
 	[Fact]
-	public void FpsToolsWriteTheRateAndNoWindowIsSlowAtTheFixedFiftyFrames()
+	public void FpsToolsWriteTheRateAndLogEachWindowUnderFortyFiveFrames()
 	{
 		using (Session s = new Session("main_menu"))
 		{
@@ -46,13 +43,12 @@ public class DevToolsTests
 			FPSCounter bare = new GameObject("bare").AddComponent<FPSCounter>();
 			new GameObject("licz").AddComponent<LiczFps>();
 
-			Assert.Contains("FramesPerSecond needs a GUIText component!", s.Run("wait 3.1"));
+			Assert.Contains("FramesPerSecond needs a GUIText component!", s.Run("fps 40", "wait 3.1"));
 			Assert.False(bare.enabled);
-			Assert.Equal("50.00", counter.text);
-			Assert.StartsWith("FPC: 50.00 +LevelPos: 0.", diagnostics.text);
+			Assert.Equal("40.00", counter.text);
+			Assert.StartsWith("FPC: 40.00 +LevelPos: 0.", diagnostics.text);
 			Assert.Contains("\nGraphics Memory Size: 256", diagnostics.text);
-			// Every frame takes 0.02 s of game time here: two windows of 50 frames a second, no line.
-			Assert.Equal("start\n", File.ReadAllText(Path.Combine(s.DataPath, "FPS", "main_menu.txt")));
+			Assert.Equal("start\nFPS : 40\nFPS : 40\n", File.ReadAllText(Path.Combine(s.DataPath, "FPS", "main_menu.txt")));
 		}
 	}
 
@@ -79,7 +75,7 @@ public class DevToolsTests
 	}
 
 	[Fact]
-	public void SettingsAppliesTheFogAndItsPanelFollowsTheFogColour()
+	public void SettingsAppliesTheFogAndItsPanelsSlidersAndToggleChangeIt()
 	{
 		using (Session s = new Session("main_menu"))
 		{
@@ -88,21 +84,20 @@ public class DevToolsTests
 				go.AddComponent<SettingsGUI>();
 				Settings settings = go.AddComponent<Settings>();
 				settings.useFog = true;
-				settings.fogColor = Color.red;
 				settings.fogDensity = 0.05f;
 				settings.destroy = true;
 			})) as GameObject;
-			SettingsGUI panel = level.GetComponent<SettingsGUI>();
-			s.Run("wait 0.1");
-
+			// The panel reads the fog again once Settings has applied it.
+			Assert.Contains("Label (50, 290, 50, 20) \"f: 0.05\"", s.Run("wait 0.1", "show"));
 			Assert.True(RenderSettings.fog);
 			Assert.Equal(0.05f, RenderSettings.fogDensity);
 			Assert.Null(level.GetComponent<Settings>());
-			Assert.Equal(Color.red, panel.fogColor);
 
-			panel.fogColor = Color.black;
-			s.Run("wait 0.1");
-			Assert.Equal(Color.black, RenderSettings.fogColor);
+			// The ambient slider runs from 0 at y 10 to 1 at y 285, the fog one from 0 at y 40 to 0.15 at y 285.
+			s.Run("press Fog", "tap 25 147.5", "tap 65 162.5", "wait 0.2");
+			Assert.False(RenderSettings.fog);
+			Assert.Equal(new Color(0.5f, 0.5f, 0.5f), RenderSettings.ambientLight);
+			Assert.Equal(0.075f, RenderSettings.fogDensity, 5);
 		}
 	}
 

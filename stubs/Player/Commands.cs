@@ -158,6 +158,9 @@ namespace PlayerHost
 			case "tilt":
 				Engine.Acceleration = new Vector3(Number(args[1]), Number(args[2]), Number(args[3]));
 				break;
+			case "fps":
+				Engine.FrameTime = 1f / Number(args[1]);
+				break;
 			case "show":
 				string error = NoScreen;
 				Show(ref error);
@@ -186,7 +189,7 @@ namespace PlayerHost
 
 		void Usage(string command)
 		{
-			output.WriteLine("Usage: wait <seconds> | tap <x> <y> | hold <x> <y> <seconds> | press <item id> | hold <item id> <seconds> | key escape|q|d | tilt <x> <y> <z> | show | move <object> <target object> | prefs | quit (" + command + ")");
+			output.WriteLine("Usage: wait <seconds> | tap <x> <y> | hold <x> <y> <seconds> | press <item id> | hold <item id> <seconds> | key escape|q|d | tilt <x> <y> <z> | fps <frames a second> | show | move <object> <target object> | prefs | quit (" + command + ")");
 		}
 
 		static float Number(string text)

@@ -11,6 +11,8 @@ namespace PlayerHost
 		// Prints "level <name>", then for each shown preset "preset <id>" and one line per visible
 		// item: "  <id> (x, y, width, height)", " button" if it can be pressed, " sprite <name>" if an
 		// image shows another sprite, and its text in quotes; the rows of a group follow it, indented.
+		// Then, under "onGUI", the controls that OnGUI drew last frame: "  <kind> (x, y, width, height)"
+		// and the text in quotes.
 		partial void Show(ref string error)
 		{
 			error = null;
@@ -39,10 +41,19 @@ namespace PlayerHost
 					output.WriteLine(line);
 				}
 			}
+			if (Engine.GUIControls.Count > 0)
+			{
+				output.WriteLine("onGUI");
+			}
+			foreach ((string kind, Rect rect, string text) in Engine.GUIControls)
+			{
+				output.WriteLine("  " + kind + " " + Format(rect) + (text != null ? " \"" + text + "\"" : ""));
+			}
 		}
 
 		// The last shown preset with a visible item of that id wins (dialogs come after the screen
-		// below them); a button's rect includes its border.
+		// below them); a button's rect includes its border. An OnGUI control with that text, drawn
+		// over everything, wins over them.
 		partial void FindItem(string itemId, ref Rect rect, ref string error)
 		{
 			error = "No visible item '" + itemId + "'";
@@ -56,6 +67,14 @@ namespace PlayerHost
 						rect = button != null ? button.ButtonRect : item.ScreenRect;
 						error = null;
 					}
+				}
+			}
+			foreach ((string kind, Rect controlRect, string text) in Engine.GUIControls)
+			{
+				if (text == itemId)
+				{
+					rect = controlRect;
+					error = null;
 				}
 			}
 		}

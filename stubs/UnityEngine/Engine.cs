@@ -1,17 +1,22 @@
 // Stand-in only (no such class in Unity): the control panel through which the player and the tests drive the engine.
 //
-//   Reset(dataPath)                      forgets every object, asset, resource, input, pref and level; time 0;
-//                                        persistentDataPath = dataPath; screen 480 x 320 (Output is kept)
+//   Reset(dataPath)                      forgets every object, asset, resource, input, pref and level; time 0, frame
+//                                        time 0.02 s; persistentDataPath = dataPath; screen 480 x 320 (Output is kept)
 //   Output / Log(line)                   where Debug.Log and the engine's log lines go (default: standard output)
 //   SetLevels(buildOrder, build)         the level names in build order (Application.loadedLevel is the index)
 //                                        and the callback that builds a level by name
 //   LoadLevel(name)                      loads a level at once (the first level); Application.LoadLevel waits
 //                                        for the end of the frame
 //   RunFrames(count) / RunSeconds(s)     runs the game; stops early once Application.Quit was called
+//   FrameTime                            the game time of each frame (default 0.02 s): Time.deltaTime and
+//                                        Time.fixedDeltaTime (one fixed step per frame); set it to run slower
+//                                        or faster frames, exactly repeated
 //   QueueTouch(position, seconds)        a touch at Unity screen coordinates (origin bottom-left): Began, then
 //                                        Stationary until `seconds` have passed, then Ended (0 = a tap:
 //                                        Began, Ended on the next frame); queued input runs one after another
 //   QueueKey(key)                        a key down for one frame, in the same queue
+//   GUIControls                          the controls that GUI drew in the last OnGUI pass: kind (Button, Toggle,
+//                                        VerticalSlider, Label), rect in GUI coordinates, text (null for a slider)
 //   Acceleration, SetAxis, SetButton     input values that hold until changed
 //   ScreenWidth / ScreenHeight           Screen.width / height
 //   RegisterResource(path, asset|build)  what Resources.Load(path) returns (a build callback runs once, lazily)
@@ -38,6 +43,8 @@ public static class Engine {
     public static int ScreenHeight { get; set; } = 320;
     public static bool QuitRequested { get; internal set; }
     public static int Frame => Loop.frame;
+    public static float FrameTime { get => Loop.step; set => Loop.SetStep(value); }
+    public static IReadOnlyList<(string kind, Rect rect, string text)> GUIControls => GUI.drawn;
 
     public static void Log(string line) { Output.WriteLine(line); }
     internal static void LogError(string message) { Log("Error: " + message); }

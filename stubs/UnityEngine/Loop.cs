@@ -1,21 +1,33 @@
-// Stand-in for Unity's player loop: one fixed step of 0.02 s per frame, so runs repeat exactly.
+// Stand-in for Unity's player loop: one fixed step of Engine.FrameTime (0.02 s) per frame, so runs repeat exactly.
 using System.Collections;
 
 namespace UnityEngine {
 
 internal static class Loop {
-    internal const float step = 0.02f;
+    internal static float step;
     internal static int frame;
+    // Game time is counted from the frame at which the step last changed.
+    static int stepFrame;
+    static double stepTime;
     // The point of the frame being run, so a coroutine resumes only at a later point.
     internal static int phase;
     internal static int Tick => frame * 16 + phase;
-    internal static double time => frame * (double)step;
+    internal static double time => stepTime + (frame - stepFrame) * (double)step;
     internal static string pendingLevel;
 
     internal static void Reset() {
-        frame = 0;
+        frame = stepFrame = 0;
+        stepTime = 0;
+        step = 0.02f;
         phase = 0;
+        GUI.drawn.Clear();
         pendingLevel = null;
+    }
+
+    internal static void SetStep(float seconds) {
+        stepTime = time;
+        stepFrame = frame;
+        step = seconds;
     }
 
     internal static void RunFrame() {
@@ -27,7 +39,7 @@ internal static class Loop {
         phase = 4; StartPending(); Each("Update");
         phase = 5; Coroutines.Resume(Wait.NextFrame);
         phase = 6; Each("LateUpdate");
-        phase = 7; Each("OnGUI");
+        phase = 7; GUI.drawn.Clear(); Each("OnGUI");
         phase = 8; Coroutines.Resume(Wait.EndOfFrame);
         phase = 9; Scene.DestroyPending();
         phase = 10;

@@ -169,12 +169,32 @@ public sealed class GUIStyle {
     public Font font { get; set; }
 }
 
-// Nothing is drawn: a button is never pressed, toggles and sliders keep their value.
+// Nothing is drawn: each control is kept for Engine.GUIControls and answers this frame's touch (touches do not
+// move here, so one that ends inside a control began there). A button is clicked, and a toggle flips, when the
+// touch ends inside it, as Unity's click on mouse up; a vertical slider takes the value at the touch's height
+// (top to bottom) while the touch is inside it.
 public class GUI {
-    public static void Label(Rect position, string text) { }
-    public static bool Button(Rect position, string text) => false;
-    public static bool Toggle(Rect position, bool value, string text) => value;
-    public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue) => value;
+    internal static readonly List<(string kind, Rect rect, string text)> drawn = new List<(string, Rect, string)>();
+
+    // This frame's touch, in GUI coordinates (origin top-left), if it is inside rect.
+    static bool Touched(Rect rect, out Touch touch, out float y) {
+        touch = Input.touchCount > 0 ? Input.GetTouch(0) : default;
+        y = Screen.height - touch.position.y;
+        return Input.touchCount > 0 && rect.Contains(new Vector2(touch.position.x, y));
+    }
+
+    static bool Clicked(string kind, Rect rect, string text) {
+        drawn.Add((kind, rect, text));
+        return Touched(rect, out Touch touch, out _) && touch.phase == TouchPhase.Ended;
+    }
+
+    public static void Label(Rect position, string text) { drawn.Add(("Label", position, text)); }
+    public static bool Button(Rect position, string text) => Clicked("Button", position, text);
+    public static bool Toggle(Rect position, bool value, string text) => Clicked("Toggle", position, text) != value;
+    public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue) {
+        drawn.Add(("VerticalSlider", position, null));
+        return Touched(position, out _, out float y) ? topValue + (bottomValue - topValue) * (y - position.y) / position.height : value;
+    }
 }
 
 
