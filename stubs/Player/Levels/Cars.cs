@@ -198,6 +198,33 @@ namespace PlayerHost
 		}
 
 		/// <summary>
+		/// GameData.bombPrefab: the NoDeath bomb on the car's child Bomb, a trigger that any
+		/// trigger of the level without an allowed tag sets off.
+		/// </summary>
+		public static Bomb BombPrefab()
+		{
+			return Engine.Prefab("Bomb", prefab =>
+			{
+				Collider trigger = prefab.AddComponent<Collider>();
+				trigger.isTrigger = true;
+				trigger.size = new Vector3(0.5f, 0.5f, 0.5f);
+				prefab.AddComponent<Bomb>().particles = new ParticleSystem[] { Particles("BombExplosion") };
+			}).GetComponent<Bomb>();
+		}
+
+		/// <summary>
+		/// GameData.blobShadowPrefab: the projector that follows each car CarSetup builds.
+		/// </summary>
+		public static BlobShadow BlobShadowPrefab()
+		{
+			return Engine.Prefab("BlobShadow", prefab =>
+			{
+				prefab.AddComponent<Projector>();
+				prefab.AddComponent<BlobShadow>();
+			}).GetComponent<BlobShadow>();
+		}
+
+		/// <summary>
 		/// The main menu's trucks: MenuTrucks on the trigger at the end of their road, which parks
 		/// each truck that reaches it back at the spawn point.
 		/// </summary>

@@ -46,8 +46,8 @@
 //     translate: text_go
 //     }
 //
-// The car prefabs under Resources/Cars and GameData.carComponents are in Cars.cs. Left for the gameplay levels:
-// GameData.bombPrefab and blobShadowPrefab (prefabs), and a CameraIntro path "intro" in level_farm (its job's cameraPathID).
+// The car prefabs under Resources/Cars, GameData.carComponents, bombPrefab and blobShadowPrefab are in Cars.cs; the
+// gameplay levels (one setup for every job's level, with the CameraIntro path "intro") in Gameplay.cs.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -212,6 +212,8 @@ namespace PlayerHost
 				Car(9, LockID.Car9, 5, 4, 4, 3000, 1200, 4)
 			};
 			data.carComponents = Cars.Components();
+			data.bombPrefab = Cars.BombPrefab();
+			data.blobShadowPrefab = Cars.BlobShadowPrefab();
 
 			List<IAPData> purchases = new List<IAPData>();
 			int[] screws = { 100, 250, 600, 1500 };
