@@ -18,7 +18,8 @@ public static class Application {
     static string dataPath;
 
     internal static void Reset(string path) {
-        dataPath = path;
+        // The device always has this folder.
+        dataPath = Directory.CreateDirectory(path).FullName;
         levelName = "";
         levelIndex = -1;
         targetFrameRate = 0;
