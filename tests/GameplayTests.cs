@@ -305,6 +305,12 @@ public class GameplayTests
 			Assert.Equal(DriveMode.BACK, car.driveMode);
 			s.Run("wait 1");
 			Assert.Equal(DriveMode.STOP, car.driveMode);
+			// The turn buttons spin the body about x: right forward, left back.
+			s.Run("hold ui_bt_turnRight 0.5", "wait 0.6");
+			float right = car.rigidbody.angularVelocity.x;
+			Assert.True(right > 0f);
+			s.Run("hold ui_bt_turnLeft 0.5", "wait 0.6");
+			Assert.True(car.rigidbody.angularVelocity.x < right);
 			Assert.Contains("preset gameplay_buttons1", hud);
 			Assert.EndsWith("button", Item(hud, "ui_bt_turbo"));
 
@@ -315,6 +321,9 @@ public class GameplayTests
 			Assert.Contains("preset gameplay_tilt", tilt);
 			Assert.Contains("ui_bt_turnLeft (0, 320, 0, 0) button", tilt);
 			Assert.Equal(DriveMode.FORWARD, GameManager.Car.driveMode);
+			float before = GameManager.Car.rigidbody.angularVelocity.x;
+			s.Run("tilt 0 0.5 0", "wait 0.5", "tilt 0 0 0");
+			Assert.True(GameManager.Car.rigidbody.angularVelocity.x > before);
 		}
 	}
 }
