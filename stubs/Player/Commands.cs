@@ -152,6 +152,9 @@ namespace PlayerHost
 			case "press":
 				Press(args[1], 0f);
 				break;
+			case "drag":
+				Engine.QueueDrag(new[] { ScreenPoint(args[1], args[2]) }, new[] { ScreenPoint(args[3], args[4]) }, Number(args[5]));
+				break;
 			case "key":
 				Key(args[1]);
 				break;
@@ -189,7 +192,7 @@ namespace PlayerHost
 
 		void Usage(string command)
 		{
-			output.WriteLine("Usage: wait <seconds> | tap <x> <y> | hold <x> <y> <seconds> | press <item id> | hold <item id> <seconds> | key escape|q|d | tilt <x> <y> <z> | fps <frames a second> | show | move <object> <target object> | prefs | quit (" + command + ")");
+			output.WriteLine("Usage: wait <seconds> | tap <x> <y> | hold <x> <y> <seconds> | press <item id> | hold <item id> <seconds> | drag <x1> <y1> <x2> <y2> <seconds> | key escape|q|d | tilt <x> <y> <z> | fps <frames a second> | show | move <object> <target object> | prefs | quit (" + command + ")");
 		}
 
 		static float Number(string text)
@@ -201,6 +204,11 @@ namespace PlayerHost
 		void Touch(float x, float y, float seconds)
 		{
 			Engine.QueueTouch(new Vector2(x, UnityEngine.Screen.height - y), seconds);
+		}
+
+		static Vector2 ScreenPoint(string x, string y)
+		{
+			return new Vector2(Number(x), UnityEngine.Screen.height - Number(y));
 		}
 
 		void Press(string itemId, float seconds)

@@ -14,6 +14,8 @@
 //   QueueTouch(position, seconds)        a touch at Unity screen coordinates (origin bottom-left): Began, then
 //                                        Stationary until `seconds` have passed, then Ended (0 = a tap:
 //                                        Began, Ended on the next frame); queued input runs one after another
+//   QueueDrag(from[], to[], seconds)     one finger a pair, all at once: Began at from, Moved frames on the way,
+//                                        Ended at to after `seconds` (a drag, or a pinch with two fingers)
 //   QueueKey(key)                        a key down for one frame, in the same queue
 //   GUIControls                          the controls that GUI drew in the last OnGUI pass: kind (Button, Toggle,
 //                                        VerticalSlider, Label), rect in GUI coordinates, text (null for a slider)
@@ -95,7 +97,8 @@ public static class Engine {
 
     public static void RunSeconds(float seconds) { RunFrames((int)Math.Round(seconds / Loop.step)); }
 
-    public static void QueueTouch(Vector2 position, float seconds) { Input.Queue(position, seconds); }
+    public static void QueueTouch(Vector2 position, float seconds) { Input.Queue(new[] { position }, new[] { position }, seconds); }
+    public static void QueueDrag(Vector2[] from, Vector2[] to, float seconds) { Input.Queue(from, to, seconds); }
     public static void QueueKey(KeyCode key) { Input.Queue(key); }
     public static Vector3 Acceleration { get => Input.acceleration; set => Input.accelerationValue = value; }
     public static void SetAxis(string axisName, float value) { Input.axes[axisName] = value; }

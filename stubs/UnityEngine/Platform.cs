@@ -66,11 +66,12 @@ public static class Time {
 public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
 
 public struct Touch {
-    internal Vector2 pos;
+    internal Vector2 pos, delta;
     internal TouchPhase touchPhase;
-    public int fingerId => 0;
+    internal int finger;
+    public int fingerId => finger;
     public Vector2 position => pos;
-    public Vector2 deltaPosition => Vector2.zero;
+    public Vector2 deltaPosition => delta;
     public TouchPhase phase => touchPhase;
 }
 
@@ -78,8 +79,8 @@ public struct Touch {
 public static class Input {
     sealed class Gesture {
         public KeyCode? key;
-        public Vector2 position;
-        public int stationaryFrames, frame;
+        public Vector2[] from, to;
+        public int middleFrames, frame;
     }
     static readonly Queue<Gesture> queue = new Queue<Gesture>();
     static Gesture current;
@@ -99,12 +100,13 @@ public static class Input {
         buttons.Clear();
     }
 
-    internal static void Queue(Vector2 position, float seconds) {
-        queue.Enqueue(new Gesture { position = position, stationaryFrames = Math.Max(0, (int)Math.Round(seconds / Loop.step) - 1) });
+    internal static void Queue(Vector2[] from, Vector2[] to, float seconds) {
+        queue.Enqueue(new Gesture { from = from, to = to, middleFrames = Math.Max(0, (int)Math.Round(seconds / Loop.step) - 1) });
     }
     internal static void Queue(KeyCode key) { queue.Enqueue(new Gesture { key = key }); }
 
-    // One queued gesture at a time: a key is down for one frame; a touch is Began, Stationary frames, Ended.
+    // One queued gesture at a time: a key is down for one frame; each finger of a touch is Began at its start, then
+    // Stationary frames, or Moved frames on the way to its end, then Ended there.
     internal static void BeginFrame() {
         frameTouches = new Touch[0];
         keysDown.Clear();
@@ -115,9 +117,16 @@ public static class Input {
             current = null;
             return;
         }
-        TouchPhase phase = current.frame == 0 ? TouchPhase.Began : current.frame <= current.stationaryFrames ? TouchPhase.Stationary : TouchPhase.Ended;
-        frameTouches = new[] { new Touch { pos = current.position, touchPhase = phase } };
-        current.frame++;
+        Gesture g = current;
+        TouchPhase phase = g.frame == 0 ? TouchPhase.Began : g.frame <= g.middleFrames ? TouchPhase.Stationary : TouchPhase.Ended;
+        frameTouches = new Touch[g.from.Length];
+        for (int i = 0; i < g.from.Length; i++) {
+            Vector2 at = Vector2.Lerp(g.from[i], g.to[i], g.frame / (float)(g.middleFrames + 1));
+            Vector2 before = g.frame == 0 ? at : Vector2.Lerp(g.from[i], g.to[i], (g.frame - 1) / (float)(g.middleFrames + 1));
+            TouchPhase fingerPhase = phase == TouchPhase.Stationary && at != before ? TouchPhase.Moved : phase;
+            frameTouches[i] = new Touch { pos = at, delta = at - before, touchPhase = fingerPhase, finger = i };
+        }
+        g.frame++;
         if (phase == TouchPhase.Ended) current = null;
     }
 
