@@ -128,6 +128,8 @@ internal static class Scene {
     internal static void DestroyNow(Object obj) {
         if (!obj) return;
         if (obj is GameObject go) {
+            // Every script of the object hears OnDisable and OnDestroy while all its components are still there.
+            foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour mb) Farewell(mb);
             foreach (Component c in go.components.ToArray()) if (!(c is Transform)) DestroyComponent(c);
             foreach (Transform child in go.transform) DestroyNow(child.gameObject);
             go.transform.parent?.children.Remove(go.transform);
@@ -143,15 +145,20 @@ internal static class Scene {
         }
     }
 
-    static void DestroyComponent(Component c) {
-        if (c is MonoBehaviour mb) {
-            Coroutines.Stop(mb, null);
-            if (mb.onEnableSent) {
-                mb.onEnableSent = false;
-                Messages.Send(mb, "OnDisable");
-            }
-            if (mb.awoken) Messages.Send(mb, "OnDestroy");
+    static void Farewell(MonoBehaviour mb) {
+        Coroutines.Stop(mb, null);
+        if (mb.onEnableSent) {
+            mb.onEnableSent = false;
+            Messages.Send(mb, "OnDisable");
         }
+        if (mb.awoken) {
+            mb.awoken = false;
+            Messages.Send(mb, "OnDestroy");
+        }
+    }
+
+    static void DestroyComponent(Component c) {
+        if (c is MonoBehaviour mb) Farewell(mb);
         c.owner.components.Remove(c);
         objects.Remove(c);
         c.destroyed = true;
