@@ -59,7 +59,8 @@ internal static class Loop {
             again = false;
             foreach (MonoBehaviour mb in Scene.pendingStart.ToArray()) {
                 if (!mb) { Scene.pendingStart.RemoveAll(x => ReferenceEquals(x, mb)); continue; }
-                if (!mb.enabled || !mb.gameObject.active) continue;
+                // A script destroyed before its first frame never starts.
+                if (!mb.enabled || !mb.gameObject.active || Scene.Doomed(mb)) continue;
                 Scene.pendingStart.Remove(mb);
                 mb.started = true;
                 again = true;

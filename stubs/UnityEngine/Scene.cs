@@ -117,6 +117,12 @@ internal static class Scene {
         if (obj && !pendingDestroy.Contains(obj)) pendingDestroy.Add(obj);
     }
 
+    internal static bool Doomed(Component c) {
+        if (pendingDestroy.Contains(c)) return true;
+        for (Transform t = c.transform; t != null; t = t.parent) if (pendingDestroy.Contains(t.gameObject)) return true;
+        return false;
+    }
+
     internal static void DestroyPending() {
         while (pendingDestroy.Count > 0) {
             Object[] list = pendingDestroy.ToArray();
