@@ -1,0 +1,28 @@
+// Stand-in for the parts of the gameplay scenes that issue 8 needs beyond Gameplay.cs: the tutorial level's TutorialTrigger.
+//
+// level_TUTORIAL_1 has, besides the steering tutorial at go, a TutorialTrigger at (0, 0, 45), between the
+// collectables and the PowerUpChest: "move Car_01(Clone) TutorialTrigger" shows the spring's tutorial
+// (tutorial_jump) once. Tagged ignorebomb, as a marker that the bomb of a NoDeath job leaves alone.
+// The ghost, race ghost and autopilot recordings are not part of the level: Recorder keeps them in the data
+// folder (Application.persistentDataPath), one file per level and GhostType.
+using UnityEngine;
+
+namespace PlayerHost
+{
+	static class RunLevel
+	{
+		public static void Build(string levelName)
+		{
+			if (levelName == "level_TUTORIAL_1")
+			{
+				GameObject trigger = new GameObject("TutorialTrigger");
+				trigger.tag = "ignorebomb";
+				trigger.transform.position = new Vector3(0f, 0f, 45f);
+				Collider collider = trigger.AddComponent<Collider>();
+				collider.isTrigger = true;
+				collider.size = new Vector3(2f, 2f, 1f);
+				trigger.AddComponent<TutorialTrigger>().tutorialType = GUITutorialType.PowerUpJump;
+			}
+		}
+	}
+}
