@@ -2,7 +2,9 @@
 //
 // level_TUTORIAL_1 has, besides the steering tutorial at go, a TutorialTrigger at (0, 0, 45), between the
 // collectables and the PowerUpChest: "move Car_01(Clone) TutorialTrigger" shows the spring's tutorial
-// (tutorial_jump) once. Tagged ignorebomb, as a marker that the bomb of a NoDeath job leaves alone.
+// (tutorial_jump) once. Its box is 1 deep along z, so only the car's body meets it, not the wheels 1.5
+// ahead and behind: a car put there enters it once. Tagged ignorebomb, as a marker that the bomb of a
+// NoDeath job leaves alone.
 // The ghost, race ghost and autopilot recordings are not part of the level: Recorder keeps them in the data
 // folder (Application.persistentDataPath), one file per level and GhostType.
 using UnityEngine;
