@@ -117,6 +117,7 @@ namespace PlayerHost
 				Waypoint("IntroStart", new Vector3(15f, 4f, 0f), "StartCheckpoint", 2f)
 			};
 			new GameObject("CameraIntro").AddComponent<CameraIntro>().paths = new CameraPath[] { intro };
+			LevelElements.Build();
 		}
 
 		static GameplayPreset Hud(ControlType controlType, string presetName)
