@@ -118,6 +118,7 @@ namespace PlayerHost
 			};
 			new GameObject("CameraIntro").AddComponent<CameraIntro>().paths = new CameraPath[] { intro };
 			RunLevel.Build(levelName);
+			LevelElements.Build();
 		}
 
 		static GameplayPreset Hud(ControlType controlType, string presetName)
