@@ -1,6 +1,7 @@
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 /// <summary>
 /// The level elements of the gameplay level (stubs/Player/Levels/Elements.cs), one test per group,
@@ -28,11 +29,6 @@ public class ElementsTests
 	static Transform Find(string name)
 	{
 		return GameObject.Find(name).transform;
-	}
-
-	static int Count(string output, string line)
-	{
-		return Regex.Matches(output, Regex.Escape(line)).Count;
 	}
 
 	[Fact]

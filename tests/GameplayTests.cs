@@ -2,6 +2,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 /// <summary>
 /// Issue 7: playing a job on the gameplay level (the intro and count, pickups, checkpoints and
@@ -47,19 +48,6 @@ public class GameplayTests
 		Session s = StartJob(1);
 		s.Run("wait 1", "tap 240 160", "wait 4.5");
 		return s;
-	}
-
-	// The last line that show printed for the item with this id.
-	static string Item(string output, string id)
-	{
-		MatchCollection lines = Regex.Matches(output, "^ +" + id + " .*$", RegexOptions.Multiline);
-		return lines.Count > 0 ? lines[lines.Count - 1].Value : "";
-	}
-
-	// A load request: the level loads, or the engine logs it as not built yet.
-	static void AssertRequested(string output, string level)
-	{
-		Assert.Matches("LoadLevel: " + level + " |Level '" + level + "'", output);
 	}
 
 	static object GUIStatsField(string name)
@@ -149,7 +137,7 @@ public class GameplayTests
 			Assert.Equal(3, ((Job)GUIStatsField("currentJob")).GetStarsCount(stats.CurrentGameplayTime));
 			Assert.Equal("menu_select_level", GUIStatsField("nextLevelName"));
 			Assert.Contains("Ghost saved: level_farm_Default.ghost", output);
-			AssertRequested(output, "stats");
+			Assert.Contains("LoadLevel: stats", output);
 		}
 	}
 

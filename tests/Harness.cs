@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using PlayerHost;
 using Xunit;
 
@@ -38,6 +39,20 @@ public sealed class Session : IDisposable
 		{
 			Directory.Delete(DataPath, true);
 		}
+	}
+
+	/// <summary>
+	/// The last line that show printed for the item with this id.
+	/// </summary>
+	public static string Item(string output, string id)
+	{
+		MatchCollection lines = Regex.Matches(output, "^ +" + Regex.Escape(id) + " .*$", RegexOptions.Multiline);
+		return lines.Count > 0 ? lines[lines.Count - 1].Value : "";
+	}
+
+	public static int Count(string output, string part)
+	{
+		return Regex.Matches(output, Regex.Escape(part)).Count;
 	}
 
 	/// <summary>

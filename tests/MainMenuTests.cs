@@ -3,15 +3,11 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 public class MainMenuTests
 {
 	const string Analytics = "WWW: http://stats.example:54565 data={";
-
-	static int Count(string text, string part)
-	{
-		return Regex.Matches(text, Regex.Escape(part)).Count;
-	}
 
 	[Fact]
 	public void SplashShowsEachImageATapCutsTheWaitThenTheMainMenu()

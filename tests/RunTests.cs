@@ -14,13 +14,11 @@ public class RunTests
 	const int NoDeath = 4;
 
 	/// <summary>
-	/// The level with that job as the profile's current one, as the job list starts it, in a data
-	/// folder that exists (a device's always does; the Recorder writes into it).
+	/// The level with that job as the profile's current one, as the job list starts it.
 	/// </summary>
 	static Session Play(string level, int job)
 	{
 		Session s = new Session(level);
-		Directory.CreateDirectory(s.DataPath);
 		PlayerProfile.Current.Jobs.CurrentJobIndex = job;
 		GameManager.Gameplay.currentJob = PlayerProfile.Current.Jobs.CurrentJob;
 		return s;

@@ -2,6 +2,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 /// <summary>
 /// Issue 5: the level menu_select_level (packs, jobs, starting a job, the garage button, the
@@ -10,19 +11,6 @@ using Xunit;
 public class SelectJobTests
 {
 	const string Level = "menu_select_level";
-
-	// The last line that show printed for the item with this id.
-	static string Item(string output, string id)
-	{
-		MatchCollection lines = Regex.Matches(output, "^ +" + id + " .*$", RegexOptions.Multiline);
-		return lines.Count > 0 ? lines[lines.Count - 1].Value : "";
-	}
-
-	// A load request: the level loads, or the engine logs it as not built yet.
-	static void AssertRequested(string output, string level)
-	{
-		Assert.Matches("LoadLevel: " + level + " |Level '" + level + "'", output);
-	}
 
 	static Job[] FirstPack
 	{
@@ -83,7 +71,7 @@ public class SelectJobTests
 			Assert.EndsWith("\"00:30\"", Item(first, "mm_stage_getStarInfo2"));
 
 			Assert.Contains("preset main_menu_pack", back);
-			AssertRequested(menu, "main_menu");
+			Assert.Contains("LoadLevel: main_menu", menu);
 		}
 	}
 
@@ -121,7 +109,7 @@ public class SelectJobTests
 			Assert.EndsWith("\"Nitro\"", Item(note, "info_title1"));
 			Assert.Equal(second.index, PlayerPrefs.GetInt("DP_1_CurrentJob"));
 			Assert.Contains("LoadLevel: loading_screen", note);
-			AssertRequested(note, second.levelName);
+			Assert.Contains("LoadLevel: " + second.levelName, note);
 
 			// Back in the menu: Yes goes to the garage's upgrades.
 			Application.LoadLevel(Level);
@@ -134,7 +122,7 @@ public class SelectJobTests
 			Application.LoadLevel(Level);
 			string no = s.Run("wait 2", "press mm_stage_play", "wait 1", "press dialog_no", "wait 2");
 			Assert.Contains("LoadLevel: loading_screen", no);
-			AssertRequested(no, second.levelName);
+			Assert.Contains("LoadLevel: " + second.levelName, no);
 		}
 	}
 
@@ -143,13 +131,13 @@ public class SelectJobTests
 	{
 		using (Session s = new Session(Level))
 		{
-			string output = s.Run("wait 2", "press m_pack_icon_010", "wait 1", "press mm_stage_stage_bg2", "wait 1", "press mm_stage_garage", "wait 2");
+			string garage = s.Run("wait 2", "press m_pack_icon_010", "wait 1", "press mm_stage_stage_bg2", "wait 1", "press mm_stage_garage", "wait 3", "show");
+			Assert.Contains("LoadLevel: menu_garaz", garage);
+			Assert.Contains("preset select_car", garage);
 
-			Assert.Equal(0, GUISelectJob.selectedJobsPackIndex);
-			Assert.Equal(2, GUISelectJob.selectedJobIndex);
-			Assert.Equal("select_car", typeof(GUIShop).GetField("initPreset", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
-			Assert.Equal(Level, typeof(GUIShop).GetField("nextLevelName", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
-			AssertRequested(output, "menu_garaz");
+			string back = s.Run("press toolbar_back", "wait 3", "show");
+			Assert.Contains("LoadLevel: menu_select_level", back);
+			Assert.EndsWith("\"Hills\"", Item(back, "mm_stage_StageName"));
 		}
 	}
 
@@ -196,7 +184,7 @@ public class SelectJobTests
 			// Escape closes only the store.
 			Assert.DoesNotContain("preset iap", escape);
 			Assert.Contains("preset main_menu_pack", escape);
-			Assert.DoesNotMatch("LoadLevel: main_menu |Level 'main_menu'", escape);
+			Assert.DoesNotContain("LoadLevel: main_menu", escape);
 		}
 	}
 

@@ -138,7 +138,7 @@ public class StatsTests
 				}
 				// Known to the build or not, the level is asked for; the replay goes through the
 				// loading screen, which is handed the job's level.
-				Assert.Matches("Application.LoadLevel: " + way[1] + " |Level '" + way[1] + "'", s.Run("wait 1"));
+				Assert.Contains("Application.LoadLevel: " + way[1], s.Run("wait 1"));
 				if (way[0] == "stats_bt_replay")
 				{
 					Assert.Equal("level_quarry", LoadingScreen.nextLevelName);

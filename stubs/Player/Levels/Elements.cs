@@ -113,9 +113,8 @@ namespace PlayerHost
 			{
 				Engine.Prefab("JoinSparks", prefab =>
 				{
-					// DestroyAfterSecond first: its OnDisable reads the ParticleSystem when the copy is destroyed.
-					prefab.AddComponent<DestroyAfterSecond>();
 					prefab.AddComponent<ParticleSystem>();
+					prefab.AddComponent<DestroyAfterSecond>();
 				}).GetComponent<ParticleSystem>()
 			};
 
