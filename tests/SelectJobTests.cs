@@ -1,5 +1,3 @@
-using System.Reflection;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 using static Session;
