@@ -106,7 +106,7 @@ public static class Input {
     internal static void Queue(KeyCode key) { queue.Enqueue(new Gesture { key = key }); }
 
     // One queued gesture at a time: a key is down for one frame; each finger of a touch is Began at its start, then
-    // Stationary frames, or Moved frames on the way to its end, then Ended there.
+    // Stationary frames, or Moved frames that reach its end, then Ended there.
     internal static void BeginFrame() {
         frameTouches = new Touch[0];
         keysDown.Clear();
@@ -121,8 +121,8 @@ public static class Input {
         TouchPhase phase = g.frame == 0 ? TouchPhase.Began : g.frame <= g.middleFrames ? TouchPhase.Stationary : TouchPhase.Ended;
         frameTouches = new Touch[g.from.Length];
         for (int i = 0; i < g.from.Length; i++) {
-            Vector2 at = Vector2.Lerp(g.from[i], g.to[i], g.frame / (float)(g.middleFrames + 1));
-            Vector2 before = g.frame == 0 ? at : Vector2.Lerp(g.from[i], g.to[i], (g.frame - 1) / (float)(g.middleFrames + 1));
+            Vector2 at = Vector2.Lerp(g.from[i], g.to[i], g.frame / (float)Math.Max(1, g.middleFrames));
+            Vector2 before = g.frame == 0 ? at : Vector2.Lerp(g.from[i], g.to[i], (g.frame - 1) / (float)Math.Max(1, g.middleFrames));
             TouchPhase fingerPhase = phase == TouchPhase.Stationary && at != before ? TouchPhase.Moved : phase;
             frameTouches[i] = new Touch { pos = at, delta = at - before, touchPhase = fingerPhase, finger = i };
         }
