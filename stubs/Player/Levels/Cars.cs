@@ -64,8 +64,8 @@ namespace PlayerHost
 			GameObject ghost = new GameObject("Ghost");
 			ghost.AddComponent<MeshRenderer>();
 			Body(ghost);
-			Child(ghost, "wheel_front", new Vector3(0f, -1f, 1.5f)).AddComponent<MeshRenderer>();
-			Child(ghost, "wheel_back", new Vector3(0f, -1f, -1.5f)).AddComponent<MeshRenderer>();
+			Game.Child(ghost, "wheel_front", new Vector3(0f, -1f, 1.5f)).AddComponent<MeshRenderer>();
+			Game.Child(ghost, "wheel_back", new Vector3(0f, -1f, -1.5f)).AddComponent<MeshRenderer>();
 			return ghost;
 		}
 
@@ -83,23 +83,23 @@ namespace PlayerHost
 			car.AddComponent<Control>();
 			car.AddComponent<TricksDetector>();
 
-			EngineRun engine = Child(car, "EngineSound", Vector3.zero).AddComponent<EngineRun>();
-			engine.smash = Particles("Smash");
-			engine.run.clip = Clip("engine_run");
-			engine.start.clip = Clip("engine_start");
-			engine.suspension.clip = Clip("engine_suspension");
+			EngineRun engine = Game.Child(car, "EngineSound", Vector3.zero).AddComponent<EngineRun>();
+			engine.smash = Game.Particles("Smash");
+			engine.run.clip = Game.Clip("engine_run");
+			engine.start.clip = Game.Clip("engine_start");
+			engine.suspension.clip = Game.Clip("engine_suspension");
 
-			GameObject exhaust = Child(car, "Smoking", new Vector3(0f, 0.5f, -2f));
+			GameObject exhaust = Game.Child(car, "Smoking", new Vector3(0f, 0.5f, -2f));
 			Smoking smoking = exhaust.AddComponent<Smoking>();
-			smoking.ps = Particles("Smoke");
-			smoking.acc = Particles("SmokeAcceleration");
-			smoking.super = Particles("SmokeTurbo");
+			smoking.ps = Game.Particles("Smoke");
+			smoking.acc = Game.Particles("SmokeAcceleration");
+			smoking.super = Game.Particles("SmokeTurbo");
 			smoking.accSpawn = exhaust.transform;
 
 			// On only while nitro burns (ZombieOne.TrailSwitch).
-			Child(car, "Trail", new Vector3(0f, 0f, -2f)).AddComponent<TrailRenderer>().enabled = false;
+			Game.Child(car, "Trail", new Vector3(0f, 0f, -2f)).AddComponent<TrailRenderer>().enabled = false;
 			// Where a NoDeath job puts GameData.bombPrefab.
-			Child(car, "Bomb", new Vector3(0f, 1.5f, 0f));
+			Game.Child(car, "Bomb", new Vector3(0f, 1.5f, 0f));
 			return car;
 		}
 
@@ -130,26 +130,6 @@ namespace PlayerHost
 			return material;
 		}
 
-		static GameObject Child(GameObject parent, string name, Vector3 localPosition)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			child.transform.localPosition = localPosition;
-			return child;
-		}
-
-		static ParticleSystem Particles(string name)
-		{
-			return Engine.Prefab(name, prefab => prefab.AddComponent<ParticleSystem>()).GetComponent<ParticleSystem>();
-		}
-
-		static AudioClip Clip(string name)
-		{
-			AudioClip clip = new AudioClip();
-			clip.name = name;
-			return clip;
-		}
-
 		/// <summary>
 		/// GameData.carComponents: the surface and re-birth particles, and the power-up props that
 		/// ZombieOne.CreateComponents puts on every car, each hidden until its Open plays its clips.
@@ -157,20 +137,20 @@ namespace PlayerHost
 		public static CarComponents Components()
 		{
 			CarComponents components = new CarComponents();
-			components.grass = Particles("GrassDust");
-			components.sand = Particles("SandDust");
-			components.crystal = Particles("CrystalDust");
-			components.reBirth1 = Particles("ReBirth1");
-			components.reBirth2 = Particles("ReBirth2");
+			components.grass = Game.Particles("GrassDust");
+			components.sand = Game.Particles("SandDust");
+			components.crystal = Game.Particles("CrystalDust");
+			components.reBirth1 = Game.Particles("ReBirth1");
+			components.reBirth2 = Game.Particles("ReBirth2");
 			components.wings = Engine.Prefab("Wings", prefab =>
 			{
 				Wings wings = Prop(prefab, "Birth", "idle", "Death").AddComponent<Wings>();
-				wings.ps = Particles("WingsParticles");
-				wings.sound.clip = Clip("powerup_wings");
+				wings.ps = Game.Particles("WingsParticles");
+				wings.sound.clip = Game.Clip("powerup_wings");
 			}).GetComponent<Wings>();
 			components.spring = Engine.Prefab("Spring", prefab =>
 			{
-				Prop(prefab, "Birth").AddComponent<Spring>().sound.clip = Clip("powerup_spring");
+				Prop(prefab, "Birth").AddComponent<Spring>().sound.clip = Game.Clip("powerup_spring");
 			}).GetComponent<Spring>();
 			components.rockets = RocketsProp("Rockets");
 			components.jetPack = RocketsProp("JetPack");
@@ -181,8 +161,8 @@ namespace PlayerHost
 		{
 			return Engine.Prefab(name, prefab =>
 			{
-				Child(prefab, "Flame", Vector3.zero).AddComponent<ParticleSystem>();
-				Prop(prefab, "birth", "idle", "death").AddComponent<Rockets>().sound.clip = Clip("powerup_" + name.ToLowerInvariant());
+				Game.Child(prefab, "Flame", Vector3.zero).AddComponent<ParticleSystem>();
+				Prop(prefab, "birth", "idle", "death").AddComponent<Rockets>().sound.clip = Game.Clip("powerup_" + name.ToLowerInvariant());
 			}).GetComponent<Rockets>();
 		}
 
@@ -208,7 +188,7 @@ namespace PlayerHost
 				Collider trigger = prefab.AddComponent<Collider>();
 				trigger.isTrigger = true;
 				trigger.size = new Vector3(0.5f, 0.5f, 0.5f);
-				prefab.AddComponent<Bomb>().particles = new ParticleSystem[] { Particles("BombExplosion") };
+				prefab.AddComponent<Bomb>().particles = new ParticleSystem[] { Game.Particles("BombExplosion") };
 			}).GetComponent<Bomb>();
 		}
 

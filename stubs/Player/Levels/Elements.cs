@@ -35,22 +35,22 @@ namespace PlayerHost
 			GameObject teleport = Trigger("Teleport", new Vector3(0f, 0f, 160f));
 			Teleport teleporter = teleport.AddComponent<Teleport>();
 			teleporter.target = Marker("TeleportTarget", new Vector3(0f, 0f, 245f)).transform;
-			teleporter.particles = Particles("TeleportFlash");
-			teleporter.sound.clip = Clip("teleport");
+			teleporter.particles = Game.Particles("TeleportFlash");
+			teleporter.sound.clip = Game.Clip("teleport");
 
 			GameObject speed = Trigger("SpeedChange", new Vector3(0f, 0f, 165f));
 			speed.AddComponent<MeshRenderer>();
-			speed.AddComponent<SpeedChange>().sound.clip = Clip("speed_change");
+			speed.AddComponent<SpeedChange>().sound.clip = Game.Clip("speed_change");
 
 			GameObject jumper = Trigger("Jumper", new Vector3(0f, 0f, 170f));
 			jumper.AddComponent<MeshRenderer>();
 			jumper.AddComponent<Rigidbody>().useGravity = false;
-			jumper.AddComponent<Jumper>().sound.clip = Clip("jumper");
+			jumper.AddComponent<Jumper>().sound.clip = Game.Clip("jumper");
 
 			Relocator relocator = Trigger("Relocator", new Vector3(0f, 0f, 175f)).AddComponent<Relocator>();
 			relocator.target = Marker("RelocatorTarget", new Vector3(0f, -5f, 185f)).transform;
 			relocator.time = 1f;
-			relocator.sound.clip = Clip("relocator");
+			relocator.sound.clip = Game.Clip("relocator");
 
 			GameObject lift = Trigger("Winda", new Vector3(0f, 0f, 180f));
 			lift.tag = "ignorebomb";
@@ -59,7 +59,7 @@ namespace PlayerHost
 			Winda winda = lift.AddComponent<Winda>();
 			winda.targetTran = Marker("WindaTop", new Vector3(0f, 4f, 180f)).transform;
 			winda.time = 2;
-			GameObject liftAnimation = Child(lift, "WindaAnimation", Vector3.zero);
+			GameObject liftAnimation = Game.Child(lift, "WindaAnimation", Vector3.zero);
 			AnimationClip liftClip = new AnimationClip();
 			liftClip.name = "lift";
 			liftAnimation.AddComponent<Animation>().clip = liftClip;
@@ -74,14 +74,14 @@ namespace PlayerHost
 			crystal.tag = "pCrystal";
 			Crystal breakable = crystal.AddComponent<Crystal>();
 			breakable.time = 1f;
-			breakable.ps = new ParticleSystem[] { Particles("CrystalShards") };
-			breakable.sound.clip = Clip("crystal");
+			breakable.ps = new ParticleSystem[] { Game.Particles("CrystalShards") };
+			breakable.sound.clip = Game.Clip("crystal");
 
 			GameObject cloud = Trigger("Chmurka", new Vector3(0f, 0f, 195f));
 			cloud.tag = "ignorebomb";
 			cloud.GetComponent<Collider>().size = new Vector3(4f, 14f, 2f);
-			Child(cloud, "ChmurkaTop", new Vector3(0f, 5f, 0f));
-			GameObject cloudPlatform = Child(cloud, "ChmurkaPlatform", new Vector3(0f, 4f, 0f));
+			Game.Child(cloud, "ChmurkaTop", new Vector3(0f, 5f, 0f));
+			GameObject cloudPlatform = Game.Child(cloud, "ChmurkaPlatform", new Vector3(0f, 4f, 0f));
 			cloudPlatform.AddComponent<MeshRenderer>();
 			Collider cloudCollider = cloudPlatform.AddComponent<Collider>();
 			cloudCollider.size = new Vector3(4f, 0.5f, 2f);
@@ -100,13 +100,13 @@ namespace PlayerHost
 			GameObject lever = Trigger("Wajcha", new Vector3(0f, 0f, 212f));
 			lever.AddComponent<MeshRenderer>();
 			Wajcha wajcha = lever.AddComponent<Wajcha>();
-			MeshRenderer leverOn = Child(lever, "WajchaOn", Vector3.zero).AddComponent<MeshRenderer>();
+			MeshRenderer leverOn = Game.Child(lever, "WajchaOn", Vector3.zero).AddComponent<MeshRenderer>();
 			leverOn.enabled = false;
 			wajcha.wajcha2 = leverOn.transform;
 			wajcha.wall = Solid("WajchaWall", new Vector3(0f, 0f, 216f), new Vector3(4f, 4f, 1f)).transform;
-			wajcha.explosion = new ParticleSystem[] { Particles("WallExplosion") };
-			wajcha.switchWajcha = new ParticleSystem[] { Particles("LeverSparks") };
-			wajcha.sound.clip = Clip("wajcha");
+			wajcha.explosion = new ParticleSystem[] { Game.Particles("WallExplosion") };
+			wajcha.switchWajcha = new ParticleSystem[] { Game.Particles("LeverSparks") };
+			wajcha.sound.clip = Game.Clip("wajcha");
 
 			JoinParticles join = Trigger("JoinParticles", new Vector3(0f, 0f, 220f)).AddComponent<JoinParticles>();
 			join.particles = new ParticleSystem[]
@@ -122,9 +122,9 @@ namespace PlayerHost
 			DoAction doAction = action.AddComponent<DoAction>();
 			doAction.playSound = true;
 			doAction.playParticle = true;
-			doAction.particle = new ParticleSystem[] { Child(action, "DoActionParticles", Vector3.zero).AddComponent<ParticleSystem>() };
+			doAction.particle = new ParticleSystem[] { Game.Child(action, "DoActionParticles", Vector3.zero).AddComponent<ParticleSystem>() };
 			doAction.sound = new Sound(AudioGroupID.LevelElement);
-			doAction.sound.clip = Clip("do_action");
+			doAction.sound.clip = Game.Clip("do_action");
 
 			CameraChange cameraChange = Trigger("CameraChange", new Vector3(0f, 0f, 230f)).AddComponent<CameraChange>();
 			cameraChange.cameraMode = CameraMode.Expose;
@@ -150,7 +150,7 @@ namespace PlayerHost
 
 			GameObject cutCamera = Marker("CutCamera", new Vector3(-20f, 5f, 230f));
 			cutCamera.AddComponent<Camera>();
-			GameObject handCamera = Child(cutCamera, "HandCamera", Vector3.zero);
+			GameObject handCamera = Game.Child(cutCamera, "HandCamera", Vector3.zero);
 			handCamera.AddComponent<Camera>();
 			handCamera.AddComponent<ChangeMainCam>();
 			handCamera.AddComponent<CameraHandShake>();
@@ -158,7 +158,7 @@ namespace PlayerHost
 
 			GameObject ambient = Marker("Ambient", new Vector3(-20f, 0f, 240f));
 			AudioSource ambientSource = ambient.AddComponent<AudioSource>();
-			ambientSource.clip = Clip("ambient");
+			ambientSource.clip = Game.Clip("ambient");
 			ambientSource.loop = true;
 			ambient.AddComponent<AmbientSound>();
 
@@ -187,26 +187,6 @@ namespace PlayerHost
 			solid.AddComponent<MeshRenderer>();
 			solid.AddComponent<Collider>().size = size;
 			return solid;
-		}
-
-		static GameObject Child(GameObject parent, string name, Vector3 localPosition)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			child.transform.localPosition = localPosition;
-			return child;
-		}
-
-		static ParticleSystem Particles(string name)
-		{
-			return Engine.Prefab(name, prefab => prefab.AddComponent<ParticleSystem>()).GetComponent<ParticleSystem>();
-		}
-
-		static AudioClip Clip(string name)
-		{
-			AudioClip clip = new AudioClip();
-			clip.name = name;
-			return clip;
 		}
 	}
 }

@@ -146,11 +146,30 @@ namespace PlayerHost
 			return clips;
 		}
 
-		static AudioClip Clip(string name)
+		/// <summary>
+		/// A blank placeholder clip; the log names it when it plays.
+		/// </summary>
+		public static AudioClip Clip(string name)
 		{
 			AudioClip clip = new AudioClip();
 			clip.name = name;
 			return clip;
+		}
+
+		public static GameObject Child(GameObject parent, string name, Vector3 localPosition)
+		{
+			GameObject child = new GameObject(name);
+			child.transform.parent = parent.transform;
+			child.transform.localPosition = localPosition;
+			return child;
+		}
+
+		/// <summary>
+		/// A particle system prefab (blank), built once per start.
+		/// </summary>
+		public static ParticleSystem Particles(string name)
+		{
+			return Engine.Prefab(name, prefab => prefab.AddComponent<ParticleSystem>()).GetComponent<ParticleSystem>();
 		}
 
 		/// <summary>

@@ -76,7 +76,7 @@ namespace PlayerHost
 			GameObject checkpoint = Trigger("Checkpoint", 70f);
 			checkpoint.tag = "checkpoint";
 			checkpoint.AddComponent<CheckpointHandler>();
-			GameObject flag = Child(checkpoint, "Flag");
+			GameObject flag = Game.Child(checkpoint, "Flag", Vector3.zero);
 			AnimationClip wave = new AnimationClip();
 			wave.name = "wave";
 			flag.AddComponent<Animation>().clip = wave;
@@ -93,7 +93,7 @@ namespace PlayerHost
 			{
 				killer.anim.AddClip(new AnimationClip(), clip);
 			}
-			killer.glow = Child(spikes, "Glow").AddComponent<MeshRenderer>();
+			killer.glow = Game.Child(spikes, "Glow", Vector3.zero).AddComponent<MeshRenderer>();
 
 			Trigger("Train", 110f).AddComponent<TrainKiller>();
 
@@ -105,8 +105,8 @@ namespace PlayerHost
 			stop.tag = "ignorebomb";
 			stop.transform.parent = finish.transform;
 			stop.AddComponent<Stop>();
-			stop.AddComponent<FinalShot>().wskazowka = Child(stop, "Target").transform;
-			Child(stop, "Fireworks").AddComponent<ParticleSystem>();
+			stop.AddComponent<FinalShot>().wskazowka = Game.Child(stop, "Target", Vector3.zero).transform;
+			Game.Child(stop, "Fireworks", Vector3.zero).AddComponent<ParticleSystem>();
 
 			// Over the track from the start to the finish, then down to the car.
 			CameraPath intro = new CameraPath();
@@ -145,16 +145,8 @@ namespace PlayerHost
 			GetItem getItem = item.AddComponent<GetItem>();
 			getItem.itemType = type;
 			getItem.collectableType = collectable;
-			getItem.particles = new ParticleSystem[] { Engine.Prefab("PickupSparks", prefab => prefab.AddComponent<ParticleSystem>()).GetComponent<ParticleSystem>() };
+			getItem.particles = new ParticleSystem[] { Game.Particles("PickupSparks") };
 			return item;
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			child.transform.localPosition = Vector3.zero;
-			return child;
 		}
 
 		static CameraWaypoint Waypoint(string name, Vector3 position, string target, float moveTime)

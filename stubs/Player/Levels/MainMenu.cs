@@ -13,8 +13,7 @@ namespace PlayerHost
 
 			GUIMainMenu menu = new GameObject("GUIMainMenu").AddComponent<GUIMainMenu>();
 			menu.presets = new string[] { "main_menu", "mm_info", "options" };
-			menu.soundStart.clip = new AudioClip();
-			menu.soundStart.clip.name = "mm_start";
+			menu.soundStart.clip = Game.Clip("mm_start");
 			GameURL game = new GameURL();
 			game.id = "other_game";
 			game.iPhone = "http://store.example/other-game-iphone";

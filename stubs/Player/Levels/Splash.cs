@@ -24,8 +24,7 @@ namespace PlayerHost
 			}
 			trucks.cars = Particles("Cars", splash);
 			trucks.smoke = Particles("Smoke", splash);
-			trucks.sound.clip = new AudioClip();
-			trucks.sound.clip.name = "splash_cars";
+			trucks.sound.clip = Game.Clip("splash_cars");
 
 			trucks.myCamera = Game.AddCamera().camera;
 		}

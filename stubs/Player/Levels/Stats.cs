@@ -14,27 +14,20 @@ namespace PlayerHost
 			GameObject screen = new GameObject("GUIStats");
 			GUIStats stats = screen.AddComponent<GUIStats>();
 			stats.presets = new string[] { "stats", "stats_menu", "stats_icons" };
-			stats.particlesPrefab = Engine.Prefab("StatsParticles", prefab => prefab.AddComponent<ParticleSystem>()).GetComponent<ParticleSystem>();
+			stats.particlesPrefab = Game.Particles("StatsParticles");
 			for (int i = 0; i < stats.particlesStars.Length; i++)
 			{
 				GameObject star = new GameObject("StarParticles" + (i + 1));
 				star.transform.parent = screen.transform;
 				stats.particlesStars[i] = star.AddComponent<ParticleSystem>();
 			}
-			stats.soundNoStars.clip = Clip("stats_no_stars");
-			stats.soundStar.clip = Clip("stats_star");
-			stats.soundLabel.clip = Clip("stats_label");
-			stats.soundProgress.clip = Clip("stats_progress");
+			stats.soundNoStars.clip = Game.Clip("stats_no_stars");
+			stats.soundStar.clip = Game.Clip("stats_star");
+			stats.soundLabel.clip = Game.Clip("stats_label");
+			stats.soundProgress.clip = Game.Clip("stats_progress");
 
 			// GUIStats.Start sets GameManager.CameraTarget, so it comes before the camera.
 			Game.AddCamera();
-		}
-
-		static AudioClip Clip(string name)
-		{
-			AudioClip clip = new AudioClip();
-			clip.name = name;
-			return clip;
 		}
 	}
 }
