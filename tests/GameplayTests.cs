@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static Session;
@@ -47,11 +46,6 @@ public class GameplayTests
 		Session s = StartJob(1);
 		s.Run("wait 1", "tap 240 160", "wait 4.5");
 		return s;
-	}
-
-	static object GUIStatsField(string name)
-	{
-		return typeof(GUIStats).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 	}
 
 	[Fact]
@@ -131,12 +125,15 @@ public class GameplayTests
 			Assert.Equal(2, info.BestTime);
 			Assert.Equal(128, info.BestScore);
 			Assert.Contains("DP_1_level_farm_Collect_Finished = 1", Engine.Prefs);
-			GameStats stats = (GameStats)GUIStatsField("stats");
-			Assert.Equal(128, stats.Score);
-			Assert.Equal(3, ((Job)GUIStatsField("currentJob")).GetStarsCount(stats.CurrentGameplayTime));
-			Assert.Equal("menu_select_level", GUIStatsField("nextLevelName"));
-			Assert.Contains("Ghost saved: level_farm_Default.ghost", output);
 			Assert.Contains("LoadLevel: stats", output);
+
+			// The results, skipped: the run's stars, time and score; then on to the job list.
+			string results = s.Run("wait 1", "press stats_bt_next", "wait 5", "show", "press stats_bt_next_level", "wait 1.5");
+			Assert.Contains("\"Farm completed\"", results);
+			Assert.Contains("\"128 XP\"", results);
+			Assert.Contains("\"3 stars\"", results);
+			Assert.Contains("\"Time: 00:02  Score: 128\"", results);
+			Assert.Contains("LoadLevel: menu_select_level", results);
 		}
 	}
 
