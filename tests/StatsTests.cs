@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -108,7 +107,6 @@ public class StatsTests
 	[Fact]
 	public void EachWayOnLoadsItsLevelWithWhatItNeedsSet()
 	{
-		FieldInfo shopEntry = typeof(GUIShop).GetField("initPreset", BindingFlags.Static | BindingFlags.NonPublic);
 		string[][] ways =
 		{
 			new[] { "stats_bt_replay", "loading_screen" },
@@ -132,16 +130,16 @@ public class StatsTests
 					Assert.Equal(0, GUISelectJob.selectedJobsPackIndex);
 					Assert.Equal(Quarry + 1, GUISelectJob.selectedJobIndex);
 				}
-				if (way[1] == "menu_garaz")
-				{
-					Assert.Equal(way[0] == "stats_bt_garage" ? "car_design" : "repair_refill", shopEntry.GetValue(null));
-				}
-				// Known to the build or not, the level is asked for; the replay goes through the
-				// loading screen, which is handed the job's level.
-				Assert.Contains("Application.LoadLevel: " + way[1], s.Run("wait 1"));
+				// The replay goes through the loading screen, which is handed the job's level.
+				string loaded = s.Run("wait 1", "wait 2", "show");
+				Assert.Contains("Application.LoadLevel: " + way[1], loaded);
 				if (way[0] == "stats_bt_replay")
 				{
 					Assert.Equal("level_quarry", LoadingScreen.nextLevelName);
+				}
+				if (way[1] == "menu_garaz")
+				{
+					Assert.Contains("preset " + (way[0] == "stats_bt_garage" ? "car_design" : "repair_refill"), loaded);
 				}
 			}
 		}
