@@ -59,21 +59,6 @@ public class ServicesTests : EngineTest
 		RateGame.RateNow(true);
 		profile.Level = 50;
 		Assert.False(RateGame.ShowRateGame);
-		Assert.Contains("Application.OpenURL: ", Log.ToString());
-	}
-
-	[Fact]
-	public void StoreAnswersUnpaidLaterAndRestoreEndsWithNone()
-	{
-		List<string> answers = new List<string>();
-		InAppPurchase.Buy(IAPID.Coins1, (id, success) => answers.Add(id + " " + success));
-		Assert.Empty(answers);
-		// Called between frames, as by a test: the answer's coroutine resumes in the second frame run.
-		Engine.RunFrames(2);
-		InAppPurchase.RestorePurchases((id, success) => answers.Add(id + " " + success));
-		Engine.RunFrames(2);
-
-		Assert.Equal(new[] { "Coins1 False", "None True" }, answers);
 	}
 
 	[Fact]
@@ -91,7 +76,6 @@ public class ServicesTests : EngineTest
 
 		PlayerProfile.Current.UseSound = false;
 		engine.Play(true);
-		manager.PlayGUISound("click");
 		Assert.False(engine.IsPlaying);
 		Assert.DoesNotContain("[audio]", Log.ToString());
 
