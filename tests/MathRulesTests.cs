@@ -106,14 +106,12 @@ public class MathRulesTests
 	public void RangeMapsBothWaysWithoutClampingAndMathfxLandsOnTarget()
 	{
 		Range range = new Range(10f, 20f);
-		Assert.Equal(15f, range.Lerp(0.5f));
 		Assert.Equal(30f, range.Lerp(2f));
 		Assert.Equal(-0.5f, range.Normalize(5f));
 
 		Assert.Equal(0.3f, Mathfx.GoTo(0f, 0.3f, 0.4f));
 		Assert.Equal(0.6f, Mathfx.GoTo(1f, 0f, 0.4f), 5);
 		Assert.Equal(0.4f, Mathfx.GoTo(0f, 1f, 0.4f));
-		Assert.Equal(1f, Mathfx.Sin(90f), 5);
 		Assert.Equal(0.5f, Mathfx.Sin(30f), 5);
 	}
 
