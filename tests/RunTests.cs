@@ -173,7 +173,6 @@ public class RunTests
 			Assert.DoesNotContain("ui_bt_forward (", driven);
 
 			string jumpedIn = s.Run("press autopilot_jumpin", "wait 2.1", "show");
-			System.Console.WriteLine(jumpedIn);
 			Assert.False(GameManager.Gameplay.AutopilotMode);
 			Assert.False(GameManager.Paused);
 			Assert.False(GameManager.Car.rigidbody.isKinematic);
