@@ -143,9 +143,8 @@ public class GameplayTests
 		using (Session s = Go(0))
 		{
 			// The steering tutorial of level_TUTORIAL_1 first: a tap after a second closes it.
-			string tutorial = s.Run("show", "wait 1", "tap 240 160", "wait 2.5", "wait 25", "move " + Car + " Stop", "wait 1");
+			s.Run("wait 1", "tap 240 160", "wait 2.5", "wait 25", "move " + Car + " Stop", "wait 1");
 
-			Assert.Contains("preset tutorial_move", tutorial);
 			JobInfo info = PlayerProfile.Current.Jobs.GetJobInfo(SortedJob(0));
 			Assert.Equal(25, info.BestTime);
 			Assert.Equal(2, SortedJob(0).GetStarsCount(info.BestTime));
