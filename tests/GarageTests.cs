@@ -204,18 +204,7 @@ public class GarageTests
 			Assert.Contains("preset select_car", s.Run("press toolbar_back", "wait 1", "show"));
 			Assert.Contains("menu_select_level", s.Run("press toolbar_back", "wait 2"));
 		}
-		using (Session s = new Session("menu_garaz"))
-		{
-			GUIShop.ShowGarage("stats");
-			Assert.Contains("preset car_design", s.Run("wait 2", "show"));
-		}
-		using (Session s = new Session("menu_garaz"))
-		{
-			GUIShop.ShowMain("menu_select_level");
-			string main = s.Run("wait 2", "show", "press toolbar_back", "wait 2");
-			Assert.Contains("preset select_car", main);
-			Assert.Contains("menu_select_level", main);
-		}
+		// ShowMain and ShowGarage are the garage buttons of the job list and of the results (their tests).
 		string plain = Session.Play("menu_garaz", "wait 2", "press toolbar_back", "wait 2");
 		Assert.Contains("main_menu", plain);
 	}
