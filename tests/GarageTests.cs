@@ -148,15 +148,15 @@ public class GarageTests
 			Profile.Level = 2;
 			s.Run("press cardesign_tab_notactive3", "press cardesign_tab_notactive1", "wait 1");
 			Assert.Contains("cardesign_bt_screw1", Buttons(rows));
-			s.Run(Tap(rows, "cardesign_bt_screw1"), "wait 1");
+			s.Run("press cardesign_bt_screw1", "wait 1");
 			Assert.Equal(0, Profile.Screws);
 
 			s.Run("press cardesign_tab_notactive3", "wait 1");
 			Assert.Equal(new[] { "cardesign_equipped0", "cardesign_bt_coin1", "cardesign_bt_screw1" }, Buttons(rows));
-			s.Run(Tap(rows, "cardesign_bt_coin1"), "wait 1");
+			s.Run("press cardesign_bt_coin1", "wait 1");
 			Assert.Equal(new[] { "cardesign_equipped0", "cardesign_equip1" }, Buttons(rows));
 
-			string equipped = s.Run(Tap(rows, "cardesign_equip1"), "wait 1", "prefs");
+			string equipped = s.Run("press cardesign_equip1", "wait 1", "prefs");
 			Assert.Equal(new[] { "cardesign_equip0", "cardesign_equipped1" }, Buttons(rows));
 			Assert.Contains("DP_1_Car_1_Front = 1", equipped);
 			Assert.Contains("DP_1_Car_1_Material_1 = 1", equipped);
@@ -177,21 +177,6 @@ public class GarageTests
 			}
 		}
 		return shown;
-	}
-
-	// The rows are in the scroll box, which `show` does not list: a tap on the middle of the item.
-	static string Tap(IGUIScrollBox rows, string id)
-	{
-		for (int i = 0; i < rows.ItemsCount; i++)
-		{
-			IGUIItem item = rows.GetItem(i);
-			if (item.ID == id)
-			{
-				Rect rect = item.ScreenRect;
-				return "tap " + (rect.x + rect.width / 2f) + " " + (rect.y + rect.height / 2f);
-			}
-		}
-		return "tap 0 0";
 	}
 
 	[Fact]
