@@ -1,4 +1,4 @@
-// Stand-in for the store plug-in (App Store / Google Play billing): prices from the game data, nothing is ever paid or restored.
+// Stand-in for the store plug-in (App Store / Google Play billing): prices from the game data; every purchase answers unpaid (only a test's own call can change that) and a restore restores nothing.
 using System.Collections;
 using UnityEngine;
 
