@@ -206,7 +206,7 @@ public static class Resources {
         string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
         string name = Path.GetFileName(path);
         foreach (string ext in new[] { ".txt", ".bytes" })
-            if (File.Exists(file + ext)) return new TextAsset(File.ReadAllText(file + ext)) { name = name };
+            if (File.Exists(file + ext)) return new TextAsset(File.ReadAllText(file + ext)) { name = name, data = File.ReadAllBytes(file + ext) };
         if (File.Exists(file + ".png")) {
             byte[] head = new byte[24];
             using (FileStream s = File.OpenRead(file + ".png")) s.ReadExactly(head);
@@ -263,7 +263,9 @@ public class TextAsset : Object {
     readonly string content;
     // Stand-in: the level setups may make one from a string, as later Unity versions can.
     public TextAsset(string text) { content = text; }
+    internal byte[] data;
     public string text => content;
+    public byte[] bytes => data;
 }
 
 public enum EventType { Repaint = 7 }
