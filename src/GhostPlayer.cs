@@ -3,8 +3,9 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Replays a Recorder file (format in Recorder) on a kinematic car: the ghost car, or in autopilot
-/// the player's own car. Between two jumps of the car (REBIRTH, TELEPORT) its samples are
+/// Replays a Recorder recording (format in Recorder) on a kinematic car: the ghost car, or in
+/// autopilot the player's own car; the file in the data folder if there is one, else the one the
+/// game ships in Resources/ghosts. Between two jumps of the car (REBIRTH, TELEPORT) its samples are
 /// interpolated with their own splines. The events open and close the car's wings, spring, rockets
 /// and jet pack, play the re-birth particles, switch the dust of the back wheel, report the finish
 /// and, in autopilot, the flips to the gameplay.
@@ -166,13 +167,13 @@ public class GhostPlayer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Loads the file of ghostType and starts the replay. offset (Job.ghostRaceOffset) is in
+	/// Loads the recording of ghostType and starts the replay. offset (Job.ghostRaceOffset) is in
 	/// seconds: a positive one holds the car at its start that long, a negative one starts that
 	/// far into the recording.
 	/// </summary>
 	public void StartPlaying(float offset)
 	{
-		this.Load(Recorder.GetDataFilename(this.ghostType, true));
+		this.Load();
 		this.offset = offset;
 		this.startTime = GameManager.GameTime;
 		this.stretch = 0;
@@ -337,12 +338,14 @@ public class GhostPlayer : MonoBehaviour
 	/// Reads the events, then the samples, and cuts the samples into stretches after each REBIRTH
 	/// and TELEPORT (the sample at the event's time still belongs to the pose before the jump).
 	/// </summary>
-	private void Load(string path)
+	private void Load()
 	{
 		this.events.Clear();
 		this.stretches.Clear();
 		List<Sample> samples = new List<Sample>();
-		using (BinaryReader reader = new BinaryReader(File.OpenRead(path)))
+		string path = Recorder.GetDataFilename(this.ghostType, true);
+		byte[] data = File.Exists(path) ? File.ReadAllBytes(path) : ((TextAsset)Resources.Load("ghosts/" + Recorder.GetDataFilename(this.ghostType, false))).bytes;
+		using (BinaryReader reader = new BinaryReader(new MemoryStream(data)))
 		{
 			int eventCount = reader.ReadInt32();
 			for (int i = 0; i < eventCount; i++)

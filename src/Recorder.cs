@@ -5,7 +5,10 @@ using UnityEngine;
 /// <summary>
 /// Records the player's run for GhostPlayer: from StartRecord it samples the car and its wheels
 /// every recFrequency seconds and keeps each GhostEventType with its time; Save writes them to one
-/// file per level and ghost type in Application.persistentDataPath.
+/// file per level and ghost type in Application.persistentDataPath. The game ships recordings of
+/// the same names in Resources/ghosts (.bytes TextAssets, made with GameplayManager.ghostRecordType):
+/// each level's Autopilot run and the Race ghost of each level with a Race job; a file in the data
+/// folder is played before them.
 /// File (BinaryWriter, little-endian): int event count, then per event float time and int
 /// GhostEventType; int sample count, then per sample float time, position x y z, rotation x y z w,
 /// and for the front and then the back wheel its offset x y z from its rest local position and its
@@ -200,21 +203,25 @@ public class Recorder : MonoBehaviour
 		writer.Write(v.z);
 	}
 
+	/// <summary>
+	/// Whether the loaded level has a recording of this ghost type, in the data folder or shipped.
+	/// </summary>
 	public static bool DataFileExists(GhostType ghostType)
 	{
-		return File.Exists(Recorder.GetDataFilename(ghostType, true));
+		return File.Exists(Recorder.GetDataFilename(ghostType, true)) || Resources.Load("ghosts/" + Recorder.GetDataFilename(ghostType, false)) != null;
 	}
 
 	/// <summary>
-	/// The file of the loaded level and this ghost type, for example "level_1_Race.ghost"; with
-	/// fullPath, inside Application.persistentDataPath, else the bare name (for log lines).
+	/// The recording of the loaded level and this ghost type, for example "level_1_Race"; with
+	/// fullPath, its file in Application.persistentDataPath ("level_1_Race.ghost"), else the bare
+	/// name, which log lines use and under which the game ships it in Resources/ghosts.
 	/// </summary>
 	public static string GetDataFilename(GhostType ghostType, bool fullPath)
 	{
-		string filename = Application.loadedLevelName + "_" + ghostType + ".ghost";
+		string filename = Application.loadedLevelName + "_" + ghostType;
 		if (fullPath)
 		{
-			return Path.Combine(Application.persistentDataPath, filename);
+			return Path.Combine(Application.persistentDataPath, filename + ".ghost");
 		}
 		return filename;
 	}

@@ -5,8 +5,8 @@
 // (tutorial_jump) once. Its box is 1 deep along z, so only the car's body meets it, not the wheels 1.5
 // ahead and behind: a car put there enters it once. Tagged ignorebomb, as a marker that the bomb of a
 // NoDeath job leaves alone.
-// The ghost, race ghost and autopilot recordings are not part of the level: Recorder keeps them in the data
-// folder (Application.persistentDataPath), one file per level and GhostType.
+// The ghost recordings are not part of the level: the player's own ghost is in the data folder
+// (Application.persistentDataPath), the game's race ghost and autopilot runs in src/Resources/ghosts.
 using UnityEngine;
 
 namespace PlayerHost
