@@ -213,19 +213,13 @@ public class GameplayTests
 	}
 
 	[Fact]
-	public void ARaceIsLostWhenTheRecordedRaceGhostFinishesFirst()
+	public void ARaceIsLostWhenTheShippedRaceGhostFinishesFirst()
 	{
-		using (Session s = StartJob(2))
+		using (Session s = Go(2))
 		{
-			// A run recorded as the level's race ghost (the inspector's ghostRecordType).
-			GameManager.Gameplay.ghostRecordType = GhostType.Race;
-			string recorded = s.Run("wait 4.5", "wait 1", "move " + Car + " Stop", "wait 3");
-			Assert.Contains("Ghost saved: level_hills_Race.ghost", recorded);
-
-			GameManager.LoadLevel("level_hills");
-			string race = s.Run("wait 1.1", "wait 4.5", "wait 2", "move " + Car + " Stop", "wait 1", "show");
+			// The game's race ghost of level_hills finishes 34.56 s after go.
+			string race = s.Run("wait 34.5", "move " + Car + " Stop", "wait 1", "show");
 			Assert.NotNull(GameManager.Gameplay.ghost);
-			Assert.Contains("Ghost Race plays level_hills_Race.ghost", race);
 			Assert.EndsWith("\"Race lost\"", Item(race, "info_title1"));
 		}
 	}

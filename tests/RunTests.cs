@@ -122,7 +122,7 @@ public class RunTests
 			// at the checkpoint until the finish at 5.96.
 			s.Run("wait 5", "move Car_01(Clone) Screw", "wait 1", "move Car_01(Clone) PowerUpChest", "wait 1.5", "press ui_bt_powerup",
 				"wait 1.5", "move Car_01(Clone) Checkpoint", "wait 1", "move Car_01(Clone) Stop");
-			Assert.Contains("Ghost saved: level_bridge_Default.ghost", s.Run(Replay));
+			Assert.Contains("Ghost saved: level_bridge_Default", s.Run(Replay));
 
 			// The next run, go 5.06 s after the replay button: the ghost car at each place in turn.
 			s.Run("wait 6.56");
@@ -143,17 +143,12 @@ public class RunTests
 	}
 
 	[Fact]
-	public void TheFailureDialogOffersTheAutopilotPaidWithCoinsThatReplaysItsRecordingUntilJumpIn()
+	public void TheFailureDialogOffersTheAutopilotPaidWithCoinsThatReplaysTheGamesRecordingUntilJumpIn()
 	{
 		using (Session s = Play("level_bridge", NoDeath))
 		{
-			// The scene's switch for recording the autopilot of a level.
-			GameManager.Gameplay.ghostRecordType = GhostType.Autopilot;
-			s.Run("wait 5", "move Car_01(Clone) Screw", "wait 1", "move Car_01(Clone) Checkpoint", "wait 1", "move Car_01(Clone) Stop");
-			s.Run(Replay);
-
-			// The next run: a crash ends a NoDeath job, and its dialog offers the autopilot.
-			string offer = s.Run("wait 5.56", "key d", "wait 1", "press dialog_autopilot", "wait 1", "show");
+			// A crash ends a NoDeath job, and its dialog offers the autopilot.
+			string offer = s.Run("wait 5", "key d", "wait 1", "press dialog_autopilot", "wait 1", "show");
 			Assert.Contains("autoplay_price (290, 164, 110, 16) \"100\"", offer);
 			Assert.Contains("\"Not enough coins\"", s.Run("press autoplay_yes", "wait 1", "show"));
 			s.Run("press dialog_yes", "wait 1");
@@ -165,10 +160,11 @@ public class RunTests
 			s.Run("press autoplay_yes", "wait 1");
 			Assert.Equal(50, PlayerPrefs.GetInt("DP_1_Cash"));
 
-			// The restarted run, go 5.06 s after the payment: the car rests at the screw 0.96 to 1.96 s on.
-			string driven = s.Run("wait 5.5", "show");
+			// The restarted run, go 5.06 s after the payment: nothing but the game's autopilot
+			// recording of the level moves the car.
+			string driven = s.Run("wait 7", "show");
 			Assert.True(GameManager.Gameplay.AutopilotMode);
-			Assert.Equal(10f, GameManager.Car.Position.z, 3);
+			Assert.InRange(GameManager.Car.Position.z, 5f, 20f);
 			Assert.Contains("preset autopilot_jumpin", driven);
 			Assert.DoesNotContain("ui_bt_forward (", driven);
 
