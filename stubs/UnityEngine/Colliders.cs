@@ -78,12 +78,18 @@ public static class Physics {
     static bool Moving(Rigidbody rb) => rb != null && !rb.isKinematic;
 
     // Unity's rules: a trigger pair needs a rigidbody on one side, a collision a non-kinematic one;
-    // colliders of one rigidbody never meet.
+    // colliders of one rigidbody never meet, nor do solid colliders of two bodies joined by a joint.
     static bool Meet(Collider a, Collider b) {
         Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
         if (a.gameObject == b.gameObject || ra != null && ra == rb) return false;
         if (a.isTrigger || b.isTrigger) return ra != null || rb != null;
-        return Moving(ra) || Moving(rb);
+        return (Moving(ra) || Moving(rb)) && !Joined(ra, rb) && !Joined(rb, ra);
+    }
+
+    static bool Joined(Rigidbody body, Rigidbody other) {
+        if (body == null || other == null) return false;
+        foreach (Component c in body.gameObject.components) if (c is Joint j && j.connectedBody == other) return true;
+        return false;
     }
 
     // Each fixed step: Enter for pairs that start to overlap, Stay while they do, Exit when they part.
