@@ -503,6 +503,7 @@ public class GUIGameplay : GUIPresetManager, IKeyListener {
 	private void InAppPurchasesFinished(bool success)
 	{
 		// Purchase result is ignored; the dialog reappears so the player can retry.
+		GUIIAPShop.Hide();
 		toolbar.Hide();
 		currentPreset.Show();
 	}

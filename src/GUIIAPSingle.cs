@@ -14,7 +14,7 @@ public class GUIIAPSingle
         GUIIAPSingle.iapID = iapID;
         GUIIAPSingle.exitCallback = exitCallback;
         
-        // Blank means no confirmation dialog; the store purchase starts at once.
+        // None means no confirmation dialog; the store purchase starts at once.
         if (dialogBoxType != GUIDialogBoxType.None)
         {
             GUIDialogBox.ShowDecisionDialog(dialogBoxType, ConfirmBuyInAppStoreCallback);

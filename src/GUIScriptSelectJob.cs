@@ -124,10 +124,10 @@ public class SelectJobItem : GUIScrolledItem
 			}
 			else
 			{
-				// Lower times are better; a time equal to a threshold falls to the lower rating.
-				if(info.BestTime < job.Time3Stars)
+				// Lower times are better; a time equal to a threshold earns that rating.
+				if(info.BestTime <= job.Time3Stars)
 					spriteStars = parentScript.spriteStars3;
-				else if(info.BestTime < job.Time2Stars)
+				else if(info.BestTime <= job.Time2Stars)
 					spriteStars = parentScript.spriteStars2;
 				else
 					spriteStars = parentScript.spriteStar1;

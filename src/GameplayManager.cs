@@ -117,7 +117,7 @@ public class GameplayManager : MonoBehaviour
 	// Use this for initialization
 	private void Start()
 	{
-		// A non-Normal debug job type overrides the profile job with fixed test targets.
+		// A debug job type other than None overrides the profile job with fixed test targets.
 		if (debugJobType != JobType.None)
 		{
 			currentJob.levelName     = Application.loadedLevelName;
@@ -578,7 +578,7 @@ public class GameplayManager : MonoBehaviour
 		while(powerUpIterationsLeft > 1)
 		{
 			List<PowerUp> possiblePowerUps = new List<PowerUp>();
-			// Index 0 is skipped so NONE is never shown; Total is the exclusive end.
+			// Index 0 is skipped so NONE is never shown; TOTAL is the exclusive end.
 			for(int i=1; i < (int)PowerUp.TOTAL; i++)
 			{
 				PowerUp pu = (PowerUp)i;

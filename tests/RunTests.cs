@@ -154,8 +154,10 @@ public class RunTests
 			s.Run("press dialog_yes", "wait 1");
 			Assert.True(GUIIAPShop.IsActive);
 
-			// Back from the store to the offer, now with the coins.
-			s.Run("press dialog_no", "wait 1");
+			// Escape in the store closes it and shows the offer again; pay now with the coins.
+			string back = s.Run("press dialog_yes", "wait 3", "key escape", "wait 1", "show");
+			Assert.Contains("preset autopilot", back);
+			Assert.DoesNotContain("preset iap", back);
 			PlayerProfile.Current.Cash = 150;
 			s.Run("press autoplay_yes", "wait 1");
 			Assert.Equal(50, PlayerPrefs.GetInt("DP_1_Cash"));

@@ -44,7 +44,8 @@ public class SelectJobTests
 	{
 		using (Session s = new Session(Level))
 		{
-			PlayerProfile.Current.Jobs.FinishJob(FirstPack[0], true, 15, 100);
+			// The first at its 3-star time, which earns 3 stars as on the results screen.
+			PlayerProfile.Current.Jobs.FinishJob(FirstPack[0], true, FirstPack[0].Time3Stars, 100);
 			PlayerProfile.Current.Jobs.FinishJob(FirstPack[1], true, 50, 100);
 
 			string jobs = s.Run("wait 2", "press m_pack_icon_010", "wait 1", "show");
@@ -64,7 +65,7 @@ public class SelectJobTests
 			Assert.NotEqual("", Item(jobs, "mm_stage_play"));
 
 			Assert.EndsWith("\"Best time\"", Item(first, "mm_stage_fastestTimeInfo"));
-			Assert.EndsWith("\"00:15\"", Item(first, "mm_stage_fastestTime"));
+			Assert.EndsWith("\"00:20\"", Item(first, "mm_stage_fastestTime"));
 			Assert.EndsWith("\"00:20\"", Item(first, "mm_stage_getStarInfo3"));
 			Assert.EndsWith("\"00:30\"", Item(first, "mm_stage_getStarInfo2"));
 
