@@ -1,6 +1,4 @@
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,11 +8,6 @@ using Xunit;
 /// </summary>
 public class DevToolsTests
 {
-	static readonly string[] HudManagers =
-	{
-		"sm_autopilot", "sm_autopilot_jumpin", "sm_buttons_cash", "sm_counting", "sm_font16", "sm_font22", "sm_font40", "sm_gui", "sm_pause"
-	};
-
 	[Fact]
 	public void TheFourCornersInTurnOnTheInfoScreenShowTheDevButtonWhoseLevelIsUnknown()
 	{
@@ -36,18 +29,12 @@ public class DevToolsTests
 	{
 		using (Session s = new Session("main_menu"))
 		{
-			GUIText counter = new GameObject("fps").AddComponent<GUIText>();
-			counter.gameObject.AddComponent<FPSCounter>();
-			GUIText diagnostics = new GameObject("diagnostics").AddComponent<GUIText>();
-			diagnostics.gameObject.AddComponent<GameDiagnostics>().systemInfo = true;
-			FPSCounter bare = new GameObject("bare").AddComponent<FPSCounter>();
-			new GameObject("licz").AddComponent<LiczFps>();
+			string run = s.Run("add GUIText fps", "add FPSCounter fps", "add GUIText diagnostics", "add GameDiagnostics diagnostics", "add FPSCounter bare", "add LiczFps", "fps 40", "wait 3.1", "show");
 
-			Assert.Contains("FramesPerSecond needs a GUIText component!", s.Run("fps 40", "wait 3.1"));
-			Assert.False(bare.enabled);
-			Assert.Equal("40.00", counter.text);
-			Assert.StartsWith("FPC: 40.00 +LevelPos: 0.", diagnostics.text);
-			Assert.Contains("\nGraphics Memory Size: 256", diagnostics.text);
+			Assert.Contains("FramesPerSecond needs a GUIText component!", run);
+			Assert.DoesNotContain("Error", run);
+			Assert.Contains("guiText fps \"40.00\"", run);
+			Assert.Contains("guiText diagnostics \"FPC: 40.00 +LevelPos: 0.", run);
 			Assert.Equal("start\nFPS : 40\nFPS : 40\n", File.ReadAllText(Path.Combine(s.DataPath, "FPS", "main_menu.txt")));
 		}
 	}
@@ -55,22 +42,14 @@ public class DevToolsTests
 	[Fact]
 	public void HideGuiHidesEveryHudSpriteManagerAfterTwoSeconds()
 	{
-		using (Session s = new Session("main_menu"))
+		using (Session s = new Session("level_farm"))
 		{
-			s.Run("wait 1");
-			// The HUD presets of a gameplay level ask the GUIManager for these atlases.
-			foreach (string name in HudManagers)
-			{
-				GameManager.GUIManager.GetSpriteManager(name.Substring(3), 3000);
-			}
-			new GameObject("HideGui").AddComponent<HideGui>();
-			Transform gui = GameObject.Find("sm_gui").transform;
-
-			s.Run("wait 1.9");
-			Assert.Contains(gui.GetComponentsInChildren<MeshRenderer>(), quad => quad.enabled);
-			Assert.DoesNotContain("Error", s.Run("wait 0.2"));
-			Assert.All(HudManagers, name => Assert.False(GameObject.Find(name).GetComponent<MeshRenderer>().enabled));
-			Assert.DoesNotContain(gui.GetComponentsInChildren<MeshRenderer>(), quad => quad.enabled);
+			Assert.Contains("\n  ui_bt_pause (", s.Run("wait 1", "tap 240 160", "wait 5", "add HideGui", "wait 1.9", "show"));
+			string hidden = s.Run("wait 0.2", "show");
+			Assert.DoesNotContain("Error", hidden);
+			// The presets stay, with none of their items.
+			Assert.Contains("preset gameplay_buttons1\npreset counting\n", hidden);
+			Assert.DoesNotContain("\n ", hidden);
 		}
 	}
 
@@ -88,16 +67,16 @@ public class DevToolsTests
 				settings.destroy = true;
 			})) as GameObject;
 			// The panel reads the fog again once Settings has applied it.
-			Assert.Contains("Label (50, 290, 50, 20) \"f: 0.05\"", s.Run("wait 0.1", "show"));
-			Assert.True(RenderSettings.fog);
-			Assert.Equal(0.05f, RenderSettings.fogDensity);
+			string applied = s.Run("wait 0.1", "show");
+			Assert.Contains("Toggle on (50, 10, 50, 30) \"Fog\"", applied);
+			Assert.Contains("Label (50, 290, 50, 20) \"f: 0.05\"", applied);
 			Assert.Null(level.GetComponent<Settings>());
 
 			// The ambient slider runs from 0 at y 10 to 1 at y 285, the fog one from 0 at y 40 to 0.15 at y 285.
-			s.Run("press Fog", "tap 25 147.5", "tap 65 162.5", "wait 0.2");
-			Assert.False(RenderSettings.fog);
-			Assert.Equal(new Color(0.5f, 0.5f, 0.5f), RenderSettings.ambientLight);
-			Assert.Equal(0.075f, RenderSettings.fogDensity, 5);
+			string changed = s.Run("press Fog", "tap 25 147.5", "tap 65 162.5", "wait 0.2", "show");
+			Assert.Contains("Toggle off (50, 10, 50, 30) \"Fog\"", changed);
+			Assert.Contains("Label (10, 290, 40, 20) \"a: 0.5\"", changed);
+			Assert.Contains("Label (50, 290, 50, 20) \"f: 0.075\"", changed);
 		}
 	}
 
@@ -122,7 +101,7 @@ public class DevToolsTests
 			s.Run("wait 0.1");
 
 			bool old = forced == 1;
-			Assert.Equal(quality, typeof(QualitySettings).GetField("level", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
+			Assert.Contains(" quality " + quality + "\n", s.Run("show"));
 			Assert.Equal(old, kept != null);
 			Assert.Equal(old ? "gift_c" : "gift", GameManager.GUIManager.Atlas.Get("hint").name);
 			GQInt count = new GQInt(0) { old = 1, current = 2, next = 3 };

@@ -175,6 +175,12 @@ namespace PlayerHost
 			case "move":
 				Move(args[1], args[2]);
 				break;
+			case "add":
+				Add(args[1], args.Length > 2 ? args[2] : args[1]);
+				break;
+			case "where":
+				Where(args[1]);
+				break;
 			case "prefs":
 				foreach (string pref in Engine.Prefs)
 				{
@@ -192,7 +198,7 @@ namespace PlayerHost
 
 		void Usage(string command)
 		{
-			output.WriteLine("Usage: wait <seconds> | tap <x> <y> | hold <x> <y> <seconds> | press <item id> | hold <item id> <seconds> | drag <x1> <y1> <x2> <y2> <seconds> | key escape|q|d | tilt <x> <y> <z> | fps <frames a second> | show | move <object> <target object> | prefs | quit (" + command + ")");
+			output.WriteLine("Usage: wait <seconds> | tap <x> <y> | hold <x> <y> <seconds> | press <item id> | hold <item id> <seconds> | drag <x1> <y1> <x2> <y2> <seconds> | key escape|q|d | tilt <x> <y> <z> | fps <frames a second> | show | move <object> <target object> | add <script> [<object>] | where <object> | prefs | quit (" + command + ")");
 		}
 
 		static float Number(string text)
@@ -256,6 +262,32 @@ namespace PlayerHost
 				return;
 			}
 			moved.transform.position = target.transform.position;
+		}
+
+		// Stands in for the editor's Add Component: on the level's object of that name, else on a new one.
+		void Add(string script, string objectName)
+		{
+			Type type = typeof(GameManager).Assembly.GetType(script) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + script);
+			if (type == null || !type.IsSubclassOf(typeof(Component)))
+			{
+				output.WriteLine("No script '" + script + "'");
+				return;
+			}
+			GameObject target = GameObject.Find(objectName);
+			(target != null ? target : new GameObject(objectName)).AddComponent(type);
+		}
+
+		// Stands in for the editor's inspector: the object's position, rotation and body's velocity.
+		void Where(string objectName)
+		{
+			GameObject found = GameObject.Find(objectName);
+			if (found == null)
+			{
+				output.WriteLine("No object '" + objectName + "'");
+				return;
+			}
+			Rigidbody body = found.GetComponent<Rigidbody>();
+			output.WriteLine(objectName + " position " + Format(found.transform.position) + " rotation " + Format(found.transform.rotation.eulerAngles) + (body != null ? " velocity " + Format(body.velocity) : ""));
 		}
 
 		// In Screen.cs, which waits for the GUI classes of src; each clears error when it succeeds.

@@ -8,20 +8,21 @@ namespace PlayerHost
 {
 	public sealed partial class Commands
 	{
-		// Prints "level <name>", then for each shown preset "preset <id>" and one line per visible
-		// item: "  <id> (x, y, width, height)", " button" if it can be pressed, " sprite <name>" if an
-		// image shows another sprite, and its text in quotes; the rows of a group follow it, indented.
-		// Then, under "onGUI", the controls that OnGUI drew last frame: "  <kind> (x, y, width, height)"
-		// and the text in quotes.
+		// Prints "level <name> quality <the last quality level set>", then for each shown preset
+		// "preset <id>" and one line per visible item whose sprite manager draws: "  <id> (x, y, width,
+		// height)", " button" if it can be pressed, " sprite <name>" if an image shows another sprite,
+		// and its text in quotes; the rows of a group follow it, indented. Then "guiText <object>" and
+		// the text of each enabled GUIText, and under "onGUI" the controls that OnGUI drew last frame:
+		// "  <kind> (x, y, width, height)" (a toggle's kind is "Toggle on" or "Toggle off") and the text.
 		partial void Show(ref string error)
 		{
 			error = null;
-			output.WriteLine("level " + Application.loadedLevelName);
+			output.WriteLine("level " + Application.loadedLevelName + " quality " + Engine.QualityLevel);
 			foreach (GUIPreset preset in ShownPresets())
 			{
 				output.WriteLine("preset " + preset.ID);
 				List<IGUIItem> presetItems = (List<IGUIItem>)Field(preset, "items");
-				foreach (IGUIItem item in VisibleItems(preset))
+				foreach (IGUIItem item in VisibleItems(preset).FindAll(item => Drawn(preset, item)))
 				{
 					string line = (presetItems.Contains(item) ? "  " : "    ") + item.ID + " " + Format(item.ScreenRect);
 					if (preset.GetButton(item.ID) != null || presetItems.Exists(group => Rows(group).Exists(row => row.Item == item && row.IsButton)))
@@ -39,6 +40,13 @@ namespace PlayerHost
 						line += " \"" + text.Text + "\"";
 					}
 					output.WriteLine(line);
+				}
+			}
+			foreach (GUIText text in UnityEngine.Object.FindObjectsOfType(typeof(GUIText)))
+			{
+				if (text.enabled)
+				{
+					output.WriteLine("guiText " + text.name + " \"" + text.text + "\"");
 				}
 			}
 			if (Engine.GUIControls.Count > 0)
@@ -121,6 +129,35 @@ namespace PlayerHost
 			return item is GUIGroup ? (List<GUIGroupItem>)Field(item, "items") : new List<GUIGroupItem>();
 		}
 
+		// HideGui switches off a sprite manager's renderer. An item with no sprite of its own (a rect,
+		// a group) is drawn while any of its preset's sprite managers draws.
+		static bool Drawn(GUIPreset preset, IGUIItem item)
+		{
+			List<GUISpriteSManager> managers = SpriteManagers(new List<IGUIItem> { item });
+			if (managers.Count == 0)
+			{
+				managers = SpriteManagers((List<IGUIItem>)Field(preset, "items"));
+			}
+			return managers.Count == 0 || managers.Exists(manager => manager.GetComponent<MeshRenderer>().enabled);
+		}
+
+		static List<GUISpriteSManager> SpriteManagers(List<IGUIItem> items)
+		{
+			List<GUISpriteSManager> managers = new List<GUISpriteSManager>();
+			foreach (IGUIItem item in items)
+			{
+				if (item is IGUIImage image && image.Sprite is GUISpriteS)
+				{
+					managers.Add((GUISpriteSManager)Field(image.Sprite, "spriteManager"));
+				}
+				else if (item is GUITextField && Field(item, "font") is GUIFontS font)
+				{
+					managers.Add(font.SpriteManager);
+				}
+			}
+			return managers;
+		}
+
 		// An image shows another sprite: the preset sprite of that name, else (a copy under a new
 		// name) the preset sprite with the same texture coordinates.
 		static string SpriteName(IGUISprite sprite)
@@ -154,9 +191,14 @@ namespace PlayerHost
 			return "(" + Number(r.x) + ", " + Number(r.y) + ", " + Number(r.width) + ", " + Number(r.height) + ")";
 		}
 
+		static string Format(Vector3 v)
+		{
+			return "(" + Number(v.x) + ", " + Number(v.y) + ", " + Number(v.z) + ")";
+		}
+
 		static string Number(float f)
 		{
-			return f.ToString("0.##", CultureInfo.InvariantCulture);
+			return (f + 0f).ToString("0.##", CultureInfo.InvariantCulture);
 		}
 	}
 }

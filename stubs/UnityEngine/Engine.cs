@@ -17,8 +17,10 @@
 //   QueueDrag(from[], to[], seconds)     one finger a pair, all at once: Began at from, Moved frames on the way,
 //                                        Ended at to after `seconds` (a drag, or a pinch with two fingers)
 //   QueueKey(key)                        a key down for one frame, in the same queue
-//   GUIControls                          the controls that GUI drew in the last OnGUI pass: kind (Button, Toggle,
-//                                        VerticalSlider, Label), rect in GUI coordinates, text (null for a slider)
+//   GUIControls                          the controls that GUI drew in the last OnGUI pass: kind (Button, Toggle on,
+//                                        Toggle off, VerticalSlider, Label), rect in GUI coordinates, text (null
+//                                        for a slider)
+//   QualityLevel                         the level that QualitySettings was last set to
 //   Acceleration, SetAxis, SetButton     input values that hold until changed
 //   ScreenWidth / ScreenHeight           Screen.width / height
 //   RegisterResource(path, asset|build)  what Resources.Load(path) returns (a build callback runs once, lazily)
@@ -47,6 +49,7 @@ public static class Engine {
     public static int Frame => Loop.frame;
     public static float FrameTime { get => Loop.step; set => Loop.SetStep(value); }
     public static IReadOnlyList<(string kind, Rect rect, string text)> GUIControls => GUI.drawn;
+    public static int QualityLevel => QualitySettings.level;
 
     public static void Log(string line) { Output.WriteLine(line); }
     internal static void LogError(string message) { Log("Error: " + message); }

@@ -190,7 +190,7 @@ public class GUI {
 
     public static void Label(Rect position, string text) { drawn.Add(("Label", position, text)); }
     public static bool Button(Rect position, string text) => Clicked("Button", position, text);
-    public static bool Toggle(Rect position, bool value, string text) => Clicked("Toggle", position, text) != value;
+    public static bool Toggle(Rect position, bool value, string text) => Clicked(value ? "Toggle on" : "Toggle off", position, text) != value;
     public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue) {
         drawn.Add(("VerticalSlider", position, null));
         return Touched(position, out _, out float y) ? topValue + (bottomValue - topValue) * (y - position.y) / position.height : value;
