@@ -11,7 +11,6 @@ public enum WrapMode { Once = 1, Loop = 2 }
 public sealed class AnimationClip : Object {
     readonly List<AnimationCurve> curves = new List<AnimationCurve>();
     float setLength = 1f;
-    public AnimationClip() { }
     // A clip built from curves lasts until its last key, as in Unity; otherwise the length set
     // by the level setup (1 s by default).
     public float length {

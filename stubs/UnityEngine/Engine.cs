@@ -21,7 +21,7 @@
 //                                        Toggle off, VerticalSlider, Label), rect in GUI coordinates, text (null
 //                                        for a slider)
 //   QualityLevel                         the level that QualitySettings was last set to
-//   Acceleration, SetAxis, SetButton     input values that hold until changed
+//   Acceleration                         an input value that holds until changed
 //   ScreenWidth / ScreenHeight           Screen.width / height
 //   RegisterResource(path, asset|build)  what Resources.Load(path) returns (a build callback runs once, lazily)
 //   Prefab(name, setup)                  an asset game object built once per Reset: setup runs with no messages,
@@ -46,7 +46,6 @@ public static class Engine {
     public static int ScreenWidth { get; set; } = 480;
     public static int ScreenHeight { get; set; } = 320;
     public static bool QuitRequested { get; internal set; }
-    public static int Frame => Loop.frame;
     public static float FrameTime { get => Loop.step; set => Loop.SetStep(value); }
     public static IReadOnlyList<(string kind, Rect rect, string text)> GUIControls => GUI.drawn;
     public static int QualityLevel => QualitySettings.level;
@@ -104,8 +103,6 @@ public static class Engine {
     public static void QueueDrag(Vector2[] from, Vector2[] to, float seconds) { Input.Queue(from, to, seconds); }
     public static void QueueKey(KeyCode key) { Input.Queue(key); }
     public static Vector3 Acceleration { get => Input.acceleration; set => Input.accelerationValue = value; }
-    public static void SetAxis(string axisName, float value) { Input.axes[axisName] = value; }
-    public static void SetButton(string buttonName, bool down) { Input.buttons[buttonName] = down; }
 
     public static void RegisterResource(string path, Object asset) { Resources.registered[path] = () => asset; }
     public static void RegisterResource(string path, Func<Object> build) { Resources.registered[path] = build; }

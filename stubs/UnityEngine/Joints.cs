@@ -7,7 +7,6 @@ namespace UnityEngine {
 
 public enum PhysicMaterialCombine { Multiply = 1 }
 public class PhysicMaterial : Object {
-    public PhysicMaterial() { }
     public float dynamicFriction { get; set; }
     public float staticFriction { get; set; }
     public PhysicMaterialCombine frictionCombine { get; set; }

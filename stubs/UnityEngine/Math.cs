@@ -97,8 +97,6 @@ public struct Vector3 {
     public static float Angle(Vector3 from, Vector3 to) =>
         (float)Math.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * 57.29578f;
     public static float Dot(Vector3 lhs, Vector3 rhs) => lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
-    public static Vector3 Cross(Vector3 lhs, Vector3 rhs) =>
-        new Vector3(lhs.y * rhs.z - lhs.z * rhs.y, lhs.z * rhs.x - lhs.x * rhs.z, lhs.x * rhs.y - lhs.y * rhs.x);
     public static float SqrMagnitude(Vector3 a) => a.sqrMagnitude;
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -193,34 +191,6 @@ public struct Quaternion {
             cy * cx * sz - sy * sx * cz,
             cy * cx * cz + sy * sx * sz);
     }
-    // Turns the z axis to forward and the y axis as near to upwards as it can (for Transform.LookAt).
-    public static Quaternion LookRotation(Vector3 forward, Vector3 upwards) {
-        Vector3 f = forward.normalized;
-        if (f == Vector3.zero)
-            return identity;
-        Vector3 r = Vector3.Cross(upwards, f).normalized;
-        if (r == Vector3.zero)
-            r = Vector3.Cross(Math.Abs(f.y) < 0.9f ? Vector3.up : Vector3.right, f).normalized;
-        Vector3 u = Vector3.Cross(f, r);
-        // Rotation matrix with columns r, u, f, turned into a quaternion.
-        float trace = r.x + u.y + f.z;
-        Quaternion q;
-        if (trace > 0f) {
-            float s = Mathf.Sqrt(trace + 1f) * 2f;
-            q = new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, 0.25f * s);
-        } else if (r.x > u.y && r.x > f.z) {
-            float s = Mathf.Sqrt(1f + r.x - u.y - f.z) * 2f;
-            q = new Quaternion(0.25f * s, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
-        } else if (u.y > f.z) {
-            float s = Mathf.Sqrt(1f + u.y - r.x - f.z) * 2f;
-            q = new Quaternion((u.x + r.y) / s, 0.25f * s, (f.y + u.z) / s, (f.x - r.z) / s);
-        } else {
-            float s = Mathf.Sqrt(1f + f.z - r.x - u.y) * 2f;
-            q = new Quaternion((f.x + r.z) / s, (f.y + u.z) / s, 0.25f * s, (r.y - u.x) / s);
-        }
-        return Normalize(q);
-    }
-    public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 
     public static Quaternion Slerp(Quaternion from, Quaternion to, float t) {
         t = Mathf.Clamp01(t);
@@ -473,8 +443,6 @@ public struct Bounds {
     public Vector3 center { get; }
     public Vector3 size { get; }
     public Vector3 extents => size * 0.5f;
-    public Vector3 min => center - extents;
-    public Vector3 max => center + extents;
 }
 
 public struct LayerMask {

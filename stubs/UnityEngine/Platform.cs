@@ -75,7 +75,7 @@ public struct Touch {
     public TouchPhase phase => touchPhase;
 }
 
-// Input comes from Engine: touches and keys queued for the next frames, and values that hold until changed.
+// Input comes from Engine: touches and keys queued for the next frames, and an acceleration that holds until changed.
 public static class Input {
     sealed class Gesture {
         public KeyCode? key;
@@ -87,8 +87,6 @@ public static class Input {
     static Touch[] frameTouches = new Touch[0];
     static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
     internal static Vector3 accelerationValue;
-    internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-    internal static readonly Dictionary<string, bool> buttons = new Dictionary<string, bool>();
 
     internal static void Reset() {
         queue.Clear();
@@ -96,8 +94,6 @@ public static class Input {
         frameTouches = new Touch[0];
         keysDown.Clear();
         accelerationValue = Vector3.zero;
-        axes.Clear();
-        buttons.Clear();
     }
 
     internal static void Queue(Vector2[] from, Vector2[] to, float seconds) {
@@ -137,8 +133,8 @@ public static class Input {
     public static Vector3 acceleration => accelerationValue;
     public static Vector3 mousePosition => Vector3.zero;
     public static bool anyKeyDown => keysDown.Count > 0;
-    public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
-    public static bool GetButton(string buttonName) => buttons.TryGetValue(buttonName, out bool v) && v;
+    public static float GetAxis(string axisName) => 0f;
+    public static bool GetButton(string buttonName) => false;
     public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
 }
 
@@ -255,7 +251,6 @@ public sealed class WWW : IDisposable {
 
 public sealed class WWWForm {
     internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-    public WWWForm() { }
     public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
 }
 
