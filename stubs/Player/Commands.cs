@@ -165,12 +165,7 @@ namespace PlayerHost
 				Engine.FrameTime = 1f / Number(args[1]);
 				break;
 			case "show":
-				string error = NoScreen;
-				Show(ref error);
-				if (error != null)
-				{
-					output.WriteLine(error);
-				}
+				Show();
 				break;
 			case "move":
 				Move(args[1], args[2]);
@@ -219,16 +214,14 @@ namespace PlayerHost
 
 		void Press(string itemId, float seconds)
 		{
-			string error = NoScreen;
-			Rect rect = new Rect();
-			FindItem(itemId, ref rect, ref error);
-			if (error == null)
+			Rect rect;
+			if (FindItem(itemId, out rect))
 			{
 				Touch(rect.x + rect.width / 2f, rect.y + rect.height / 2f, seconds);
 			}
 			else
 			{
-				output.WriteLine(error);
+				output.WriteLine("No visible item '" + itemId + "'");
 			}
 		}
 
@@ -289,12 +282,5 @@ namespace PlayerHost
 			Rigidbody body = found.GetComponent<Rigidbody>();
 			output.WriteLine(objectName + " position " + Format(found.transform.position) + " rotation " + Format(found.transform.rotation.eulerAngles) + (body != null ? " velocity " + Format(body.velocity) : ""));
 		}
-
-		// In Screen.cs, which waits for the GUI classes of src; each clears error when it succeeds.
-		const string NoScreen = "The player was built without the GUI classes of src (Screen.cs)";
-
-		partial void Show(ref string error);
-
-		partial void FindItem(string itemId, ref Rect rect, ref string error);
 	}
 }

@@ -14,9 +14,8 @@ namespace PlayerHost
 		// and its text in quotes; the rows of a group follow it, indented. Then "guiText <object>" and
 		// the text of each enabled GUIText, and under "onGUI" the controls that OnGUI drew last frame:
 		// "  <kind> (x, y, width, height)" (a toggle's kind is "Toggle on" or "Toggle off") and the text.
-		partial void Show(ref string error)
+		void Show()
 		{
-			error = null;
 			output.WriteLine("level " + Application.loadedLevelName + " quality " + Engine.QualityLevel);
 			foreach (GUIPreset preset in ShownPresets())
 			{
@@ -61,10 +60,11 @@ namespace PlayerHost
 
 		// The last shown preset with a visible item of that id wins (dialogs come after the screen
 		// below them); a button's rect includes its border. An OnGUI control with that text, drawn
-		// over everything, wins over them.
-		partial void FindItem(string itemId, ref Rect rect, ref string error)
+		// over everything, wins over them. False when no item or control has that id.
+		bool FindItem(string itemId, out Rect rect)
 		{
-			error = "No visible item '" + itemId + "'";
+			bool found = false;
+			rect = new Rect();
 			foreach (GUIPreset preset in ShownPresets())
 			{
 				foreach (IGUIItem item in VisibleItems(preset))
@@ -73,7 +73,7 @@ namespace PlayerHost
 					{
 						GUIButton button = preset.GetButton(itemId);
 						rect = button != null ? button.ButtonRect : item.ScreenRect;
-						error = null;
+						found = true;
 					}
 				}
 			}
@@ -82,9 +82,10 @@ namespace PlayerHost
 				if (text == itemId)
 				{
 					rect = controlRect;
-					error = null;
+					found = true;
 				}
 			}
+			return found;
 		}
 
 		// Presets that are shown or have an item shown on its own, in the order they were loaded.

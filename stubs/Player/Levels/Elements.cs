@@ -3,8 +3,9 @@
 // Gameplay.cs calls LevelElements.Build() at the end of its level. The car reaches each element with
 // "move Car_01(Clone) <name>". On the track (x = 0), at z (triggers are boxes of 2 x 2 x 2 unless said):
 //   TrainStart 120 (starts the level's "Train" of Gameplay.cs, which gets its SphereCollider here and slides to z 120),
-//   Teleport 160 (to TeleportTarget, z 245), SpeedChange 165, Jumper 170, Relocator 175 (carries the car to
-//   RelocatorTarget, 5 lower and 10 on, so the car leaves it falling), Winda 180 (a lift whose trigger is 12 high;
+//   Teleport 160 (to TeleportTarget, z 245), SpeedChange 165, Jumper 170, Relocator 175 (joins the car to a body
+//   that moves to RelocatorTarget, 5 lower and 10 on; the joint moves nothing, so the car stays where it is and is
+//   let go with the body's velocity, falling), Winda 180 (a lift whose trigger is 12 high;
 //   up 4 to WindaTop, child WindaAnimation loops "lift" and pauses with the game), Elevator 185, Crystal 190 (solid,
 //   tag pCrystal), Chmurka 195 (trigger 14 high; ChmurkaTop marks 5 above it, ChmurkaPlatform is the cloud at 4),
 //   PlatformBounce 200 (solid, under the wheels), WalecStart 205 (frees the roller Walec, at y 6 z 208, a
@@ -28,31 +29,31 @@ namespace PlayerHost
 			SphereCollider trainBody = train.AddComponent<SphereCollider>();
 			trainBody.radius = 1f;
 			trainBody.enabled = false;
-			TrainStart trainStart = Trigger("TrainStart", new Vector3(0f, 0f, 120f)).AddComponent<TrainStart>();
+			TrainStart trainStart = Game.Trigger("TrainStart", new Vector3(0f, 0f, 120f)).AddComponent<TrainStart>();
 			trainStart.train = train.transform;
 			trainStart.target = trainStart.transform;
 
-			GameObject teleport = Trigger("Teleport", new Vector3(0f, 0f, 160f));
+			GameObject teleport = Game.Trigger("Teleport", new Vector3(0f, 0f, 160f));
 			Teleport teleporter = teleport.AddComponent<Teleport>();
 			teleporter.target = Marker("TeleportTarget", new Vector3(0f, 0f, 245f)).transform;
 			teleporter.particles = Game.Particles("TeleportFlash");
 			teleporter.sound.clip = Game.Clip("teleport");
 
-			GameObject speed = Trigger("SpeedChange", new Vector3(0f, 0f, 165f));
+			GameObject speed = Game.Trigger("SpeedChange", new Vector3(0f, 0f, 165f));
 			speed.AddComponent<MeshRenderer>();
 			speed.AddComponent<SpeedChange>().sound.clip = Game.Clip("speed_change");
 
-			GameObject jumper = Trigger("Jumper", new Vector3(0f, 0f, 170f));
+			GameObject jumper = Game.Trigger("Jumper", new Vector3(0f, 0f, 170f));
 			jumper.AddComponent<MeshRenderer>();
 			jumper.AddComponent<Rigidbody>().useGravity = false;
 			jumper.AddComponent<Jumper>().sound.clip = Game.Clip("jumper");
 
-			Relocator relocator = Trigger("Relocator", new Vector3(0f, 0f, 175f)).AddComponent<Relocator>();
+			Relocator relocator = Game.Trigger("Relocator", new Vector3(0f, 0f, 175f)).AddComponent<Relocator>();
 			relocator.target = Marker("RelocatorTarget", new Vector3(0f, -5f, 185f)).transform;
 			relocator.time = 1f;
 			relocator.sound.clip = Game.Clip("relocator");
 
-			GameObject lift = Trigger("Winda", new Vector3(0f, 0f, 180f));
+			GameObject lift = Game.Trigger("Winda", new Vector3(0f, 0f, 180f));
 			lift.tag = "ignorebomb";
 			lift.GetComponent<Collider>().size = new Vector3(4f, 12f, 2f);
 			lift.AddComponent<MeshRenderer>();
@@ -66,7 +67,7 @@ namespace PlayerHost
 			liftAnimation.AddComponent<AnimationPauseScript>();
 			winda.elevatorAnimation = liftAnimation;
 
-			Elevator elevator = Trigger("Elevator", new Vector3(0f, 0f, 185f)).AddComponent<Elevator>();
+			Elevator elevator = Game.Trigger("Elevator", new Vector3(0f, 0f, 185f)).AddComponent<Elevator>();
 			elevator.power = 20;
 			elevator.direction = Vector3.up;
 
@@ -77,7 +78,7 @@ namespace PlayerHost
 			breakable.ps = new ParticleSystem[] { Game.Particles("CrystalShards") };
 			breakable.sound.clip = Game.Clip("crystal");
 
-			GameObject cloud = Trigger("Chmurka", new Vector3(0f, 0f, 195f));
+			GameObject cloud = Game.Trigger("Chmurka", new Vector3(0f, 0f, 195f));
 			cloud.tag = "ignorebomb";
 			cloud.GetComponent<Collider>().size = new Vector3(4f, 14f, 2f);
 			Game.Child(cloud, "ChmurkaTop", new Vector3(0f, 5f, 0f));
@@ -94,10 +95,10 @@ namespace PlayerHost
 			roller.tag = "Walec";
 			roller.AddComponent<Rigidbody>().isKinematic = true;
 			roller.AddComponent<Trailer>().trail = Engine.Prefab("RollerTrail", prefab => prefab.AddComponent<TrailRenderer>()).transform;
-			Trigger("WalecStart", new Vector3(0f, 0f, 205f)).AddComponent<WalecStart>().walec = roller.rigidbody;
-			Trigger("WalecStop", new Vector3(0f, 6f, 225f)).AddComponent<WalecStop>().walec = roller.rigidbody;
+			Game.Trigger("WalecStart", new Vector3(0f, 0f, 205f)).AddComponent<WalecStart>().walec = roller.rigidbody;
+			Game.Trigger("WalecStop", new Vector3(0f, 6f, 225f)).AddComponent<WalecStop>().walec = roller.rigidbody;
 
-			GameObject lever = Trigger("Wajcha", new Vector3(0f, 0f, 212f));
+			GameObject lever = Game.Trigger("Wajcha", new Vector3(0f, 0f, 212f));
 			lever.AddComponent<MeshRenderer>();
 			Wajcha wajcha = lever.AddComponent<Wajcha>();
 			MeshRenderer leverOn = Game.Child(lever, "WajchaOn", Vector3.zero).AddComponent<MeshRenderer>();
@@ -108,7 +109,7 @@ namespace PlayerHost
 			wajcha.switchWajcha = new ParticleSystem[] { Game.Particles("LeverSparks") };
 			wajcha.sound.clip = Game.Clip("wajcha");
 
-			JoinParticles join = Trigger("JoinParticles", new Vector3(0f, 0f, 220f)).AddComponent<JoinParticles>();
+			JoinParticles join = Game.Trigger("JoinParticles", new Vector3(0f, 0f, 220f)).AddComponent<JoinParticles>();
 			join.particles = new ParticleSystem[]
 			{
 				Engine.Prefab("JoinSparks", prefab =>
@@ -118,7 +119,7 @@ namespace PlayerHost
 				}).GetComponent<ParticleSystem>()
 			};
 
-			GameObject action = Trigger("DoAction", new Vector3(0f, 0f, 225f));
+			GameObject action = Game.Trigger("DoAction", new Vector3(0f, 0f, 225f));
 			DoAction doAction = action.AddComponent<DoAction>();
 			doAction.playSound = true;
 			doAction.playParticle = true;
@@ -126,7 +127,7 @@ namespace PlayerHost
 			doAction.sound = new Sound(AudioGroupID.LevelElement);
 			doAction.sound.clip = Game.Clip("do_action");
 
-			CameraChange cameraChange = Trigger("CameraChange", new Vector3(0f, 0f, 230f)).AddComponent<CameraChange>();
+			CameraChange cameraChange = Game.Trigger("CameraChange", new Vector3(0f, 0f, 230f)).AddComponent<CameraChange>();
 			cameraChange.cameraMode = CameraMode.Expose;
 			cameraChange.changeSpeed = Speed.Fast;
 
@@ -170,15 +171,6 @@ namespace PlayerHost
 			GameObject marker = new GameObject(name);
 			marker.transform.position = position;
 			return marker;
-		}
-
-		static GameObject Trigger(string name, Vector3 position)
-		{
-			GameObject trigger = Marker(name, position);
-			Collider collider = trigger.AddComponent<Collider>();
-			collider.isTrigger = true;
-			collider.size = new Vector3(2f, 2f, 2f);
-			return trigger;
 		}
 
 		static GameObject Solid(string name, Vector3 position, Vector3 size)

@@ -22,29 +22,7 @@
 // presets pause, counting, autopilot and autopilot_jumpin (atlas of the same name) and shop_toolbar (atlas
 // buttons_cash): HideGui looks for those sprite managers. Fonts: font16 (the default), font22, font40, each a
 // monospaced BMFont of printable ASCII (glyph width half the size) with a texture of the same name. Rects are
-// in 480 x 320. A preset and its config that load and work (GUIPresetManager.presets = { "example" }, then
-// "press example_button" calls CustomButtonAction("action", "start")):
-//
-//   gui/presets/example.txt           gui/configs/example_cfg.txt
-//     Configs                           Image
-//     {                                 {
-//     example_cfg                       id: example_button
-//     }                                 x: 190
-//     Fonts                             y: 200
-//     {                                 width: 100
-//     font16                            height: 40
-//     }                                 atlas_name: gui
-//     Image example_button              }
-//     {                                 TextField
-//     }                                 {
-//     Button example_button             id: example_title
-//     {                                 x: 140
-//     action: start                     y: 40
-//     }                                 width: 200
-//     TextField example_title           height: 22
-//     {                                 }
-//     translate: text_go
-//     }
+// in 480 x 320.
 //
 // The car prefabs under Resources/Cars, GameData.carComponents, bombPrefab and blobShadowPrefab are in Cars.cs; the
 // gameplay levels (one setup for every job's level, with the CameraIntro path "intro") in Gameplay.cs.
@@ -162,6 +140,19 @@ namespace PlayerHost
 			child.transform.parent = parent.transform;
 			child.transform.localPosition = localPosition;
 			return child;
+		}
+
+		/// <summary>
+		/// A trigger box of 2 x 2 x 2 at position; a setup may resize its collider.
+		/// </summary>
+		public static GameObject Trigger(string name, Vector3 position)
+		{
+			GameObject trigger = new GameObject(name);
+			trigger.transform.position = position;
+			Collider collider = trigger.AddComponent<Collider>();
+			collider.isTrigger = true;
+			collider.size = new Vector3(2f, 2f, 2f);
+			return trigger;
 		}
 
 		/// <summary>

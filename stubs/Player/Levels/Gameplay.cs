@@ -67,13 +67,13 @@ namespace PlayerHost
 				}
 			}
 
-			GameObject chest = Trigger("PowerUpChest", 60f);
+			GameObject chest = Game.Trigger("PowerUpChest", new Vector3(0f, 0f, 60f));
 			chest.tag = "powerup";
 			chest.AddComponent<MeshRenderer>();
 			PowerUpChest powerUps = chest.AddComponent<PowerUpChest>();
 			powerUps.nitro = powerUps.jump = powerUps.fly = powerUps.jetPack = true;
 
-			GameObject checkpoint = Trigger("Checkpoint", 70f);
+			GameObject checkpoint = Game.Trigger("Checkpoint", new Vector3(0f, 0f, 70f));
 			checkpoint.tag = "checkpoint";
 			checkpoint.AddComponent<CheckpointHandler>();
 			GameObject flag = Game.Child(checkpoint, "Flag", Vector3.zero);
@@ -82,11 +82,11 @@ namespace PlayerHost
 			flag.AddComponent<Animation>().clip = wave;
 			flag.AddComponent<ParticleSystem>();
 
-			GameObject barrel = Trigger("Barrel", 90f);
+			GameObject barrel = Game.Trigger("Barrel", new Vector3(0f, 0f, 90f));
 			barrel.AddComponent<MeshRenderer>();
 			barrel.AddComponent<ExplosiveBarrel>();
 
-			GameObject spikes = Trigger("Spikes", 100f);
+			GameObject spikes = Game.Trigger("Spikes", new Vector3(0f, 0f, 100f));
 			KolceKiller killer = spikes.AddComponent<KolceKiller>();
 			killer.anim = spikes.AddComponent<Animation>();
 			foreach (string clip in new string[] { "birth", "idle_on", "death", "idle_off" })
@@ -95,13 +95,13 @@ namespace PlayerHost
 			}
 			killer.glow = Game.Child(spikes, "Glow", Vector3.zero).AddComponent<MeshRenderer>();
 
-			Trigger("Train", 110f).AddComponent<TrainKiller>();
+			Game.Trigger("Train", new Vector3(0f, 0f, 110f)).AddComponent<TrainKiller>();
 
 			// The camera looks at the parent once the car is through; the bomb of a NoDeath job
 			// ignores the trigger by its tag.
 			GameObject finish = new GameObject("Finish");
 			finish.transform.position = new Vector3(0f, 0f, 150f);
-			GameObject stop = Trigger("Stop", 150f);
+			GameObject stop = Game.Trigger("Stop", new Vector3(0f, 0f, 150f));
 			stop.tag = "ignorebomb";
 			stop.transform.parent = finish.transform;
 			stop.AddComponent<Stop>();
@@ -129,19 +129,9 @@ namespace PlayerHost
 			return preset;
 		}
 
-		static GameObject Trigger(string name, float z)
-		{
-			GameObject trigger = new GameObject(name);
-			trigger.transform.position = new Vector3(0f, 0f, z);
-			Collider collider = trigger.AddComponent<Collider>();
-			collider.isTrigger = true;
-			collider.size = new Vector3(2f, 2f, 2f);
-			return trigger;
-		}
-
 		static GameObject Item(string name, float z, ItemType type, CollectableType collectable)
 		{
-			GameObject item = Trigger(name, z);
+			GameObject item = Game.Trigger(name, new Vector3(0f, 0f, z));
 			GetItem getItem = item.AddComponent<GetItem>();
 			getItem.itemType = type;
 			getItem.collectableType = collectable;

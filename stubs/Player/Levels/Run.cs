@@ -1,4 +1,4 @@
-// Stand-in for the parts of the gameplay scenes that issue 8 needs beyond Gameplay.cs: the tutorial level's TutorialTrigger.
+// Stand-in for what the tutorial level's scene has beyond Gameplay.cs: its TutorialTrigger.
 //
 // level_TUTORIAL_1 has, besides the steering tutorial at go, a TutorialTrigger at (0, 0, 45), between the
 // collectables and the PowerUpChest: "move Car_01(Clone) TutorialTrigger" shows the spring's tutorial
@@ -17,12 +17,9 @@ namespace PlayerHost
 		{
 			if (levelName == "level_TUTORIAL_1")
 			{
-				GameObject trigger = new GameObject("TutorialTrigger");
+				GameObject trigger = Game.Trigger("TutorialTrigger", new Vector3(0f, 0f, 45f));
 				trigger.tag = "ignorebomb";
-				trigger.transform.position = new Vector3(0f, 0f, 45f);
-				Collider collider = trigger.AddComponent<Collider>();
-				collider.isTrigger = true;
-				collider.size = new Vector3(2f, 2f, 1f);
+				trigger.GetComponent<Collider>().size = new Vector3(2f, 2f, 1f);
 				trigger.AddComponent<TutorialTrigger>().tutorialType = GUITutorialType.PowerUpJump;
 			}
 		}
