@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The developer and background tools (issue 10): in the main menu where it holds them, else on
+/// The developer and background tools: in the main menu where it holds them, else on
 /// just the objects a tool needs.
 /// </summary>
 public class DevToolsTests

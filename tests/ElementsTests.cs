@@ -180,7 +180,7 @@ public class ElementsTests
 			(Object.FindObjectOfType(typeof(WheelColBack)) as WheelColBack).rigidbody.angularVelocity = new Vector3(40f, 0f, 0f);
 			GameManager.Car.rigidbody.velocity = new Vector3(0f, 0f, 20f);
 			s.Run("wait 0.4");
-			Assert.Equal(0.9f, engine.run.Pitch, 3);
+			Assert.Equal(0.9f, GameManager.AudioManager.GetVoice(engine.run).pitch, 3);
 			Assert.True(smoking.ps.emissionRate > 10f);
 
 			// Pause holds the shake, the trail, the smoke and the lift's animation; sound off stops

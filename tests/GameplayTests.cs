@@ -3,7 +3,7 @@ using Xunit;
 using static Session;
 
 /// <summary>
-/// Issue 7: playing a job on the gameplay level (the intro and count, pickups, checkpoints and
+/// Playing a job on the gameplay level (the intro and count, pickups, checkpoints and
 /// crashes, the finish and each job type's rule, pause, the steering).
 /// </summary>
 public class GameplayTests
@@ -148,6 +148,11 @@ public class GameplayTests
 			JobInfo info = PlayerProfile.Current.Jobs.GetJobInfo(SortedJob(0));
 			Assert.Equal(25, info.BestTime);
 			Assert.Equal(2, SortedJob(0).GetStarsCount(info.BestTime));
+
+			// Short of 3 stars, the results show the time for 3.
+			string results = s.Run("wait 3", "press stats_bt_next", "wait 5", "show");
+			Assert.Contains("\"2 stars\"", results);
+			Assert.Contains("\"Time for 3 stars: 00:20\"", results);
 		}
 	}
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 6: the garage (menu_garaz) and the main menu's trucks. Profile 1 starts at level 1 with car 1;
+/// The garage (menu_garaz) and the main menu's trucks. Profile 1 starts at level 1 with car 1;
 /// car 2 (level 2, 1000 coins or 400 screws) and car 9 (level 4, 3000 coins or 1200 screws) are locked.
 /// </summary>
 public class GarageTests

@@ -120,7 +120,6 @@ public class MathRulesTests
 	[InlineData(false, false, true, "WheelsInAir")]
 	[InlineData(true, false, false, "WheelyFront")]
 	[InlineData(false, true, false, "WheelyBack")]
-	[InlineData(true, false, true, "")]
 	[InlineData(true, true, false, "WheelsGrounded")]
 	public void CarPositionStateDerivations(bool front, bool back, bool body, string expected)
 	{

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 8: power-ups, nitro, tutorials, ghosts and the autopilot on the gameplay level. A job's
+/// Power-ups, nitro, tutorials, ghosts and the autopilot on the gameplay level. A job's
 /// level counts 3-2-1 from 1 s after its start: go is at 4.04 s. Objects along z: StartCheckpoint 0,
 /// Screw 10, TutorialTrigger 45 (level_TUTORIAL_1), PowerUpChest 60, Checkpoint 70, Stop 150.
 /// </summary>

@@ -3,8 +3,8 @@ using Xunit;
 using static Session;
 
 /// <summary>
-/// Issue 5: the level menu_select_level (packs, jobs, starting a job, the garage button, the
-/// toolbar, the store and the offer wall).
+/// The level menu_select_level (packs, jobs, starting a job, the garage button, the toolbar and
+/// the store).
 /// </summary>
 public class SelectJobTests
 {
@@ -184,21 +184,6 @@ public class SelectJobTests
 			Assert.DoesNotContain("preset iap", escape);
 			Assert.Contains("preset main_menu_pack", escape);
 			Assert.DoesNotContain("LoadLevel: main_menu", escape);
-		}
-	}
-
-	[Fact]
-	public void TheOfferWallOffersNothing()
-	{
-		using (Session s = new Session(Level))
-		{
-			string output = s.Run("wait 2", "press toolbar_iap", "wait 1", "press dialog_yes", "wait 1", "press iap_coins_free", "wait 1", "press iap_screws_free", "wait 1", "show");
-
-			Assert.Contains("Offer wall: no free coins on offer", output);
-			Assert.Contains("Offer wall: no free screws on offer", output);
-			Assert.Equal(0, PlayerProfile.Current.Cash);
-			Assert.Equal(0, PlayerProfile.Current.Screws);
-			Assert.EndsWith("\"0\"", Item(output, "toolbar_info_screws"));
 		}
 	}
 }

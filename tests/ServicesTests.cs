@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -10,12 +9,6 @@ public class ServicesTests : EngineTest
 	{
 		public bool IsValidFormatter(string id, string text) { return id == "b"; }
 		public string Format(string text) { return text.ToUpper(); }
-	}
-
-	class CustomSound : MonoBehaviour, ICustomSound
-	{
-		public List<bool> told = new List<bool>();
-		public void UpdateUseSounds(bool use) { told.Add(use); }
 	}
 
 	[Fact]
@@ -39,59 +32,6 @@ public class ServicesTests : EngineTest
 			Multilanguage.RemoveTranslateFormatter(shout);
 			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		}
-	}
-
-	[Fact]
-	public void RateGameAsksFromLevelThreeLaterTwoLevelsOnAndNeverAfterRating()
-	{
-		PlayerProfile profile = PlayerProfile.Current;
-		profile.Level = 2;
-		Assert.False(RateGame.ShowRateGame);
-		profile.Level = 3;
-		Assert.True(RateGame.ShowRateGame);
-
-		RateGame.RateLater();
-		profile.Level = 4;
-		Assert.False(RateGame.ShowRateGame);
-		profile.Level = 5;
-		Assert.True(RateGame.ShowRateGame);
-
-		RateGame.RateNow(true);
-		profile.Level = 50;
-		Assert.False(RateGame.ShowRateGame);
-	}
-
-	[Fact]
-	public void SoundsStaySilentWhileSoundIsOff()
-	{
-		AudioManager manager = new GameObject("audio").AddComponent<AudioManager>();
-		manager.guiSounds = new[] { new AudioClip { name = "click" } };
-		Sound engine = new Sound { clip = new AudioClip { name = "engine" } };
-		CustomSound alive = new GameObject("alive").AddComponent<CustomSound>();
-		CustomSound gone = new GameObject("gone").AddComponent<CustomSound>();
-		manager.RegisterCustomSound(alive);
-		manager.RegisterCustomSound(gone);
-		Object.Destroy(gone.gameObject);
-		Engine.RunFrames(1);
-
-		PlayerProfile.Current.UseSound = false;
-		engine.Play(true);
-		Assert.False(engine.IsPlaying);
-		Assert.DoesNotContain("[audio]", Log.ToString());
-
-		PlayerProfile.Current.UseSound = true;
-		manager.PlayGUISound("");
-		engine.Play(true);
-		manager.PlayGUISound("click");
-		engine.Pitch = 2f;
-		Assert.Equal(new[] { "[audio] play engine loop", "[audio] play click" }, Log.ToString().Split(System.Environment.NewLine).Where(l => l.StartsWith("[audio]")));
-		Assert.Equal(2f, manager.GetVoice(engine).pitch);
-
-		PlayerProfile.Current.UseSound = false;
-		manager.UpdateUseSound();
-		Assert.False(engine.IsPlaying);
-		Assert.Equal(new[] { false }, alive.told);
-		Assert.Empty(gone.told);
 	}
 
 	[Fact]

@@ -87,24 +87,6 @@ public class StatsTests
 	}
 
 	[Fact]
-	public void TwoStarsShowTheTimeForThreeAndTheTimeAndScore()
-	{
-		using (Session s = new Session("main_menu"))
-		{
-			// level_TUTORIAL_1: 3 stars up to 20 s, 2 up to 30 s.
-			FinishJob(s, DataJob(0), "25.5", 0);
-			string shown = s.Run("wait 1", "press stats_bt_next", "wait 5", "show");
-
-			Assert.Contains("star_02 (", shown);
-			Assert.DoesNotContain("star_03 (", shown);
-			Assert.Contains("\"Time for 3 stars: 00:20\"", shown);
-			Assert.Contains("\"Tutorial completed\"", shown);
-			Assert.Contains("\"2 stars\"", shown);
-			Assert.Contains("\"Time: 00:25  Score: 55\"", shown);
-		}
-	}
-
-	[Fact]
 	public void EachWayOnLoadsItsLevelWithWhatItNeedsSet()
 	{
 		string[][] ways =

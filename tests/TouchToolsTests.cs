@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The touch tools that no level holds (issue 11): Grabber drags its object, ScreenMover pans and
+/// The touch tools that no level holds: Grabber drags its object, ScreenMover pans and
 /// pinches the camera.
 /// </summary>
 public class TouchToolsTests : EngineTest
