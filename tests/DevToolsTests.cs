@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The developer and background tools: in the main menu where it holds them, else on
-/// just the objects a tool needs.
+/// The developer and background tools: the info screen's dev button, the scripts a developer adds
+/// to a level (the player's add command), the forced quality and the profile switch.
 /// </summary>
 public class DevToolsTests
 {
