@@ -131,6 +131,7 @@ public static class Input {
     public static Touch[] touches => (Touch[])frameTouches.Clone();
     public static bool multiTouchEnabled { get; set; }
     public static Vector3 acceleration => accelerationValue;
+    // The device has no mouse, axes or buttons: they stay at rest.
     public static Vector3 mousePosition => Vector3.zero;
     public static bool anyKeyDown => keysDown.Count > 0;
     public static float GetAxis(string axisName) => 0f;
