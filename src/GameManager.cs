@@ -277,8 +277,7 @@ public class GameManager : MonoBehaviour
     
     private static void Pause(bool pause, bool fade)
     {
-    	// Returns before any fade, and before paused is changed. The counter set by the caller is
-    	// later reset to 0 by Start, but the pause itself is still applied.
+    	// Returns before any fade; the counter set by the caller stays, and Start applies the pause.
     	if (pause && !started) { // pause after start
 			pauseAfterStart = true;
 			return;	
@@ -393,6 +392,7 @@ public class GameManager : MonoBehaviour
     	godModeFlag = PlayerPrefs.GetInt(KEY_GOD_MODE, 0);
     	masterWeaponsFlag = PlayerPrefs.GetInt(KEY_MASTER_WEAPONS, 0);
     	
+    	started = false;
     	gameFinished = false;
     	gameFinishedOK = false;
     	gameTime = fixedGameTime = 0.0f;
@@ -448,11 +448,14 @@ public class GameManager : MonoBehaviour
 		}
 
 		started = true;
-		// Clears any pause made before Start, then applies a pause that was put off until now.
-		paused = 0;
-		if (pauseAfterStart) {
+		// Applies a pause asked for before Start and not resumed since, keeping its count for
+		// ResumeGame; a pause left from an earlier scene is cleared.
+		if (pauseAfterStart && paused > 0) {
 			Pause(true, false);
+		} else {
+			paused = 0;
 		}
+		pauseAfterStart = false;
 		
 		// lowpassfilter init
 		lowPassValue = Input.acceleration;

@@ -255,6 +255,33 @@ public class GameplayTests
 	}
 
 	[Fact]
+	public void APauseAskedForBeforeTheLevelStartsHoldsUntilResumedAndNotIntoTheNextRun()
+	{
+		using (Session s = new Session("menu_select_level"))
+		{
+			s.Run("wait 0.1");
+			GameManager.LoadLevel("level_farm");
+			while (Application.loadedLevelName != "level_farm")
+			{
+				s.Run("wait 0.02");
+			}
+			// As a script of the level would, before the game manager's Start.
+			GameManager.PauseGame(false);
+			s.Run("wait 1");
+			Assert.True(GameManager.Paused);
+			Assert.True(GameManager.Car.rigidbody.isKinematic);
+			GameManager.ResumeGame(false);
+			s.Run("wait 0.1");
+			Assert.False(GameManager.Paused);
+			Assert.False(GameManager.Car.rigidbody.isKinematic);
+
+			GameManager.Gameplay.RestartGame();
+			s.Run("wait 1.1");
+			Assert.False(GameManager.Car.rigidbody.isKinematic);
+		}
+	}
+
+	[Fact]
 	public void EscapePausesRestartReloadsAndMenuGoesToTheJobListOnThatJob()
 	{
 		using (Session s = GoFarm())
