@@ -679,14 +679,13 @@ public class ZombieOne : MonoBehaviour
 	/// <summary>
 	/// When the body touches something but the wheels are in the air, at most once per second it
 	/// gets an upward kick plus torque in its current spin direction, to free a car stuck on its
-	/// roof or side. Adding 1 to collisionTime instead of resetting it keeps the one-per-second
-	/// rate.
+	/// roof or side.
 	/// </summary>
 	private void OnCollisionStay(Collision col)
 	{
 		if (CarPositionState.BaseGrounded && CarPositionState.WheelsInAir && this.collisionTime < GameManager.GameTime - 1f)
 		{
-			this.collisionTime += 1f;
+			this.collisionTime = GameManager.GameTime;
 			this.rigid.AddForce(Vector3.up * (float)CarState.mass * 2500f);
 			if (this.rigid.angularVelocity.x > 0f)
 			{

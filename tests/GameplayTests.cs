@@ -299,6 +299,21 @@ public class GameplayTests
 	}
 
 	[Fact]
+	public void ACarOnItsBodyWithItsWheelsInTheAirGetsOneKickUp()
+	{
+		using (Session s = GoFarm())
+		{
+			// A rock under the body while the wheels stand on the ground; then the car and the rock
+			// off the ground.
+			s.Run("add Collider Rock", "move Rock " + Car, "wait 3", "move " + Car + " RelocatorTarget", "move Rock " + Car, "wait 0.04");
+			float kick = GameManager.Car.rigidbody.velocity.y;
+			Assert.True(kick > 0f);
+			s.Run("wait 0.2");
+			Assert.Equal(kick, GameManager.Car.rigidbody.velocity.y);
+		}
+	}
+
+	[Fact]
 	public void ThePedalsAndTurboDriveTheCarAndTheControlTypePicksTheHud()
 	{
 		using (Session s = StartJob(3, 9))
