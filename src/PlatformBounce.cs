@@ -65,7 +65,7 @@ public class PlatformBounce : MonoBehaviour
         {
             // Car parts are children, so the parent body gives the velocity when there is one.
             Transform go = col.transform.parent;
-            if (go)
+            if (go && go.rigidbody)
             {
                 Bounce(go.rigidbody);
             }
@@ -78,9 +78,11 @@ public class PlatformBounce : MonoBehaviour
 
     void Bounce (Rigidbody rigid)
     {
+        // A hit with no vertical speed does not move the platform.
+        if (rigid.velocity.y == 0)
+            return;
         isBouncing = true;
-        // Fast hits (|v|>10) are damped by 5; slow ones are strengthened by 2; exactly 0 leaves
-        // actualDirection unset.
+        // Fast hits (|v|>10) are damped by 5; slow ones are strengthened by 2.
         direction = rigid.velocity.y;
         if (direction > 10)
         {

@@ -71,12 +71,25 @@ public class ElementsTests
 			Assert.Equal(new[] { 0, 2 }, new[] { rolling.GetIndex(), sliding.GetIndex() });
 
 			// The car lands on the platform falling at 5 units a second: it gives way, then comes back.
+			// A car put on it at rest does not move it.
 			Transform platform = Find("PlatformBounce");
+			GameManager.Car.rigidbody.velocity = Vector3.zero;
+			s.Run("move " + Car + " PlatformBounce", "wait 0.3");
+			Assert.Equal(-1.5f, platform.position.y);
+			s.Run("move " + Car + " TeleportTarget", "wait 0.1");
 			GameManager.Car.rigidbody.velocity = new Vector3(0f, -5f, 0f);
 			s.Run("move " + Car + " PlatformBounce", "wait 0.3");
 			Assert.True(platform.position.y < -2f);
 			s.Run("wait 2");
 			Assert.InRange(platform.position.y, -1.5f, -1.4f);
+
+			// So does a falling body in a group of the level.
+			s.Run("move " + Car + " TeleportTarget", "add Rigidbody Crate", "add Collider Crate");
+			Transform crate = Find("Crate");
+			crate.parent = new GameObject("Crates").transform;
+			crate.rigidbody.velocity = new Vector3(0f, -5f, 0f);
+			s.Run("wait 0.1", "move Crate PlatformBounce", "wait 0.3");
+			Assert.True(platform.position.y < -2f);
 		}
 	}
 
