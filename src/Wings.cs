@@ -64,6 +64,10 @@ public class Wings : MonoBehaviour
 					break;
 				yield return null;
 			}
+			// Opened again while the death animation played: the wings stay and so does the
+			// power-up.
+			if (anim)
+				yield break;
 			foreach (var r in rend)
 				r.enabled = false;
 		}
@@ -79,6 +83,9 @@ public class Wings : MonoBehaviour
 
 	void Reset()
 	{
+		// The editor calls Reset before Start has collected the renderers.
+		if (rend == null)
+			rend = GetComponentsInChildren<Renderer>();
 		foreach (var r in rend)
 			r.enabled = false;
 	}

@@ -52,6 +52,15 @@ public class RunTests
 			Assert.DoesNotContain("preset tutorial_fly", again);
 			Assert.Contains("ui_bt_powerup (", again);
 			Assert.Contains("play powerup_wings", s.Run("key q", "wait 0.1"));
+
+			// Opened again while their closing clip plays, as the autopilot's replay opens them at its
+			// next flight: they stay, and so does the power-up.
+			Wings wings = GameManager.Car.GetComponentInChildren<Wings>();
+			s.Run("wait 1.5");
+			wings.Open();
+			s.Run("wait 0.1");
+			Assert.True(wings.renderer.enabled);
+			Assert.True(GameManager.Gameplay.PowerUpActive);
 		}
 	}
 
