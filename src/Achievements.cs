@@ -22,12 +22,12 @@ public class Achievements
     }
 
     /// <summary>
-    /// Counts the part indices the setup does not report as locked.
+    /// Counts the part indices the setup does not report as locked, past the free first one.
     /// </summary>
     private static int CountUnlockedItems(CarSetup carSetup, CarPart carPart, CarPartInfo[] parts)
     {
         int count = 0;
-        for (int i = 0; i < parts.Length; i++)
+        for (int i = 1; i < parts.Length; i++)
         {
             if (!carSetup.IsPartLocked(carPart, i))
             {

@@ -192,7 +192,7 @@ public class CarSetup
 			if (loadedParts[(int)carPart] != null)
 			{
 				loadedParts[(int)carPart] = 
-					Resources.Load (GetPath (carPart, carNumber));
+					Resources.Load (GetFilename (carPart, carNumber, carPartNumber));
 			}
 		}
 		
@@ -500,6 +500,10 @@ public class CarSetup
 			
 			foreach (GameObject part in objectsToChangeMaterial)
 			{
+				// A part whose prefab failed to load is missing from the car.
+				if (part == null)
+					continue;
+				
 				MeshRenderer[] renderers = part.GetComponentsInChildren<MeshRenderer>();
 			
 				foreach (MeshRenderer renderer in renderers)

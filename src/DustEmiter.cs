@@ -79,9 +79,8 @@ public class DustEmiter : MonoBehaviour
 		// of the movement.
 		lastPos = tran.position;
 		while (isGrass) {
-			// The cast happens before the multiply, so moves under one unit in a frame emit
-			// nothing: 1.9 units at rate 2 gives 2 particles.
-			grass.Emit ((int) Vector3.Distance (lastPos, tran.position) * emisionRate);
+			// Rounded down after the multiply: 0.7 units at rate 2 gives 1 particle.
+			grass.Emit ((int) (Vector3.Distance (lastPos, tran.position) * emisionRate));
 			lastPos = tran.position;
 			yield return new WaitForEndOfFrame ();
 		}
@@ -91,7 +90,7 @@ public class DustEmiter : MonoBehaviour
 	{
 		lastPos = tran.position;
 		while (isSand) {
-			sand.Emit ((int) Vector3.Distance (lastPos, tran.position) * emisionRate);
+			sand.Emit ((int) (Vector3.Distance (lastPos, tran.position) * emisionRate));
 			lastPos = tran.position;
 			yield return new WaitForEndOfFrame ();
 		}
@@ -101,7 +100,7 @@ public class DustEmiter : MonoBehaviour
 	{
 		lastPos = tran.position;
 		while (isCrystal) {
-			crystal.Emit ((int) Vector3.Distance (lastPos, tran.position) * emisionRate);
+			crystal.Emit ((int) (Vector3.Distance (lastPos, tran.position) * emisionRate));
 			lastPos = tran.position;
 			yield return new WaitForEndOfFrame ();
 		}
