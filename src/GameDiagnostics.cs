@@ -37,6 +37,10 @@ public class GameDiagnostics : MonoBehaviour
 	// This assumes the frame rate remains constant within a certain time interval
 	void Update()
 	{
+		// A frame at a time scale of zero takes no time and has no rate.
+		if (Time.deltaTime == 0f)
+			return;
+		
 		timeleft -= Time.deltaTime;
 		accum += Time.timeScale / Time.deltaTime;
 		++frames;

@@ -34,7 +34,7 @@ public class PowerUpChest : MonoBehaviour
     {
         if (col.CompareTag("Player") ||col.CompareTag("Wheel"))
         {   
-            StartCoroutine(StartLottery());
+            StartCoroutine("StartLottery");
             sound.Play();
         }
     }

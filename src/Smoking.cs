@@ -99,7 +99,8 @@ public class Smoking : MonoBehaviour
 
 	public void EmitSuperParticle ()
 	{
-		// super is optional; this assumes it was assigned.
-		super.Emit (6);
+		// super is optional, as in Awake.
+		if (super != null)
+			super.Emit (6);
 	}
 }

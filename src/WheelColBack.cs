@@ -71,30 +71,30 @@ public class WheelColBack : MonoBehaviour
 		switch (col.transform.tag)
 		{
 			case "pGrass": 
+				noGrass = false;
 				// One recording coroutine per surface; the waiter flag stops a new one starting
 				// while one is running.
 				if (grassWaiter)
 				{
 					grassWaiter = false;
-					noGrass = false;
 					StartCoroutine(WaitForGrass());
 				}
 				ThrowGrass();
 				break;
 			case "pSand": 
+				noSand = false;
 				if (sandWaiter)
 				{
 					sandWaiter = false;
-					noSand = false;
 					StartCoroutine(WaitForSand());
 				}
 				ThrowSand();
 				break;
 			case "pCrystal": 
+				noCrystal = false;
 				if (crystalWaiter)
 				{
 					crystalWaiter = false;
-					noCrystal = false;
 					StartCoroutine(WaitForCrystal());
 				}
 				ThrowCrystal();
