@@ -182,7 +182,7 @@ public class CameraMovement : MonoBehaviour, ICameraEffectsOwner
 					tran.position = tran.position.normalized * Mathf.Sqrt(border);
 			}
 			else if (touch.phase == TouchPhase.Ended) { 
-				velo = Camera.current.velocity;
+				velo = Camera.main.velocity;
 				velo.y = 0f;
 			}
 

@@ -29,7 +29,7 @@ public class Creator_ : MonoBehaviour
 	}
 	void OnMouseDrag () 
 	{
-		Ray R = Camera.current.ScreenPointToRay(Input.GetTouch(0).position);
+		Ray R = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hitInfo;
 
 		

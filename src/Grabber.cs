@@ -47,7 +47,7 @@ public class Grabber : MonoBehaviour
 			//klikniecie
 			if (grabbed == false && tempTouch.phase == TouchPhase.Began)
 			{
-				Ray ray = Camera.current.ScreenPointToRay(new Vector3(tempTouch.position.x, tempTouch.position.y, 0));
+				Ray ray = Camera.mainCamera.ScreenPointToRay(new Vector3(tempTouch.position.x, tempTouch.position.y, 0));
 				RaycastHit raycastHit;
 
 				if (Physics.Raycast(ray, out raycastHit) && raycastHit.transform == tran)

@@ -62,7 +62,7 @@ public class ScreenMover : MonoBehaviour
 				//klikniecie
 				if (grabbed == false && tempTouch.phase == TouchPhase.Began)
 				{
-					Ray ray = Camera.current.ScreenPointToRay(new Vector3(tempTouch.position.x, tempTouch.position.y, 0));
+					Ray ray = Camera.mainCamera.ScreenPointToRay(new Vector3(tempTouch.position.x, tempTouch.position.y, 0));
 					RaycastHit raycastHit;
 
 					if (Physics.Raycast(ray, out raycastHit) && raycastHit.transform == tran)

@@ -177,6 +177,17 @@ public class MainMenuTests
 	}
 
 	[Fact]
+	public void OneFingerDragPansTheCameraRigAgainstTheFinger()
+	{
+		using (Session s = new Session("main_menu"))
+		{
+			string pan = s.Run("wait 1", "drag 300 200 200 100 0.3", "wait 1", "where CameraRig");
+			Assert.Contains("CameraRig position (18, 0, -18)", pan);
+			Assert.DoesNotContain("Error", pan);
+		}
+	}
+
+	[Fact]
 	public void MenuVisitsAndTheHeartbeatArePosted()
 	{
 		using (Session s = new Session("main_menu"))

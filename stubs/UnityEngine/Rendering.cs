@@ -21,7 +21,8 @@ public sealed class Camera : Behaviour {
             return (Camera)cameras[0];
         }
     }
-    public static Camera current => main;
+    // The camera rendering right now: null outside its render callbacks, and nothing renders here.
+    public static Camera current => null;
     public static Camera mainCamera => main;
     public Color backgroundColor { get; set; }
 
