@@ -10,11 +10,12 @@ public class Grabber : MonoBehaviour
 	private bool grabbed;
 	private Vector2 startTouch;
 	private Vector3 startPos, startMouse;
-	private int screenX = Screen.width;
+	private int screenX;
 
 	void Start () 
 	{
 		tran = this.transform; 
+		screenX = Screen.width;
 		// World units per screen pixel, twice the camera x divided by screen width; e.g. camera x
 		// 50 on 1000 px gives 0.1.
 		distance = ((Camera.mainCamera.transform.position.x * 2)/screenX);

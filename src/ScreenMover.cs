@@ -22,12 +22,13 @@ public class ScreenMover : MonoBehaviour
 	private bool grabbed;
 	private bool resize;
 
-	private int screenX = Screen.width;
+	private int screenX;
 	
 	void Start () 
 	{
 		tran = this.transform; 
 		this.cam = Camera.mainCamera.transform;
+		screenX = Screen.width;
 
 		// Pan scale in world units per pixel, fixed at start, so it does not follow later zoom
 		// changes.
