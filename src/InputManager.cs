@@ -24,6 +24,7 @@ public class InputManager
 
     private bool				mousePressed;
     private Vector3				lastMousePos;
+    private int					mouseButton;
     private ITouchListener		mouseListener;
 
     public bool pauseInput = false;
@@ -73,7 +74,8 @@ public class InputManager
         // InitListeners.
         if(listeners == null)
         {
-            tempListeners.Add(listener);
+            if(!tempListeners.Contains(listener))
+                tempListeners.Add(listener);
             return;
         }
 
@@ -200,8 +202,7 @@ public class InputManager
     }
 
     /// <summary>
-    /// Same as UpdateInputCoroutine but without the reused-id check, plus mouse emulation of a
-    /// single touch.
+    /// Same as UpdateInputCoroutine, plus mouse emulation of a single touch.
     /// </summary>
     IEnumerator EditorUpdateInputCoroutine()
     {
@@ -220,6 +221,13 @@ public class InputManager
                     {
                         if( listener.BeginTouch(touch) )
                         {
+                            if(touchOwners.ContainsKey(touch.id) == true)
+                            {
+                                MyTouch touchEnd = touch.Clone();
+                                touchEnd.phase = TouchPhase.Canceled;
+                                touchOwners[touchEnd.id].EndTouch(touchEnd);
+                                touchOwners.Remove(touchEnd.id);
+                            }
                             touchOwners.Add(touch.id, listener);
                             processed = true;
                             break;
@@ -254,9 +262,10 @@ public class InputManager
                 MyTouch touch = new MyTouch(Input.mousePosition, Input.GetButton("Fire1")  ? MOUSE_LEFT_BUTTON : MOUSE_RIGHT_BUTTON);
                 // Only the first frame of a press asks listeners; later frames go to whichever
                 // listener accepted it.
-                if(!mousePressed)
+                if(!mousePressed && !pauseInput)
                 {
                     lastMousePos = Input.mousePosition;
+                    mouseButton = touch.id;
 
                     foreach(ITouchListener listener in touchListeners)
                     {
@@ -283,7 +292,7 @@ public class InputManager
             {
                 // Built on every frame with no button held, but only sent when a listener owns the
                 // mouse, so idle frames cost nothing else.
-                MyTouch touch = new MyTouch(Input.mousePosition, MOUSE_LEFT_BUTTON, TouchPhase.Ended);
+                MyTouch touch = new MyTouch(Input.mousePosition, mouseButton, TouchPhase.Ended);
                 touch.deltaPosition = Input.mousePosition - lastMousePos;
                 touch.deltaPosition.y = -touch.deltaPosition.y;
                 mousePressed = false;
