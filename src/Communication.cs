@@ -5,11 +5,16 @@ using System.Net.Sockets;
 using System.Text;
 
 /// <summary>
-/// One-shot UDP broadcast of text on port 9050; the object passed to Send and Receive is discarded
-/// and a new socket is made each call.
+/// One-shot UDP broadcast of text, on port 9050 unless set otherwise; the object passed to Send
+/// and Receive is discarded and a new socket is made each call.
 /// </summary>
 public class Communication
 {
+	/// <summary>
+	/// Where Send sends the text, and the port that Receive listens on.
+	/// </summary>
+	public IPAddress address = IPAddress.Broadcast;
+	public int port = 9050;
 	private bool isWorking = false;
 	private Socket socket;
 	private IPEndPoint iep;
@@ -41,6 +46,8 @@ public class Communication
 
 	public void Close()
 	{
+		if (this.socket == null)
+			return;
 		try
 		{
 			this.socket.Shutdown (SocketShutdown.Both);
@@ -57,14 +64,20 @@ public class Communication
 		this.isWorking = true;
 
 		sockTemp = new Socket (AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-		this.iep = new IPEndPoint (IPAddress.Broadcast, 9050);
+		this.iep = new IPEndPoint (this.address, this.port);
 		
-		this.data = this.enc8.GetBytes (this.text.ToString());
+		byte[] sent = this.enc8.GetBytes (this.text.ToString());
 		sockTemp.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, true);
-		// Text is sent as UTF-8 to every host on the local broadcast address.
-		sockTemp.SendTo (this.data, this.iep);
-		sockTemp.Close ();
-		this.isWorking = false;
+		// Text is sent as UTF-8 to the address, by default every host on the local broadcast address.
+		try
+		{
+			sockTemp.SendTo (sent, this.iep);
+		}
+		finally
+		{
+			sockTemp.Close ();
+			this.isWorking = false;
+		}
 	}
 
 	public void Receive(System.Object sock)
@@ -74,16 +87,23 @@ public class Communication
 		this.isWorking = true;
 		
 		sockTemp = new Socket (AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-		this.iep = new IPEndPoint (IPAddress.Any, 9050);
+		this.socket = sockTemp;
+		this.iep = new IPEndPoint (IPAddress.Any, this.port);
 		this.ep = (EndPoint)iep;
 		sockTemp.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, true);
-		sockTemp.Bind (iep);
-		
-		// Blocks until a datagram arrives, so it should run off the main thread.
-		int received = sockTemp.ReceiveFrom (this.data, ref this.ep);
-		this.text = this.enc8.GetString (this.data, 0, received);
-	
-		sockTemp.Close ();
-		this.isWorking = false;
+		try
+		{
+			sockTemp.Bind (iep);
+			
+			// Blocks until a datagram arrives or Close is called, so it should run off the main thread.
+			int received = sockTemp.ReceiveFrom (this.data, ref this.ep);
+			this.text = this.enc8.GetString (this.data, 0, received);
+		}
+		finally
+		{
+			this.socket = null;
+			sockTemp.Close ();
+			this.isWorking = false;
+		}
 	}
 }

@@ -1,5 +1,9 @@
 using System.Globalization;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -51,5 +55,41 @@ public class ServicesTests : EngineTest
 		Assert.Equal(new Vector3(5, 0, 0), instance.transform.position);
 		Assert.True(instance.isPlaying);
 		Assert.Equal(sparks.emissionRate * GraphicsQualityManager.SpawnParticlesRatio, instance.emissionRate);
+	}
+
+	[Fact]
+	public void CommunicationPassesTextOnAndCloseStopsAWaitingReceive()
+	{
+		int port;
+		using (Socket free = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+		{
+			free.Bind(new IPEndPoint(IPAddress.Any, 0));
+			port = ((IPEndPoint)free.LocalEndPoint).Port;
+		}
+		Communication a = new Communication { address = IPAddress.Loopback, port = port };
+		Communication b = new Communication { port = port };
+
+		// Receive blocks, so it runs off the test's thread while the text is sent until it arrives.
+		a.SetText("go");
+		Task receiving = Task.Run(() => b.Receive(null));
+		for (int i = 0; i < 100 && !receiving.IsCompleted; i++)
+		{
+			a.Send(null);
+			Thread.Sleep(50);
+		}
+		Assert.True(receiving.IsCompleted);
+		receiving.GetAwaiter().GetResult();
+		Assert.Equal("go", b.GetText());
+
+		// Close ends a receive that is waiting, with no text.
+		Task waiting = Task.Run(() => b.Receive(null));
+		for (int i = 0; i < 100 && !waiting.IsCompleted; i++)
+		{
+			b.Close();
+			Thread.Sleep(50);
+		}
+		Assert.True(waiting.IsCompleted);
+		Assert.Equal("", b.GetText());
+		Assert.False(b.IsWorking());
 	}
 }
