@@ -22,6 +22,11 @@ public class Movement : MonoBehaviour
 			pos.x -= 10;
 			vel.x -= 10;
 			angvel.x -= 10;
+			
+			transform.position = pos;
+			rigidbody.velocity = vel;
+			rigidbody.angularVelocity = angvel;
+			transform.rotation = rot;
 		}
 	}
 }
