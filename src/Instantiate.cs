@@ -7,7 +7,7 @@ public class Instantiate : MonoBehaviour
 	void OnNetworkLoadedLevel()
 	{
 		// Spawns the networked ghost at x -10 in network group 0.
-		Network.Instantiate(this.ghostController, new Vector3 (-10 ,0 ,0), new Quaternion (0, 0, 0, 0), 0);
+		Network.Instantiate(this.ghostController, new Vector3 (-10 ,0 ,0), Quaternion.identity, 0);
 	}
 
 	void OnPlayerDisconnected(NetworkPlayer player) 
