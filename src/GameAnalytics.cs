@@ -62,10 +62,7 @@ public class GameAnalytics
 	}
 	
 	private static void SendEvent(string eventCategory, string eventName, string eventOption7, string eventOption8, string eventValue1, string eventValue2) {
-		// The JSON is sent as one "data=..." string. The receiving overload splits it on '&' and
-		// '=', so a JSON value holding either character is cut short or dropped with a log
-		// message.
-		GameManager.SendPostData(URL, "data=" + PrepareString(eventCategory, eventName, eventOption7, eventOption8, eventValue1, eventValue2));
+		GameManager.SendPostData(URL, "data", PrepareString(eventCategory, eventName, eventOption7, eventOption8, eventValue1, eventValue2));
 	}
 	
 	/// <summary>
