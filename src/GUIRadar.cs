@@ -7,6 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class GUIRadarItem {
 	
+	private GUIPreset preset;
 	private IGUIImage image;
 	private Transform transform;
 	private CameraControl cameraScript;
@@ -14,6 +15,7 @@ public class GUIRadarItem {
 	private bool enabled = true;
 	
 	public GUIRadarItem(GUIPreset preset, IGUIImage image, Transform transform) {
+		this.preset = preset;
 		this.image = image;
 		this.transform = transform;
 		this.cameraScript = GameManager.CameraScript;
@@ -24,6 +26,7 @@ public class GUIRadarItem {
 	}
 	
 	public void DeInit() {
+		preset.Remove(image);
 		image.DeInit();
 	}
 	
@@ -45,8 +48,8 @@ public class GUIRadarItem {
 	}
 
 	public bool Update() {
-		// A null transform, which includes a destroyed Unity object, tells the owner to drop this
-		// item.
+		// A null transform, which includes a destroyed Unity object, tells the owner to deinit and
+		// drop this item.
 		if (transform == null) {
 			return false;
 		}
@@ -129,6 +132,7 @@ public class GUIScriptRadar : GUIScript {
 					i++;
 				}
 				else {
+					items[i].DeInit();
 					items.RemoveAt(i);
 				}
 			}

@@ -79,15 +79,19 @@ public class GameplayTests
 	{
 		using (Session s = GoFarm())
 		{
+			string start = s.Run("show");
+			string hud = s.Run("move " + Car + " Chicken3", "wait 0.1", "show");
 			s.Run("move " + Car + " Screw", "wait 0.1");
 			Assert.Equal(1, PlayerProfile.Current.Screws);
 			Assert.Contains("DP_1_Screws = 1", Engine.Prefs);
 
-			string hud = s.Run("move " + Car + " Chicken1", "wait 0.1", "show");
 			Assert.EndsWith("\"chickens: 1/3\"", Item(hud, "ui_job_info"));
 			Assert.Equal(1, GameManager.Gameplay.stats.Collectables);
 			Assert.Equal(10, GameManager.Gameplay.stats.Score);
-			Assert.Null(GameObject.Find("Chicken1"));
+			Assert.Null(GameObject.Find("Chicken3"));
+			// The chicken's radar marker, shown while it was off screen, goes with it.
+			Assert.NotEqual("", Item(start, "radar3"));
+			Assert.Equal("", Item(hud, "radar3"));
 		}
 	}
 
