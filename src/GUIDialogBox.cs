@@ -91,9 +91,12 @@ public class GUIDialogBox : GUIPresetManager
 	// Exits the menu
 	private void Exit(GUIDialogBoxResult res)
 	{
-		// Hide runs before the callback, so a callback that opens another dialog sets instance
-		// after it has been cleared, and that new dialog is not hidden by this exit.
-		Hide();
+		// Hides this dialog, not a newer one; instance is cleared before the callback only when it
+		// is this dialog, so a dialog that the callback opens stays.
+		if (instance == this)
+			instance = null;
+		currentPreset.Hide();
+		StartCoroutine(HideCoroutine());
 		if (callback != null)
 			callback(res);
 	}
