@@ -80,6 +80,8 @@ public class GUIScriptStatsScroll : GUIScript
         infoTexts.Add(GUIStatsIconType.CollectedDwarf, "text_stats_collected_dwarf");
         infoTexts.Add(GUIStatsIconType.CollectedChicken, "text_stats_collected_chicken");
         infoTexts.Add(GUIStatsIconType.CollectedScrews, "text_stats_collected_screws");
+        infoTexts.Add(GUIStatsIconType.TournamentSnail, "text_stats_tournament_snail");
+        infoTexts.Add(GUIStatsIconType.TournamentBird, "text_stats_tournament_bird");
         infoTexts.Add(GUIStatsIconType.TrickAir, "text_stats_trick_air");
         infoTexts.Add(GUIStatsIconType.TrickFrontFlip, "text_stats_trick_front_flip");
         infoTexts.Add(GUIStatsIconType.TrickBackFlip, "text_stats_trick_back_flip");
@@ -486,8 +488,6 @@ public class GUIScriptStatsScroll : GUIScript
     {
         if (show)
         {
-            // iconType must be in infoTexts; tournament types are not, so showing their info would
-            // throw.
             textInfo.Text = Multilanguage.Get(infoTexts[iconType]).Replace("<COUNT>", count.ToString());
         }
         textInfo.GameplayEnabled = show;
