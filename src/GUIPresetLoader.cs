@@ -57,9 +57,9 @@ public class GUIPresetLoader
 		parseFunctions[ SCROLL_BOX_TAG ] = new ParseFunction( ParseScrollBox );
 		parseFunctions[ BUTTON_TAG ] = new ParseFunction( ParseButton );
 		
-		// Splitting on Environment.NewLine means a file saved with other line endings stays as one
-		// line on some platforms. Blank lines are dropped, so blocks may be separated freely.
-		string[] lines = dataFile.text.Split( new string[]{ Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries );
+		// Lines end with a line feed or a carriage return and line feed, whatever the platform's
+		// newline. Blank lines are dropped, so blocks may be separated freely.
+		string[] lines = dataFile.text.Split( new string[]{ "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries );
 
 		
 		// Each handler advances i past what it consumed. Lines whose first word is not a known

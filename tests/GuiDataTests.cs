@@ -89,6 +89,10 @@ public class GuiDataTests : EngineTest
 		Assert.Equal(GUITextAlignment.TopLeft, preset.GetTextField("title").Alignment);
 		Assert.NotNull(preset.GetButton("inner_icon"));
 		Assert.Contains("ParseButton: can't find in presets item with id: nothing", Log.ToString());
+
+		// Windows line endings read the same.
+		Engine.RegisterResource("gui/presets/crlf", new TextAsset(string.Join("\r\n", "Configs", "{", "c1", "}", "Image crlf_icon", "{", "source: icon", "}")) { name = "crlf" });
+		Assert.NotNull(LoadPreset("crlf").GetImage("crlf_icon"));
 	}
 
 	[Fact]
