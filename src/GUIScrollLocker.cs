@@ -116,8 +116,8 @@ public class GUIScrollLocker : IGUIGroupScrollObserver
 				}
 	
 				// The pixel distance to center is turned into progress units through the scroll
-				// range.
-				targetProgress = scrollBox.Progress + (item.ScreenRect.x - centerPosition.x) / scrollBox.Range.x;
+				// range; with a zero range (content fits) there is nothing to scroll.
+				targetProgress = scrollBox.Range.x != 0 ? scrollBox.Progress + (item.ScreenRect.x - centerPosition.x) / scrollBox.Range.x : scrollBox.Progress;
 			}
 			else
 			{
@@ -142,7 +142,7 @@ public class GUIScrollLocker : IGUIGroupScrollObserver
 					}
 				}
 	
-				targetProgress = scrollBox.Progress + (item.ScreenRect.y - centerPosition.y) / scrollBox.Range.y;
+				targetProgress = scrollBox.Range.y != 0 ? scrollBox.Progress + (item.ScreenRect.y - centerPosition.y) / scrollBox.Range.y : scrollBox.Progress;
 			}
 	
 			parent.StartCoroutine(LockScrollCoroutine());
