@@ -61,9 +61,9 @@ public class GUITutorial : GUIPresetManager, ITouchListener, IKeyListener {
 		instance = go.AddComponent<GUITutorial>();
 		instance.tutorialType = tutorialType;
 		instance.callback = callback;
+		// Set here as well as in Start, so a touch or key before Start does not dismiss the card.
+		instance.timeStart = Time.time;
 		
-		// Registration happens in Show, before Start sets timeStart, so a touch arriving first
-		// still finds timeStart at 0 and dismisses the card.
 		GameManager.InputManager.Register((ITouchListener)instance);
 		GameManager.InputManager.Register((IKeyListener)instance);
 	}
