@@ -95,6 +95,7 @@ public class GUIPresetManager : MonoBehaviour
 		}
 		
 		loadedPresets.Clear();
+		currentPreset = null;
 	}
 	
 	public GUIPreset GetPreset(string id)
@@ -198,12 +199,18 @@ public class GUIPresetManager : MonoBehaviour
 	
 	/// <summary>
 	/// Pops the last name and switches without pushing the current one, so repeated back steps walk
-	/// down the stack; returns false when it is empty.
+	/// down the stack; returns false when it is empty. While the current preset's items move, the
+	/// switch would be ignored, so the name stays for a later back step.
 	/// </summary>
 	public bool SwitchToPreviousPreset()
 	{
 		if (presetsHistory.Count > 0)
 		{
+			if (currentPreset != null && currentPreset.MovingItemsInProgress)
+			{
+				return true;
+			}
+			
 			string presetName = presetsHistory[presetsHistory.Count - 1];
 			
 			presetsHistory.RemoveAt(presetsHistory.Count - 1);
