@@ -54,10 +54,11 @@ public class GUISpriteS : GUISprite
         GUISpriteS clone = new GUISpriteS(preset, id, screenRect, uvRect, spriteManager);
         clone.Color = color;
         clone.DrawLayer = drawLayer;
-        // A clone gets its own mesh slot only when the source is enabled; the clone's own enabled
-        // flag is still false.
+        clone.Bounds = bounds;
+        // A clone gets its own mesh slot, and is enabled, only when the source is enabled.
         if (enabled)
         {
+            clone.enabled = true;
             spriteManager.UpdateSpritePosition(clone);
             clone.spriteMesh = spriteManager.GetSpriteMesh(clone);
         }
