@@ -56,7 +56,7 @@ public class GUISpriteU : GUISprite, IOnGUIItem
     //
     public override IGUISprite Clone(string id)
     {
-        return new GUISpriteU(preset, id, screenRect, uvRect, texture) { Color = color, DrawLayer = drawLayer, Enabled = enabled };
+        return new GUISpriteU(preset, id, screenRect, uvRect, texture) { Color = color, DrawLayer = drawLayer, Bounds = bounds, Enabled = enabled };
     }
 
     public override void DeInit()
@@ -112,15 +112,15 @@ public class GUISpriteU : GUISprite, IOnGUIItem
                 boundedUVRect = base.BoundedUVRect;
         }
     }
-    /// <summary>
-    /// Writes the fields directly, so the cached clipped UV rect is not refreshed.
-    /// </summary>
     public override void SetUVRect(float u, float v, float uWidth, float vHeight)
     {
         uvRect.x = u;
         uvRect.y = v;
         uvRect.width = uWidth;
         uvRect.height = vHeight;
+
+        if (IsBounded)
+            boundedUVRect = base.BoundedUVRect;
     }
 
     public override Color Color
