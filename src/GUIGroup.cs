@@ -360,22 +360,26 @@ public class GUIGroup : GUIItem, IGUIGroup
     public void Add(IGUIItem item, Vector2 offset, GUIButtonCallback buttonCallback)
     {
         // Children are profile-initialized on add, so they must not already be scaled by another
-        // path.
+        // path, and placed at once at the group's scroll and layer.
         item.InitProfile(preset.Parent.ProfileManager);
         items.Add(new GUIGroupItem(this, item, offset, buttonCallback));
+        items[items.Count - 1].UpdateRects(scroll);
+        items[items.Count - 1].UpdateDrawLayer(drawLayer);
     }
 
     public void Add(IGUIItem item, Vector2 offset)
     {
         item.InitProfile(preset.Parent.ProfileManager);
         items.Add(new GUIGroupItem(this, item, offset));
+        items[items.Count - 1].UpdateRects(scroll);
+        items[items.Count - 1].UpdateDrawLayer(drawLayer);
     }
 
     public void Add(IGUIItem item)
     {
         // Keeps the item at its current screen position by deriving the offset from the group
-        // origin.
-        Vector2 offset = new Vector2(item.ScreenRect.x - ScreenRect.x, item.ScreenRect.y - ScreenRect.y);
+        // origin and scroll.
+        Vector2 offset = new Vector2(item.ScreenRect.x - ScreenRect.x + scroll.x, item.ScreenRect.y - ScreenRect.y + scroll.y);
         Add(item, offset);
     }
 
