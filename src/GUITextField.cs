@@ -45,7 +45,8 @@ public class GUITextField : GUIItem, IGUITextField, IGUIBlinkingItem
     protected GUITextField(GUIPreset preset, string id, GUIPositionType positionType, int x, int y, int width, int height)
         : base(id, positionType)
     {
-        // Leaves the preset and font unset; CreateSprites is skipped while font is null.
+        // Leaves the font unset; CreateSprites is skipped while font is null.
+        this.preset = preset;
         rect = new GUIRect(preset, id, positionType, x, y, width, height);
     }
 
@@ -353,9 +354,11 @@ public class GUITextField : GUIItem, IGUITextField, IGUIBlinkingItem
 
             wrapText = value;
 
-            // The text is wrapped but the sprites are not rebuilt until a later update.
             if (wrapText && font != null)
+            {
                 text = font.WrapText(text, (int)rect.width);
+                UpdateSprites();
+            }
         }
     }
 
@@ -396,10 +399,12 @@ public class GUITextField : GUIItem, IGUITextField, IGUIBlinkingItem
             if (drawLayer == value)
                 return;
 
+            // Each glyph moves by the same step, so it keeps its place in the 8-layer stepping.
+            int delta = value - drawLayer;
             drawLayer = value;
 
             foreach (IGUISprite sprite in sprites)
-                sprite.DrawLayer = value;
+                sprite.DrawLayer += delta;
         }
     }
 
