@@ -113,14 +113,12 @@ public class Interpolator
             return false;
 
        
-        // Past the end, progress snaps to exactly 1 and the callback runs before the final values
-        // are applied.
+        // Past the end, progress snaps to exactly 1; the callback runs once the final values are
+        // applied.
         if (time >= startTime + duration)
         {
             finished = true;
             time = 1.0f;
-            if (finishCallback != null)
-                finishCallback();
         }
         else
         {
@@ -138,6 +136,9 @@ public class Interpolator
         {
             values[i].Interpolate(time);
         }
+
+        if (finished && finishCallback != null)
+            finishCallback();
 
         return true;
     }

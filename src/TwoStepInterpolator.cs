@@ -115,13 +115,9 @@ public class TwoStepInterpolator : Interpolator
 		if (time >= this.startTime + this.timeIn + this.duration + this.timeOut)
 		{
 			this.finished = true;
-			// Clamps to the end so values land exactly on the target; the callback fires once
-			// because finished short-circuits later calls.
+			// Clamps to the end so values land exactly on the target; the callback fires once,
+			// after they are applied, because finished short-circuits later calls.
 			time = 1f;
-			if (this.finishCallback != null)
-			{
-				this.finishCallback();
-			}
 		}
 		else if (time >= this.startTime + this.timeIn + this.duration)
 		{
@@ -145,6 +141,10 @@ public class TwoStepInterpolator : Interpolator
 		for (int i = 0; i < this.values.Length; i++)
 		{
 			this.values[i].Interpolate(time);
+		}
+		if (this.finished && this.finishCallback != null)
+		{
+			this.finishCallback();
 		}
 		return true;
 	}
