@@ -203,8 +203,13 @@ public class Helpers
 				}
 			}
 
+			// The smallest moves to i and the ones before it shift up by one, so equal items keep
+			// their order.
 			T tmp = items[bestIndex];
-			items[bestIndex] = items[i];
+			for (int j = bestIndex; j > i; j--)
+			{
+				items[j] = items[j - 1];
+			}
 			items[i] = tmp;
 		}
 
@@ -229,7 +234,10 @@ public class Helpers
 			}
 			
 			T tmp = items[bestIndex];
-			items[bestIndex] = items[i];
+			for (int j = bestIndex; j > i; j--)
+			{
+				items[j] = items[j - 1];
+			}
 			items[i] = tmp;
 		}
 		
