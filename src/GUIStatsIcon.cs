@@ -61,8 +61,8 @@ public class GUIStatsIcon
 			if (experienceDelta >= 1.0f)
 			{
 				PlayerProfile.Current.Experience += (int)experienceDelta;
-				this.parent.UpdateExperienceText(this.experience - this.experienceLeft);
 				this.experienceLeft -= (int)experienceDelta;
+				this.parent.UpdateExperienceText(this.experience - this.experienceLeft);
 				experienceDelta -= (int)experienceDelta;	
 			}
 			float alpha = GameManager.GameTime - timeStart;
@@ -122,7 +122,7 @@ public class GUIStatsIcon
 		if (this.experienceLeft > 0)
 		{
 			PlayerProfile.Current.Experience += this.experienceLeft;
-			this.parent.UpdateExperienceText(this.experienceLeft);
+			this.parent.UpdateExperienceText(this.experience);
 			this.experienceLeft = 0;
 		}
 	}
