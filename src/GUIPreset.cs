@@ -77,10 +77,8 @@ public class GUIPreset {
 	}
 	
 	public void DeInit() {
-		// Only the button count is checked here, while Init also registers for sliders, groups and
-		// scroll boxes. Sliders and scroll boxes always add a button, so that case is covered; a
-		// screen with only groups can be registered but not removed.
-		if (this.buttons.Count > 0) {
+		// The same check as in Init, so every screen that registered is removed.
+		if (this.buttons.Count > 0 || this.sliders.Count > 0 || this.groups.Count > 0 || this.scrollBoxes.Count > 0) {
 			parent.RemoveTouchListener(this);
 		}
 
@@ -464,9 +462,9 @@ public class GUIPreset {
 
 	public void Add(IGUIScrollBox scrollBox) {
 		if (Add(scrollBoxes, scrollBox)) {
-			// Scroll boxes get a hold-touch button like sliders, but the manager is not notified
-			// here.
+			// Scroll boxes get a hold-touch button like sliders, which first notifies the manager.
 			GUIButton button = new GUIButton(scrollBox, 0, true, true);
+			button.HoldTouchCallback += ScrollBoxMove;
 			button.HoldTouchCallback += scrollBox.ProcessTouch;
 			buttons.Add(button);
 		}
