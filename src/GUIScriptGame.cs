@@ -376,6 +376,7 @@ public class GUIScriptGame : GUIScript {
 				// The line is removed before scrolling, and the scroll ends exactly on
 				// targetScroll so rounding never builds up.
 				consoleGroup.Remove(textField, true);
+				consoleTextsTimes.Remove(textField);
 				Vector2 initScroll = consoleGroup.Scroll;
 				Vector2 targetScroll = initScroll + new Vector2(0, consoleTextHeight);
 				timeStart = GameManager.GameTime;
