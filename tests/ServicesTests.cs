@@ -78,7 +78,7 @@ public class ServicesTests : EngineTest
 			Thread.Sleep(50);
 		}
 		Assert.True(receiving.IsCompleted);
-		receiving.GetAwaiter().GetResult();
+		Assert.Null(receiving.Exception);
 		Assert.Equal("go", b.GetText());
 
 		// Close ends a receive that is waiting, with no text.
