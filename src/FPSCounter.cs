@@ -24,9 +24,13 @@ public class FPSCounter : MonoBehaviour
 	
 	void Update()
 	{
+		// A frame at a time scale of zero takes no time and has no rate.
+		if (Time.deltaTime == 0f)
+			return;
+		
 		timeleft -= Time.deltaTime;
 		// Each frame adds its instantaneous rate scaled by timeScale, so the reading drops in slow
-		// motion and reads 0 while paused.
+		// motion.
 		accum += Time.timeScale/Time.deltaTime;
 		++frames;
 		

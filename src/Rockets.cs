@@ -80,12 +80,18 @@ public class Rockets : MonoBehaviour
 					break;
 				yield return null;
 			}
+			// Opened again while the death animation played: the rockets stay and so does the
+			// power-up.
+			if (anim)
+				yield break;
 
 			foreach (Renderer r in rend)
 				r.enabled = false;
 		}
-		// Clears the active power-up even when the rockets were not open.
-		GameManager.Gameplay.PowerUpActive = false;
+		// Clears the player's active power-up even when the rockets were not open; a ghost's
+		// rockets never set it.
+		if (isPlayer)
+			GameManager.Gameplay.PowerUpActive = false;
 		yield return null;
 	}
 
@@ -99,6 +105,9 @@ public class Rockets : MonoBehaviour
 
 	void Reset ()
 	{
+		// The editor calls Reset before Start has collected the renderers.
+		if (rend == null)
+			rend = GetComponentsInChildren<Renderer> ();
 		foreach (Renderer r in rend)
 			r.enabled = false;
 	}

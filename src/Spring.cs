@@ -43,7 +43,9 @@ public class Spring : MonoBehaviour
 		foreach (Renderer r in rend)
 			r.enabled = false;
 		
-		GameManager.Gameplay.PowerUpActive = false;
+		// A ghost's spring never set the player's power-up.
+		if (isPlayer)
+			GameManager.Gameplay.PowerUpActive = false;
 	}
 
 	public void IsGhost ()
@@ -53,6 +55,9 @@ public class Spring : MonoBehaviour
 
 	void Reset ()
 	{
+		// The editor calls Reset before Start has collected the renderers.
+		if (rend == null)
+			rend = GetComponentsInChildren<Renderer> ();
 		foreach (Renderer r in rend)
 			r.enabled = false;
 	}

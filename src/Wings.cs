@@ -71,8 +71,10 @@ public class Wings : MonoBehaviour
 			foreach (var r in rend)
 				r.enabled = false;
 		}
-		// Runs even when the wings were never opened, so the power-up is always cleared.
-		GameManager.Gameplay.PowerUpActive = false;
+		// Runs even when the wings were never opened, so the player's power-up is always cleared; a
+		// ghost's wings never set it.
+		if (isPlayer)
+			GameManager.Gameplay.PowerUpActive = false;
 		yield return null;
 	}
 

@@ -144,9 +144,12 @@ public class RunTests
 			Assert.False(wings.enabled);
 			s.Run("wait 1");
 			Assert.True(wings.enabled);
-			// Closed by then: their closing clip takes a second.
+			// Closed by then: their closing clip takes a second. The player's own power-up, in use
+			// meanwhile, stays.
+			GameManager.Gameplay.PowerUpActive = true;
 			s.Run("wait 1.6");
 			Assert.False(wings.enabled);
+			Assert.True(GameManager.Gameplay.PowerUpActive);
 			Assert.Equal(70f, ghost.position.z, 3);
 		}
 	}
