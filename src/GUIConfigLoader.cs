@@ -84,10 +84,9 @@ public class GUIConfigLoader
 	
 	public GUIConfigLoader (TextAsset dataFile)
 	{
-		// Splitting uses Environment.NewLine, so a file whose line endings differ from the running
-		// platform's comes through as one line. Empty entries are dropped, so blank lines do not
-		// count.
-		string[] lines = dataFile.text.Split (new String[] {Environment.NewLine}, StringSplitOptions.RemoveEmptyEntries);
+		// Lines end with a line feed or a carriage return and line feed, whatever the platform's
+		// newline. Empty entries are dropped, so blank lines do not count.
+		string[] lines = dataFile.text.Split (new String[] {"\r\n", "\n"}, StringSplitOptions.RemoveEmptyEntries);
 		
 		int i = 0;
 		while (i < lines.Length)

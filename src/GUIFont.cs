@@ -70,9 +70,9 @@ public class GUIFont : IGUIFont
         id = dataFile.name;
         atlasName = dataFile.name;
 
-        // Lines are split on the platform newline only, so data saved with other line endings will
-        // not split as expected.
-        string[] lines = dataFile.text.Split(new string[]{Environment.NewLine}, StringSplitOptions.RemoveEmptyEntries);
+        // Lines end with a line feed or a carriage return and line feed, whatever the platform's
+        // newline.
+        string[] lines = dataFile.text.Split(new string[]{"\r\n", "\n"}, StringSplitOptions.RemoveEmptyEntries);
         int i = 0;
         while(i < lines.Length)
         {

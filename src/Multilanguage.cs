@@ -4,9 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// Translated texts by key. Each language has a TextAsset Resources/text/&lt;id&gt; (id =
-/// Helpers.CurrentLanguageID, e.g. "en", "de") with one "key=value" line per text, split on
-/// Environment.NewLine like the GUI data files; the value is everything after the first '=', lines
-/// without '=' are skipped, and a later line with the same key wins. A key missing in the current
+/// Helpers.CurrentLanguageID, e.g. "en", "de") with one "key=value" line per text, ending with a
+/// line feed or a carriage return and line feed like the GUI data files; the value is everything
+/// after the first '=', lines without '=' are skipped, and a later line with the same key wins. A key missing in the current
 /// language comes from the default language "en"; a key missing there too is returned as it is, so
 /// untranslated names (levels, for example) still show. Every registered ITranslateFormatter that
 /// accepts the key and text then rewrites the text, in the order they were added.
@@ -76,7 +76,7 @@ public static class Multilanguage
 		if (dataFile == null)
 			return result;
 		
-		string[] lines = dataFile.text.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+		string[] lines = dataFile.text.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
 		foreach (string line in lines)
 		{
 			int index = line.IndexOf('=');

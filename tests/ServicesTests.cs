@@ -19,7 +19,8 @@ public class ServicesTests : EngineTest
 	public void TranslationFallsBackToEnglishThenToTheKeyAndFormattersRewrite()
 	{
 		Engine.RegisterResource("text/en", Text("en", "a=A en", "b=B en", "eq=1=2", "no separator", "c=first", "c=second"));
-		Engine.RegisterResource("text/de", Text("de", "a=A de"));
+		// Windows line endings read the same.
+		Engine.RegisterResource("text/de", new TextAsset("a=A de\r\nd=D de") { name = "de" });
 		Shout shout = new Shout();
 		Multilanguage.AddTranslateFormatter(shout);
 		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
